@@ -1,0 +1,56 @@
+using System;
+using System.Windows.Forms;
+
+namespace ZL_SampleCode
+{
+    public class PrintSampleCode
+    {
+        private string strfrxPath;
+        public PrintSampleCode()
+        {
+            strfrxPath = AppDomain.CurrentDomain.BaseDirectory + "\\SampleCode.frx";
+        }
+        public void PrintCode(string strGroupName, string strSampleCode, string ApplyTime, string strPName, string PSex, string PDept, string CheckSort, string SampleType, string PrintMode, string PintName, int PrintCount)
+        {
+            try
+            {
+                FastReport.Report report = new FastReport.Report();
+                report.Load(strfrxPath);
+                if (report.IsRunning == false)
+                {
+                    report.SetParameterValue("GroupName", strGroupName);
+                    report.SetParameterValue("SampleCode", strSampleCode);
+                    report.SetParameterValue("ApplyTime", ApplyTime);
+                    report.SetParameterValue("PName", strPName);
+                    report.SetParameterValue("PSex", PSex);
+                    report.SetParameterValue("PDept", PDept);
+                    report.SetParameterValue("CheckSort", CheckSort);
+                    report.SetParameterValue("SampleType", SampleType);
+                    if (PrintMode=="1")
+                    {
+                        if (PrintCount>0)
+                        {
+                            for (int i = 0; i < PrintCount;i++ )
+                            {
+                                System.Drawing.Printing.PrinterSettings rSetting = new System.Drawing.Printing.PrinterSettings();
+                                rSetting.PrinterName = PintName;
+                                report.Prepare();
+                                report.PrintPrepared(rSetting);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        report.Show();
+                    }
+                }
+                else
+                {
+                }
+            }
+            catch
+            {
+            }
+        }
+    }
+}
