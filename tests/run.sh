@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# 构建全部工程, 启动测试所需的 SQL Server 替身, 在 Mono 和 Xvfb 下运行测试, 打印 "N passed, N failed"
+set -u
+cd "$(dirname "$0")/.."
+dotnet build LIS.slnx -nologo -v q || exit 1
+export MONO_IOMAP=all
+xml=$(mktemp --suffix=.xml)
+(cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -xml "$xml")
+rc=$?
+python3 - "$xml" <<'PY' || rc=1
+import sys, xml.etree.ElementTree as ET
+a = ET.parse(sys.argv[1]).getroot().find("assembly")
+print(f"{a.get('passed')} passed, {int(a.get('failed')) + int(a.get('errors', 0))} failed")
+PY
+exit $rc
