@@ -4,6 +4,13 @@ set -u
 cd "$(dirname "$0")/.."
 dotnet build LIS.slnx -nologo -v q || exit 1
 export MONO_IOMAP=all
+# SQL Server 替身: 新的数据目录, 由结构脚本建库, 在 127.0.0.1,1433 上启动
+data=$(mktemp -d)
+mono bin/stubs/SqlServer/SqlServerStub.exe --data "$data" --run ZL_LIS 006_ZLLISMain/LIS_Schema.sql >/dev/null || exit 1
+mono bin/stubs/SqlServer/SqlServerStub.exe --port 1433 --data "$data" >"$data/server.log" 2>&1 &
+server=$!
+trap 'kill $server 2>/dev/null' EXIT
+for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
 xml=$(mktemp --suffix=.xml)
 (cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -xml "$xml")
 rc=$?
