@@ -12,7 +12,7 @@ server=$!
 trap 'kill $server 2>/dev/null' EXIT
 for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
 xml=$(mktemp --suffix=.xml)
-(cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -xml "$xml")
+(cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -noappdomain -xml "$xml")
 rc=$?
 python3 - "$xml" <<'PY' || rc=1
 import sys, xml.etree.ElementTree as ET

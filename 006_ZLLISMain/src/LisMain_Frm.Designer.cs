@@ -604,6 +604,7 @@ namespace ZL_LIS_Main
             this.Name = "LisMain_Frm";
             this.Text = "医学实验室信息系统";
             this.Load += new System.EventHandler(this.LisMain_Frm_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LisMain_Frm_FormClosing);
             this.Shown += new System.EventHandler(this.LisMain_Frm_Shown);
             this.Activated += new System.EventHandler(this.LisMain_Frm_Activated);
             this.statusStrip1.ResumeLayout(false);

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 
 using System.Reflection;
-using ConnSQL;
+
 using OperateInI;
 
 
@@ -26,7 +26,7 @@ namespace ZL_LIS_Main
         /// The one database connection for the session; the login form and every plug-in form
         /// receive this same instance.
         /// </summary>
-        private ConnSQL.ConnSQL connSQL;
+        private ConnSQL connSQL;
         /// <summary>
         /// A copy of the logged-in user's data set, filled by lgf_loginPerson while the login
         /// dialog is still open. Row 0 of table 0 supplies the name, login, department and
@@ -60,7 +60,7 @@ namespace ZL_LIS_Main
                 String strUserName = OpIni.GetIni("Db_Link", "user");
                 string strPassWord = OpIni.GetIni("Db_Link", "password");
                 string strHospital = OpIni.GetIni("医院名称", "HosPatil");
-                connSQL = new ConnSQL.ConnSQL(strUserName, strPassWord, strDataBase, strIP);
+                connSQL = new ConnSQL(strUserName, strPassWord, strDataBase, strIP);
                 strInstrInfo = OpIni.GetIni("支持仪器", "Instr");
                 // Resets the registered instrument count in the ini to 0 on every start; the int
                 // overload of rf_RegisterUser is the only shown code that writes a different

@@ -182,6 +182,7 @@ namespace SqlServerStub
             AppName = LoginField(m, 48);
             Database = LoginField(m, 68);
             if (Database == "") Database = "master";
+            Console.WriteLine("login " + Spid + ": host " + HostName + ", application " + AppName + ", database " + Database);
             var w = new TdsWriter();
             try
             {

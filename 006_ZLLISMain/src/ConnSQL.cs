@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using ZL_DecodeInterface;
  
 
-namespace ZL_DataDecode
+namespace ZL_LIS_Main
 {
     public class ConnSQL
     {
@@ -18,6 +18,10 @@ namespace ZL_DataDecode
 
         SqlDataAdapter sda;
         private  DecodeParm DecodeParmeter;
+        public ConnSQL(string strUseID, string strPassword, string strDatabaseName, string strDataSource)
+            : this(new DecodeParm { strUseID = strUseID, strPassword = strPassword, strDatabaseName = strDatabaseName, strDataSource = strDataSource })
+        {
+        }
         public ConnSQL(DecodeParm DecodeParm)
         {
             this.DecodeParmeter = DecodeParm;       
@@ -65,7 +69,7 @@ namespace ZL_DataDecode
             return exeSql(sql, null);
         }
 
-        private int exeSql(string sql, SqlParameter[] parms)
+        public int exeSql(string sql, SqlParameter[] parms)
         {
             try
             {
@@ -93,7 +97,7 @@ namespace ZL_DataDecode
             return exeSqlreturnValue(sql, null);
         }
 
-        private string exeSqlreturnValue(string sql, SqlParameter[] parms)
+        public string exeSqlreturnValue(string sql, SqlParameter[] parms)
         {
             try
             {
