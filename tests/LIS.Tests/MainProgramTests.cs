@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -10,7 +11,7 @@ namespace LIS.Tests
     public class MainProgramTests
     {
         /// <summary>按步骤登录: 空登录名, 错误密码, 正确密码</summary>
-        private static Func<Form, bool> Login(string login, params string[] passwords)
+        internal static Func<Form, bool> Login(string login, params string[] passwords)
         {
             int step = 0;
             bool busy = false;
@@ -54,6 +55,80 @@ namespace LIS.Tests
                     Assert.True(Ui.Wait(() => main.IsDisposed));
                 }
             });
+        }
+    
+        private static string[] TabTexts(LisMain_Frm main)
+        {
+            return Ui.Get<TabControl>(main, "tabFormMain").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
+        }
+
+        /// <summary>J2 只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示</summary>
+        [Fact]
+        public void Tabs_FollowIniAndRights_TreesListFuncRows()
+        {
+            string[] admin = Db.NewUser("管理员"), plain = Db.NewUser("普通");
+            string tag = admin[0];
+            Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', 2, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "b");
+            Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', 1, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "a");
+            Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '112', 1, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "s");
+            using (var ini = new IniScope())
+            {
+                ini.Set("tabpage", "质控报告", "1");
+                ini.Set("tabpage", "统计报表", "0");
+                ini.Set("tabpage", "系统设置", "1");
+                ini.Set("tabpage", "报告查询", "1");
+                Ui.Run(() =>
+                {
+                    using (var ui = new Ui(Login(admin[0], "pw")))
+                    {
+                        var main = new LisMain_Frm();
+                        string[] tabs = TabTexts(main);
+                        Assert.Contains("质控报告", tabs);
+                        Assert.Contains("系统设置", tabs);
+                        Assert.Contains("报告查询", tabs);
+                        Assert.DoesNotContain("统计报表", tabs);
+                        Assert.DoesNotContain("发血", tabs);
+                        var qc = Ui.Get<TreeView>(main, "treeViewQCFunc");
+                        Assert.Equal(new[] { tag + "a", tag + "b" }, qc.Nodes.Cast<TreeNode>().Select(n => n.Text).Where(t => t.StartsWith(tag)));
+                        Assert.Contains(tag + "s", Ui.Get<TreeView>(main, "treeViewFunc").Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                        Ui.Get<TabControl>(main, "tabFormMain").SelectedTab = Ui.Get<TabPage>(main, "tabPageQC");
+                        Application.DoEvents();
+                        qc.SelectedNode = qc.Nodes.Cast<TreeNode>().First(n => n.Text == tag + "b");
+                        Assert.True(Ui.Wait(() => ui.Messages.Any(m => m.StartsWith("加载程序失败请重试"))));
+                        main.Dispose();
+                    }
+                    using (var ui = new Ui(Login(plain[0], "pw")))
+                    {
+                        var main = new LisMain_Frm();
+                        Assert.DoesNotContain("系统设置", TabTexts(main));
+                        main.Dispose();
+                    }
+                });
+            }
+        }
+
+        /// <summary>J5 注册信息: 没有授权服务器时未注册, 授权服务器 (替身) 拒绝时为 1, 从不注册</summary>
+        [Fact]
+        public void RegisterInfo_IsNeverRegistered()
+        {
+            var reg = new SystemRegister(new ConnSQL("sa", "lis", "ZL_LIS", SqlServerStandInTests.Server));
+            Assert.Equal("0|示例软件有限公司|0", reg.RegisterInfo());
+            var p = Process.Start(new ProcessStartInfo("mono", "stubs/LicenseServer/LicenseServer.exe")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            try
+            {
+                Assert.StartsWith("licence server stand-in registered", p.StandardOutput.ReadLine());
+                Assert.Equal("1|示例软件有限公司|0", reg.RegisterInfo());
+            }
+            finally
+            {
+                p.Kill();
+            }
         }
     }
 }
