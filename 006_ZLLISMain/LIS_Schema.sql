@@ -40,6 +40,9 @@ create table ZL_AppGroup (ZAppGroupID int IDENTITY(1,1) PRIMARY KEY, ZGroupID va
   ZSampleID varchar(20), ZCreate varchar(50), ZCreateTime datetime, ZApplyTime datetime, ZStatus varchar(10), ZRemark varchar(200), ZCheckSort varchar(20))
 create table ZL_AppItem (ZAppItemID int IDENTITY(1,1) PRIMARY KEY, ZApplyGroupID varchar(20), ZItemID varchar(20), ZItemName varchar(100),
   ZGroupID varchar(20), ZSampleID varchar(20), ZCreat varchar(50), ZCreatTime datetime)
+-- 项目组合目录 (检验报告的添加组合, 样品条码的申请)
+create table ZL_ItemGroup (ZGroupID int IDENTITY(1,1) PRIMARY KEY, ZGroupName varchar(100), ZCheckSort varchar(20), ZSampleID varchar(20))
+create table ZL_ItemGroupDetail (ZID int IDENTITY(1,1) PRIMARY KEY, ZGroupID varchar(20), ZItemID varchar(20))
 GO
 insert into ZL_SYS_Dept (ZDeptCode1, ZDeptCode2, ZDeptName) values ('01', 'JYK', '检验科')
 insert into ZL_SYS_Person (ZPersonName, ZPersnLogin, ZPassword, ZPersonDept, ZPersonDeptID, ZPopedom) values ('管理员', 'admin', 'admin', '检验科', '1', '管理员')

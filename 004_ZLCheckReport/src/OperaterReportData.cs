@@ -17,7 +17,7 @@ namespace ZL_CheckReport
         /// </summary>
         DataSet dsItemReference;
 
-        DataSet dsItem;
+        internal DataSet dsItem;
 
         public OperaterReportData(ConnSQL ConnSQl, string strInstr)
         {

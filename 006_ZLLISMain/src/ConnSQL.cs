@@ -123,7 +123,7 @@ namespace ZL_LIS_Main
             }
         }
 
-        public DataSet query(string sql)
+        public DataSet query(string sql, params SqlParameter[] parms)
         {
 
             DataSet ds = null;
@@ -136,6 +136,7 @@ namespace ZL_LIS_Main
                     using (SqlDataAdapter sda = new SqlDataAdapter())
                     {
                         cmd.CommandType = CommandType.Text;
+                        cmd.Parameters.AddRange(parms);
                         sda.SelectCommand = cmd;
                         ds = new DataSet();
                         sda.Fill(ds);

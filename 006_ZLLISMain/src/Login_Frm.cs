@@ -53,15 +53,9 @@ namespace ZL_LIS_Main
                 CommMessageBoxShow.ShowErrorMessage("请输入登录名！", "提示");
                 return;
             }
-            DataSet ds = new DataSet();
-            using (SqlConnection conn = connSQL.getConn())
-            using (SqlDataAdapter sda = new SqlDataAdapter("select ZPersonID,ZPersonName,ZPersnLogin,ZPersonDept,ZPersonDeptID,ZPopedom from ZL_SYS_Person where ZPersnLogin=@login and ZPassword=@password", conn))
-            {
-                sda.SelectCommand.Parameters.AddWithValue("@login", txtLogin.Text.Trim());
-                sda.SelectCommand.Parameters.AddWithValue("@password", txtPassword.Text);
-                sda.Fill(ds);
-            }
-            if (ds.Tables[0].Rows.Count == 0)
+            DataSet ds = connSQL.query("select ZPersonID,ZPersonName,ZPersnLogin,ZPersonDept,ZPersonDeptID,ZPopedom from ZL_SYS_Person where ZPersnLogin=@login and ZPassword=@password",
+                new SqlParameter("@login", txtLogin.Text.Trim()), new SqlParameter("@password", txtPassword.Text));
+            if (ds == null || ds.Tables[0].Rows.Count == 0)
             {
                 CommMessageBoxShow.ShowErrorMessage("登录名或密码错误！", "提示");
                 txtPassword.Text = "";
