@@ -49,3 +49,6 @@ insert into ZL_SYS_Person (ZPersonName, ZPersnLogin, ZPassword, ZPersonDept, ZPe
 -- 检验报告 (按用户科室第一台仪器打开)
 insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status, ZL_Remark)
   values ('136', '1', 136, 'ZL_CheckReport.dll', 'ZL_CheckReport.CheckReportBaseFrm', 1, '检验报告')
+-- 检验申请 (主选项卡 检验申请 按名称打开)
+insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status, ZL_Remark)
+  values ('检验申请', '1', 1, 'ZL_SampleCode.dll', 'ZL_SampleCode.SampleApplyFrm', 1, '检验申请')

@@ -11,6 +11,10 @@ mono bin/stubs/SqlServer/SqlServerStub.exe --port 1433 --data "$data" >"$data/se
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
+# 打印机: Mono 的 PrinterSettings 只认 CUPS 中存在的打印机; 测试用的队列输出到 /dev/null
+grep -q "^FileDevice Yes" /etc/cups/cups-files.conf || echo "FileDevice Yes" >> /etc/cups/cups-files.conf
+pgrep -x cupsd >/dev/null || { cupsd; sleep 1; }
+for p in BarcodePrinter ReceiptPrinter ReportPrinter; do lpadmin -p $p -E -v file:///dev/null; done
 xml=$(mktemp --suffix=.xml)
 (cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -noappdomain -xml "$xml")
 rc=$?

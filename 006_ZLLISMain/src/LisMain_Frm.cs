@@ -316,7 +316,11 @@ namespace ZL_LIS_Main
         /// </summary>
         private void openCheckApply()
         {
-
+            DataView dv = new DataView(Funcinfo.dsFunc.Tables[0], "ZL_FUNC_Name='检验申请'", "ZL_FUNC_Number", DataViewRowState.CurrentRows);
+            if (dv.Count > 0)
+            {
+                FCF_OpenFunc(dv[0].Row, this.tabPageCheckApply, "1");
+            }
         }
 
         /// <summary>

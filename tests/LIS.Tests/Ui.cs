@@ -18,16 +18,16 @@ namespace LIS.Tests
         public readonly List<string> Messages = new List<string>();
         /// <summary>问题提示框依次给出的回答 (没有时回答 Yes)</summary>
         public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
-        private readonly Func<Form, bool> handler;
+        private readonly Func<Form, bool>[] handlers;
         // 两个定时器: 处理窗体时 (可能停在模态对话框里) 另一个仍能应答提示框
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly System.Windows.Forms.Timer formTimer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly HashSet<Form> handled = new HashSet<Form>();
 
-        /// <summary>handler 对每个新打开的窗体调用一次, 返回 true 表示已处理</summary>
-        public Ui(Func<Form, bool> handler)
+        /// <summary>每个 handler 对新打开的窗体调用, 直到某个返回 true (已处理)</summary>
+        public Ui(params Func<Form, bool>[] handlers)
         {
-            this.handler = handler ?? (f => false);
+            this.handlers = handlers;
             timer.Tick += (s, e) => Tick(true);
             formTimer.Tick += (s, e) => Tick(false);
             timer.Start();
@@ -49,7 +49,7 @@ namespace LIS.Tests
                         ? (Answers.Count > 0 ? Answers.Dequeue() : DialogResult.Yes) : DialogResult.OK;
                     f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer.ToString()).PerformClick();
                 }
-                else if (!messages && f.Visible && !handled.Contains(f) && handler(f))
+                else if (!messages && f.Visible && !handled.Contains(f) && handlers.Any(h => h(f)))
                     handled.Add(f);
             }
         }
