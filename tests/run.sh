@@ -15,6 +15,7 @@ for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; s
 grep -q "^FileDevice Yes" /etc/cups/cups-files.conf || echo "FileDevice Yes" >> /etc/cups/cups-files.conf
 pgrep -x cupsd >/dev/null || { cupsd; sleep 1; }
 for p in BarcodePrinter ReceiptPrinter ReportPrinter; do lpadmin -p $p -E -v file:///dev/null; done
+rm -rf bin/printed
 xml=$(mktemp --suffix=.xml)
 (cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -noappdomain -xml "$xml")
 rc=$?

@@ -456,6 +456,7 @@ namespace ZL_CheckReport
                 dsReport = OpRD.LoadReportByDate(startDate, EndData, strInstrID);
 
                 bsReport.DataSource = dsReport.Tables[0];
+                dgvReport.DataSource = null; dgvReport.DataSource = bsReport; //Mono 只在列表已存在时绑定列
                 bsReport.Sort = "ZCheckNumber";
                 bsReport.Filter = "ZReportstatus<>'142'";
 
@@ -658,6 +659,7 @@ namespace ZL_CheckReport
                 {
                     //加载报告结果
                     bsResult.DataSource = dsCurrentResult.Tables[0];
+                    dgvResult.DataSource = null; dgvResult.DataSource = bsResult;
                     bsResult.Sort = "ZItemNumber";
                 }
 
@@ -938,7 +940,7 @@ namespace ZL_CheckReport
         {
             using (SolidBrush b = new SolidBrush(Color.Red))
             {
-                e.Graphics.DrawString(Convert.ToString(e.RowIndex + 1), e.InheritedRowStyle.Font, b, e.RowBounds.Location.X + 10, (e.RowBounds.Location.Y + 4));
+                e.Graphics.DrawString(Convert.ToString(e.RowIndex + 1), e.InheritedRowStyle.Font ?? dgvResult.Font, b, e.RowBounds.Location.X + 10, (e.RowBounds.Location.Y + 4));
                 b.Dispose();
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -26,7 +27,8 @@ namespace LIS.Tests
         /// <summary>今天的一张报告及一个结果, 返回报告ID</summary>
         internal static string NewReport(string[] lab, string number, string result)
         {
-            string id = Db.Scalar("begin insert into ZL_Report (ZCheckNumber, ZCheckInsID, ZCheckTime, ZReportStatus, ZIsPrint, ZSex, ZAge, ZAgeUnit, ZCheckSort, ZPatientName) values (@p0, @p1, @p2, 140, '0', '男', '30', '岁', @p3, '张三') "
+            string id = Db.Scalar("begin insert into ZL_Report (ZCheckNumber, ZCheckInsID, ZCheckTime, ZApplyTime, ZSampelAcceptTime, ZExamineTime, ZReportStatus, ZIsPrint, ZSex, ZAge, ZAgeUnit, ZCheckSort, ZPatientName) "
+                + "values (@p0, @p1, @p2, @p2, @p2, @p2, 140, '0', '男', '30', '岁', @p3, '张三') "
                 + "select ZReportID from ZL_Report where ZReportID=@@IDENTITY end", number, lab[2], DateTime.Now.ToString(), lab[4]).ToString();
             Db.Scalar("insert into ZL_Report_Result (ZReportID, ZitemID, ZItemName, ZItemCode, ZItemNumber, ZResult, ZResultStatus) values (@p0, @p1, 'GLU', 'GLU', 1, @p2, 1)", id, lab[3], result);
             return id;
@@ -69,6 +71,68 @@ namespace LIS.Tests
                 Assert.Equal("3.9-6.1", result["ZReference"]);
                 Assert.Equal("H", result["ZOverRef"]);
             });
+        }
+
+        /// <summary>J11 已审核报告: 打印机设置窗口写入后打印到替身并标记已打印</summary>
+        [Fact]
+        public void Print_AfterPrinterSetting_MarksPrinted()
+        {
+            string[] lab = NewLab();
+            string id = NewReport(lab, "00001", "5.0");
+            Db.Scalar("update ZL_Report set ZReportStatus=141 where ZReportID=@p0", id);
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                var type = frm.GetType().Assembly.GetType("ZL_CheckReport.PrintSeetingFrm");
+                using (new Ui(f =>
+                {
+                    if (f.GetType() != type) return false;
+                    Ui.Find<ComboBox>(f, "cbPrinter").Text = "ReportPrinter";
+                    Ui.Find<ComboBox>(f, "cbModel").SelectedItem = "CheckReport.frx";
+                    Ui.Find<Button>(f, "btnOK").PerformClick();
+                    return true;
+                }))
+                {
+                    Ui.Invoke(frm, "tsmiPrint_Click", null, EventArgs.Empty);
+                }
+                Ui.Invoke(frm, "tsbPrint_Click", null, EventArgs.Empty);
+            });
+            string printed = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "printed/ReportPrinter.txt");
+            Assert.Contains("ZReportID=" + id + "\r\n", printed);
+            Assert.Contains("检验报告单", printed);
+            Assert.Equal("1", Db.Scalar("select ZIsPrint from ZL_Report where ZReportID=@p0", id).ToString());
+        }
+
+        /// <summary>J10 空结果不能审核; 填写结果后审核, 报告状态为 141</summary>
+        [Fact]
+        public void Examine_RefusesBlankResult()
+        {
+            string[] lab = NewLab();
+            string id = NewReport(lab, "00001", "");
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                Ui.Invoke(frm, "tsbEx_Click", null, EventArgs.Empty);
+                Assert.Equal("GLU结果为空无法审核", ui.Messages.Last());
+                Assert.Equal("140", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", id).ToString());
+
+                Ui.Get<DataSet>(frm, "dsCurrentResult").Tables[0].Rows[0]["ZResult"] = "5.0";
+                Ui.Invoke(frm, "tsbEx_Click", null, EventArgs.Empty);
+                Assert.Equal("141", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", id).ToString());
+                Assert.Equal("5.0", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0", id).ToString());
+            });
+        }
+
+        /// <summary>J8 输入样本号 (补足 5 位) 新建报告</summary>
+        [Fact]
+        public void TypedSampleNumber_CreatesPaddedReport()
+        {
+            string[] lab = NewLab();
+            NewReport(lab, "00001", "5.0");
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                Ui.Invoke(frm, "ValidyNumber", "7");
+                Assert.Equal("00007", Ui.Get<DataRow>(frm, "drCurrentReport")["ZCheckNumber"].ToString());
+            });
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber='00007'", lab[2])));
         }
     }
 }

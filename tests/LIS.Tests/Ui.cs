@@ -23,6 +23,7 @@ namespace LIS.Tests
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly System.Windows.Forms.Timer formTimer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly HashSet<Form> handled = new HashSet<Form>();
+        private readonly HashSet<Form> seen = new HashSet<Form>();
 
         /// <summary>每个 handler 对新打开的窗体调用, 直到某个返回 true (已处理)</summary>
         public Ui(params Func<Form, bool>[] handlers)
@@ -38,6 +39,7 @@ namespace LIS.Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
+                seen.Add(f);
                 if (f.GetType().Name == "MessageBoxForm")
                 {
                     if (!messages) continue;
@@ -54,7 +56,14 @@ namespace LIS.Tests
             }
         }
 
-        public void Dispose() { timer.Dispose(); formTimer.Dispose(); }
+        /// <summary>对话框在界面线程上释放 (Mono 由终结器释放带所有者的窗体时会使进程崩溃)</summary>
+        public void Dispose()
+        {
+            timer.Dispose();
+            formTimer.Dispose();
+            foreach (Form f in seen)
+                if (!f.IsDisposed && !f.Visible) f.Dispose();
+        }
 
         /// <summary>在新的界面线程上运行, 异常带回调用线程</summary>
         public static void Run(Action action)
