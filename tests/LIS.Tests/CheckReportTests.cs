@@ -134,5 +134,25 @@ namespace LIS.Tests
             });
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber='00007'", lab[2])));
         }
+
+        /// <summary>J13 添加仪器结果: 本样本号的仪器结果进入报告; 没有仪器结果时提示</summary>
+        [Fact]
+        public void AddInstrumentResults_FillReport()
+        {
+            string[] lab = NewLab();
+            string id = NewReport(lab, "00001", "");
+            string ins = Db.Scalar("begin insert into ZL_InsResult (ZInsID, ZResultID, ZDateTime, ZValidity, ZType, ZFlag, ZCdate) values (@p0, '00001', @p1, 1, '常规', 0, @p1) "
+                + "select ZInsResultID from ZL_InsResult where ZInsResultID=@@IDENTITY end", lab[2], DateTime.Now.ToString()).ToString();
+            Db.Scalar("insert into ZL_InsResult_Detailed (ZInsResultID, ZItemCode, ZValue, ZStatus) values (@p0, 'GLU', '6.6', 1)", ins);
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
+                Assert.Equal("6.6", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0 and ZResultStatus<>0", id).ToString());
+
+                Ui.Invoke(frm, "ValidyNumber", "2");
+                Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
+                Assert.Equal("未接收到仪器结果，请确认！", ui.Messages.Last());
+            });
+        }
     }
 }

@@ -62,7 +62,7 @@ namespace LIS.Tests
             return Ui.Get<TabControl>(main, "tabFormMain").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
         }
 
-        /// <summary>J2 只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示</summary>
+        /// <summary>J2 只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示, 首次进入主选项卡打开同名功能</summary>
         [Fact]
         public void Tabs_FollowIniAndRights_TreesListFuncRows()
         {
@@ -71,6 +71,7 @@ namespace LIS.Tests
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', 2, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "b");
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', 1, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "a");
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '112', 1, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "s");
+            Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values ('报告查询', '1', 1, 'ZL_SampleCode.dll', 'ZL_SampleCode.SampleApplyFrm', 1)");
             using (var ini = new IniScope())
             {
                 ini.Set("tabpage", "质控报告", "1");
@@ -96,6 +97,9 @@ namespace LIS.Tests
                         Application.DoEvents();
                         qc.SelectedNode = qc.Nodes.Cast<TreeNode>().First(n => n.Text == tag + "b");
                         Assert.True(Ui.Wait(() => ui.Messages.Any(m => m.StartsWith("加载程序失败请重试"))));
+                        var report = Ui.Get<TabPage>(main, "tabPageReportSearch");
+                        Ui.Get<TabControl>(main, "tabFormMain").SelectedTab = report;
+                        Assert.Equal("ZL_SampleCode.SampleApplyFrm", report.Controls.OfType<Form>().Single().GetType().FullName);
                         main.Dispose();
                     }
                     using (var ui = new Ui(Login(plain[0], "pw")))
