@@ -154,5 +154,57 @@ namespace LIS.Tests
                 Assert.Equal("未接收到仪器结果，请确认！", ui.Messages.Last());
             });
         }
+
+        /// <summary>J9 快捷码变为常用结果, 默认结果, 双击选常用结果, 添加项目, 添加组合, 删除项目</summary>
+        [Fact]
+        public void ResultEditing_CommonResults_AddAndDeleteItems()
+        {
+            string[] lab = NewLab();
+            NewReport(lab, "00001", "1");
+            Db.Scalar("insert into ZL_CommonResult (ZItemID, ZCode, ZName, ZDefault) values (@p0, '1', '阴性', '0')", lab[3]);
+            Db.Scalar("insert into ZL_CommonResult (ZItemID, ZCode, ZName, ZDefault) values (@p0, '2', '阳性', '1')", lab[3]);
+            string alt = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity) values ('ALT', 'ALT', 2, @p0, 1) "
+                + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2]).ToString();
+            string ast = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity) values ('AST', 'AST', 3, @p0, 1) "
+                + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2]).ToString();
+            string group = Db.Scalar("begin insert into ZL_ItemGroup (ZGroupName, ZCheckSort) values ('肝功', @p0) select ZGroupID from ZL_ItemGroup where ZGroupID=@@IDENTITY end", lab[4]).ToString();
+            Db.Scalar("insert into ZL_ItemGroupDetail (ZGroupID, ZItemID) values (@p0, @p1)", group, ast);
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                var grid = Ui.Get<DataGridView>(frm, "dgvResult");
+                Func<string, DataRow> row = name => Ui.Get<DataSet>(frm, "dsCurrentResult").Tables[0].Rows.Cast<DataRow>().First(r => r.RowState != DataRowState.Deleted && r["ZItemName"].ToString() == name);
+                grid.CurrentCell = grid.Rows[0].Cells["Column6"];
+                frm.GetType().GetField("enterkey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(frm, true);
+                Ui.Invoke(frm, "dgvResult_CellEndEdit", null, null);
+                Assert.Equal("阴性", row("GLU")["ZResult"]);
+
+                Ui.Invoke(frm, "项目默认结果ToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal("阳性", row("GLU")["ZResult"]);
+
+                using (new Ui(f =>
+                {
+                    var lb = f.Controls.OfType<ListBox>().FirstOrDefault();
+                    if (f.GetType().Name == "CommonResultFrm") { lb.SelectedItem = "阴性"; Ui.Find<Button>(f, "btnOK").PerformClick(); return true; }
+                    var clb = f.Controls.OfType<CheckedListBox>().FirstOrDefault();
+                    if (clb == null) return false;
+                    clb.SetItemChecked(clb.Items.IndexOf(f.GetType().Name == "AddItemGroup" ? "肝功" : "ALT"), true);
+                    Ui.Find<Button>(f, "btnOK").PerformClick();
+                    return true;
+                }))
+                {
+                    Ui.Invoke(frm, "dgvResult_CellMouseDoubleClick", null, null);
+                    Assert.Equal("阴性", row("GLU")["ZResult"]);
+                    Ui.Invoke(frm, "tsbAddItem_Click", null, EventArgs.Empty);
+                    Ui.Invoke(frm, "tsbAddItemGroup_Click", null, EventArgs.Empty);
+                }
+                Assert.Equal(alt, row("ALT")["ZitemID"].ToString());
+                Assert.Equal(ast, row("AST")["ZitemID"].ToString());
+
+                grid.ClearSelection();
+                grid.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem)["ZItemName"].ToString() == "ALT").Cells["Column6"].Selected = true;
+                Ui.Invoke(frm, "删除项目ToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Throws<InvalidOperationException>(() => row("ALT"));
+            });
+        }
     }
 }
