@@ -13,8 +13,8 @@ namespace ZL_CheckReport
     public class HistoryResultFrm : Form
     {
         private ConnSQL CSQL;
-        private DataGridView dgvReport = new DataGridView { Name = "dgvReport", Dock = DockStyle.Top, Height = 200, ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
-        private DataGridView dgvResult = new DataGridView { Name = "dgvResult", Dock = DockStyle.Fill, ReadOnly = true };
+        private DataGridView dgvReport = new DataGridView { Name = "dgvReport", Dock = DockStyle.Top, Height = 200, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+        private DataGridView dgvResult = new DataGridView { Name = "dgvResult", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
 
         public HistoryResultFrm(string strName, string strNumber, string strType, ConnSQL CSQL)
         {

@@ -18,7 +18,7 @@ namespace ZL_CheckReport
             this.ClientSize = new Size(600, 400);
             DataSet ds = CSQL.query("select g.ZAppGroupID,g.ZAppGroupName,i.ZItemName,g.ZApplyTime from ZL_AppGroup g inner join ZL_AppItem i on i.ZApplyGroupID=g.ZAppGroupID"
                 + " where g.ZAppPatientID=@ZPatientID order by g.ZAppGroupID", new SqlParameter("@ZPatientID", strInfo[3]));
-            this.Controls.Add(new DataGridView { Name = "dgvItem", Dock = DockStyle.Fill, ReadOnly = true, DataSource = ds.Tables[0] });
+            this.Controls.Add(new DataGridView { Name = "dgvItem", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, DataSource = ds.Tables[0] });
         }
     }
 }

@@ -206,5 +206,49 @@ namespace LIS.Tests
                 Assert.Throws<InvalidOperationException>(() => row("ALT"));
             });
         }
+
+        /// <summary>J12 历史结果, HIS 申请项目 (ini 启用时), 重新获取项目信息, 删除报告 (状态 142)</summary>
+        [Fact]
+        public void History_HisItems_Reload_DeleteReport()
+        {
+            string[] lab = NewLab();
+            string first = NewReport(lab, "00001", "5.0"), second = NewReport(lab, "00002", "6.0");
+            string pid = "H" + lab[0];
+            Db.Scalar("update ZL_Report set ZPatientID=@p0 where ZReportID in (@p1, @p2)", pid, first, second);
+            string app = Db.Scalar("begin insert into ZL_AppGroup (ZGroupID, ZAppGroupName, ZAppPatientID) values ('1', '血糖', @p0) select ZAppGroupID from ZL_AppGroup where ZAppGroupID=@@IDENTITY end", pid).ToString();
+            Db.Scalar("insert into ZL_AppItem (ZApplyGroupID, ZItemID, ZItemName) values (@p0, @p1, 'GLU')", app, lab[3]);
+            int history = -1;
+            using (var ini = new IniScope())
+            {
+                ini.Set("是否查询HIS申请项目", "IsHisApplyItem", "1");
+                WithCheckReport(lab, (ui, frm) =>
+                {
+                    using (new Ui(f =>
+                    {
+                        if (f.GetType().Name != "HistoryResultFrm") return false;
+                        history = Ui.Find<DataGridView>(f, "dgvReport").Rows.Count;
+                        f.Close();
+                        return true;
+                    }))
+                    {
+                        Ui.Invoke(frm, "历史结果比对ToolStripMenuItem_Click", null, EventArgs.Empty);
+                    }
+                    Assert.Equal(2, history);
+
+                    Ui.Invoke(frm, "tsbSearchApplyItem_Click", null, EventArgs.Empty);
+                    Form his = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "ShowHisItem");
+                    Assert.Equal("GLU", ((DataTable)Ui.Find<DataGridView>(his, "dgvItem").DataSource).Rows[0]["ZItemName"]);
+                    his.Close();
+
+                    Ui.Invoke(frm, "tsbSetIteminfo_Click", null, EventArgs.Empty);
+                    Assert.StartsWith("重新获取修改过的项目信息", ui.Messages.Last());
+
+                    Ui.Invoke(frm, "tsbDelete_Click", null, EventArgs.Empty);
+                    Assert.Contains("确认删除  编号为 00001 的报告单吗", ui.Messages);
+                });
+            }
+            Assert.Equal("142", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", first).ToString());
+            Assert.Equal("140", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", second).ToString());
+        }
     }
 }
