@@ -7,7 +7,7 @@
  * ZymaseSetting labels, or "error" for a formula with the wrong token count.
  */
 using System;
-using ConnSQL;
+using ZL_LIS_Main;
 using System.Windows.Forms;
 
 namespace TorneBex
