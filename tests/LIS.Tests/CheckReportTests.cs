@@ -35,11 +35,11 @@ namespace LIS.Tests
         }
 
         /// <summary>以 lab 的用户启动主程序, 在界面线程上对检验报告窗体执行 test</summary>
-        internal static void WithCheckReport(string[] lab, Action<Ui, Form> test)
+        internal static void WithCheckReport(string[] lab, Action<Ui, Form> test, string instruments = null)
         {
             using (var ini = new IniScope())
             {
-                ini.Set("支持仪器", "Instr", lab[2]);
+                ini.Set("支持仪器", "Instr", instruments ?? lab[2]);
                 ini.Set("tabpage", "检验报告", "1");
                 Ui.Run(() =>
                 {
@@ -249,6 +249,25 @@ namespace LIS.Tests
             }
             Assert.Equal("142", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", first).ToString());
             Assert.Equal("140", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", second).ToString());
+        }
+
+        /// <summary>J14 切换仪器后报告列表为该仪器的报告</summary>
+        [Fact]
+        public void SwitchingInstrument_ReloadsReports()
+        {
+            string[] lab = NewLab();
+            NewReport(lab, "00001", "5.0");
+            string[] other = (string[])lab.Clone();
+            other[2] = Db.Scalar("begin insert into ZL_InstrInfo (ZName, ZGraph, ZDeptID, ZDefSample, ZStatus, ZCheckSort, ZOpenD, ZOpenP) values (@p0, 0, @p1, '', 1, @p2, 0, 0) "
+                + "select ZInstrID from ZL_InstrInfo where ZInstrID=@@IDENTITY end", "仪器B" + lab[0], lab[1], lab[4]).ToString();
+            NewReport(other, "00009", "1.0");
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                Func<string[]> numbers = () => Ui.Get<DataSet>(frm, "dsReport").Tables[0].Rows.Cast<DataRow>().Select(r => r["ZCheckNumber"].ToString()).ToArray();
+                Assert.Equal(new[] { "00001" }, numbers());
+                Ui.Get<ComboBox>(frm, "comboxInstr").SelectedValue = other[2];
+                Assert.Equal(new[] { "00009" }, numbers());
+            }, lab[2] + "|" + other[2]);
         }
     }
 }
