@@ -43,6 +43,17 @@ create table ZL_AppItem (ZAppItemID int IDENTITY(1,1) PRIMARY KEY, ZApplyGroupID
 -- 项目组合目录 (检验报告的添加组合, 样品条码的申请)
 create table ZL_ItemGroup (ZGroupID int IDENTITY(1,1) PRIMARY KEY, ZGroupName varchar(100), ZCheckSort varchar(20), ZSampleID varchar(20))
 create table ZL_ItemGroupDetail (ZID int IDENTITY(1,1) PRIMARY KEY, ZGroupID varchar(20), ZItemID varchar(20))
+-- 酶标仪 (ZALNOREN): 项目判定参数, 板模板及其孔, 测试任务及其孔结果
+create table ZL_ZALNORENItemParameter (ZID int IDENTITY(1,1) PRIMARY KEY, ZItemID varchar(20), ZPosFormula varchar(200), ZWeakPosFormula varchar(200),
+  ZCuttofFormula varchar(200), ZPosLow varchar(20), ZPosHigh varchar(20), ZNegLow varchar(20), ZNegHigh varchar(20))
+create table ZL_ZALNORENTemplate (ZID varchar(50) PRIMARY KEY, ZTemplateName varchar(100), ZStatus bit)
+create table ZL_ZALNORENTemplate_Detail (ZID varchar(50), ZTemplateID varchar(50), ZSampleCode varchar(20), FItemID varchar(20), ZHole varchar(10), ZRow varchar(10), ZColumn varchar(10))
+create table ZL_ZALNORENResult (ZMBYResultID int IDENTITY(1,1) PRIMARY KEY, ZInstrID varchar(20), ZItemID varchar(20), ZBC varchar(20), ZNC varchar(20),
+  ZPC varchar(20), ZCuttof varchar(20), ZDateTime datetime)
+create table ZL_MBYresult_detail (ZID int IDENTITY(1,1) PRIMARY KEY, ZResultID varchar(20), ZHoleID varchar(10), ZRow varchar(10), ZColumn varchar(10),
+  ZResult varchar(20), ZOD varchar(20), ZCuttof varchar(20), ZSampleCode varchar(20), ZType varchar(10))
+create table Lis_Ins_Result (FTaskID varchar(50) PRIMARY KEY, FInstrID varchar(20), FResultID varchar(50), FDate varchar(20), FTransFlag int)
+create table Lis_Ins_Result_Detail (FID varchar(50) PRIMARY KEY, FTaskID varchar(50), FItemCode varchar(50), FValue varchar(100))
 GO
 insert into ZL_SYS_Dept (ZDeptCode1, ZDeptCode2, ZDeptName) values ('01', 'JYK', '检验科')
 insert into ZL_SYS_Person (ZPersonName, ZPersnLogin, ZPassword, ZPersonDept, ZPersonDeptID, ZPopedom) values ('管理员', 'admin', 'admin', '检验科', '1', '管理员')

@@ -91,9 +91,9 @@ namespace TorneBex
             //在模板表中新增一条记录
             DataRow newRow;
             newRow = dsTemplate.Tables[0].NewRow();
-            newRow["FBoardID"] = vItem.FBoardID;
-            newRow["FName"] = vItem.FName;
-            newRow["FStatus"] = vItem.FStatus;
+            newRow["ZID"] = vItem.FBoardID;
+            newRow["ZTemplateName"] = vItem.FName;
+            newRow["ZStatus"] = vItem.FStatus;
             dsTemplate.Tables[0].Rows.Add(newRow);
 
             return strTemplateid;

@@ -10,6 +10,7 @@ namespace TorneBex
 {
     using System;
     using System.Data;
+    using System.Data.SqlClient;
     using System.Windows.Forms;
 
     using ZL_LIS_Main;
@@ -69,6 +70,22 @@ namespace TorneBex
         /// </summary>
         public void SaveTemplateDetail()
         {
+            // 已删除的行留在表中原位 (孔对象按行号找行), 再次保存时重复删除无害
+            foreach (DataRow dr in dsTemplateDetail.Tables[0].Rows)
+            {
+                if (dr.RowState == DataRowState.Added)
+                {
+                    CSQL.exeSql("insert into ZL_ZALNORENTemplate_Detail (ZID,ZTemplateID,ZSampleCode,FItemID,ZHole,ZRow,ZColumn) values (@ZID,@ZTemplateID,@ZSampleCode,@FItemID,@ZHole,@ZRow,@ZColumn)",
+                        new SqlParameter[] { new SqlParameter("@ZID", dr["ZID"].ToString()), new SqlParameter("@ZTemplateID", dr["ZTemplateID"].ToString()), new SqlParameter("@ZSampleCode", dr["ZSampleCode"].ToString()),
+                            new SqlParameter("@FItemID", dr["FItemID"].ToString()), new SqlParameter("@ZHole", dr["ZHole"].ToString()), new SqlParameter("@ZRow", dr["ZRow"].ToString()), new SqlParameter("@ZColumn", dr["ZColumn"].ToString()) });
+                    dr.AcceptChanges();
+                }
+                else if (dr.RowState == DataRowState.Deleted)
+                {
+                    CSQL.exeSql("delete from ZL_ZALNORENTemplate_Detail where ZTemplateID=@ZTemplateID and ZHole=@ZHole",
+                        new SqlParameter[] { new SqlParameter("@ZTemplateID", dr["ZTemplateID", DataRowVersion.Original].ToString()), new SqlParameter("@ZHole", dr["ZHole", DataRowVersion.Original].ToString()) });
+                }
+            }
         }
 
         /// <summary>
@@ -89,6 +106,25 @@ namespace TorneBex
         /// </summary>
         public void SaveTemplate()
         {
+            foreach (DataRow dr in dsTemplate.Tables[0].Rows)
+            {
+                if (dr.RowState == DataRowState.Added)
+                {
+                    CSQL.exeSql("insert into ZL_ZALNORENTemplate (ZID,ZTemplateName,ZStatus) values (@ZID,@ZTemplateName,@ZStatus)",
+                        new SqlParameter[] { new SqlParameter("@ZID", dr["ZID"].ToString()), new SqlParameter("@ZTemplateName", dr["ZTemplateName"].ToString()), new SqlParameter("@ZStatus", dr["ZStatus"]) });
+                    dr.AcceptChanges();
+                }
+                else if (dr.RowState == DataRowState.Modified)
+                {
+                    CSQL.exeSql("update ZL_ZALNORENTemplate set ZTemplateName=@ZTemplateName where ZID=@ZID",
+                        new SqlParameter[] { new SqlParameter("@ZID", dr["ZID"].ToString()), new SqlParameter("@ZTemplateName", dr["ZTemplateName"].ToString()) });
+                    dr.AcceptChanges();
+                }
+                else if (dr.RowState == DataRowState.Deleted)
+                {
+                    CSQL.exeSql("delete from ZL_ZALNORENTemplate where ZID=@ZID", new SqlParameter[] { new SqlParameter("@ZID", dr["ZID", DataRowVersion.Original].ToString()) });
+                }
+            }
         }
 
         /// <summary>
