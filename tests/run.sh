@@ -2,7 +2,7 @@
 # 构建全部工程, 启动测试所需的 SQL Server 替身, 在 Mono 和 Xvfb 下运行测试, 打印 "N passed, N failed"
 set -u
 cd "$(dirname "$0")/.."
-dotnet build LIS.slnx -nologo -v q || exit 1
+dotnet build LIS.slnx -nologo -v q -nodeReuse:false -p:UseSharedCompilation=false || exit 1
 export MONO_IOMAP=all
 # SQL Server 替身: 新的数据目录, 由结构脚本建库, 在 127.0.0.1,1433 上启动
 data=$(mktemp -d)
@@ -17,7 +17,8 @@ pgrep -x cupsd >/dev/null || { cupsd; sleep 1; }
 for p in BarcodePrinter ReceiptPrinter ReportPrinter; do lpadmin -p $p -E -v file:///dev/null; done
 rm -rf bin/printed
 xml=$(mktemp --suffix=.xml)
-(cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe LIS.Tests.dll -noshadow -noappdomain -xml "$xml")
+# 酶标仪替身在伪终端上: libptyserial.so 让 Mono 的 SerialPort 能打开它 (见 README)
+(cd bin && xvfb-run -a -s "-screen 0 1280x1024x24" env LD_PRELOAD="$PWD/stubs/ZymaseReader/libptyserial.so" mono xunit.console.exe LIS.Tests.dll -noshadow -noappdomain -xml "$xml")
 rc=$?
 python3 - "$xml" <<'PY' || rc=1
 import sys, xml.etree.ElementTree as ET

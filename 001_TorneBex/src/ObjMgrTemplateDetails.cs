@@ -60,11 +60,11 @@ namespace TorneBex
                 {
                     DataRow Row = dtCurr.Rows[k];
 
-                    // A row with no ZID gets the board id written into the caller's table, and
-                    // that value then becomes the object's FBoreID.
-                    if (Row.IsNull("ZID"))
+                    // A row with no ZTemplateID gets the board id written into the caller's
+                    // table, and that value then becomes the object's FBoardID.
+                    if (Row.IsNull("ZTemplateID"))
                     {
-                        Row["ZID"] = strFBoardID;
+                        Row["ZTemplateID"] = strFBoardID;
                     }
                     
 

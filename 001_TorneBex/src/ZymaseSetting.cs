@@ -18,5 +18,20 @@ namespace TorneBex
         public static string InstrID;
         public static string InstrControlDll;
         public static string wavelengths;
+
+        /// <summary>
+        /// 读取程序目录下 ZymaseSetting.txt 的一项 (键=值), 没有时为空
+        /// </summary>
+        public static string GetSetting(string strKey)
+        {
+            string strFile = System.Environment.CurrentDirectory + "\\ZymaseSetting.txt";
+            if (!System.IO.File.Exists(strFile)) return "";
+            foreach (string strRow in System.IO.File.ReadAllLines(strFile))
+            {
+                string[] strValue = strRow.Split('=');
+                if (strValue.Length == 2 && strValue[0].Trim() == strKey) return strValue[1].Trim();
+            }
+            return "";
+        }
     }
 }

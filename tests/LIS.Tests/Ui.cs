@@ -14,21 +14,23 @@ namespace LIS.Tests
     /// </summary>
     public class Ui : IDisposable
     {
-        /// <summary>已出现的提示框文本</summary>
-        public readonly List<string> Messages = new List<string>();
+        /// <summary>已出现的提示框文本 (嵌套的 Ui 与最外层的共用, 连同回答和已处理的窗体)</summary>
+        public readonly List<string> Messages = outermost?.Messages ?? new List<string>();
         /// <summary>问题提示框依次给出的回答 (没有时回答 Yes)</summary>
-        public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
+        public readonly Queue<DialogResult> Answers = outermost?.Answers ?? new Queue<DialogResult>();
+        private static Ui outermost;
         private readonly Func<Form, bool>[] handlers;
         // 两个定时器: 处理窗体时 (可能停在模态对话框里) 另一个仍能应答提示框
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly System.Windows.Forms.Timer formTimer = new System.Windows.Forms.Timer { Interval = 50 };
-        private readonly HashSet<Form> handled = new HashSet<Form>();
+        private readonly HashSet<Form> handled = outermost?.handled ?? new HashSet<Form>();
         private readonly HashSet<Form> seen = new HashSet<Form>();
 
         /// <summary>每个 handler 对新打开的窗体调用, 直到某个返回 true (已处理)</summary>
         public Ui(params Func<Form, bool>[] handlers)
         {
             this.handlers = handlers;
+            outermost = outermost ?? this;
             timer.Tick += (s, e) => Tick(true);
             formTimer.Tick += (s, e) => Tick(false);
             timer.Start();
@@ -49,7 +51,8 @@ namespace LIS.Tests
                     var buttons = Get<MessageBoxButtons>(f, "msgbox_buttons");
                     DialogResult answer = buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel
                         ? (Answers.Count > 0 ? Answers.Dequeue() : DialogResult.Yes) : DialogResult.OK;
-                    f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer.ToString()).PerformClick();
+                    // 提示框也可能由后台线程弹出 (如检验报告的 startDecode), 那里的按钮不可用: 在它自己的线程上给出结果
+                    f.BeginInvoke((Action)(() => f.DialogResult = answer));
                 }
                 else if (!messages && f.Visible && !handled.Contains(f) && handlers.Any(h => h(f)))
                     handled.Add(f);
@@ -61,6 +64,7 @@ namespace LIS.Tests
         {
             timer.Dispose();
             formTimer.Dispose();
+            if (outermost == this) outermost = null;
             foreach (Form f in seen)
                 if (!f.IsDisposed && !f.Visible) f.Dispose();
         }

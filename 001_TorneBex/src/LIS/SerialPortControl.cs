@@ -4,9 +4,9 @@
  * Mono's SerialPort raises no DataReceived.
  */
 using System;
-using System.IO;
 using System.IO.Ports;
 using System.Threading;
+using TorneBex;
 
 namespace LIS.IO
 {
@@ -20,22 +20,9 @@ namespace LIS.IO
 
         public SerialPortControl(string strInstrID)
         {
-            port = new SerialPort("", 9600, Parity.None, 8, StopBits.One);
-            string strFile = Environment.CurrentDirectory + "\\ZymaseSetting.txt";
-            if (!File.Exists(strFile)) return;
-            foreach (string strRow in File.ReadAllLines(strFile))
-            {
-                string[] strValue = strRow.Split('=');
-                if (strValue.Length != 2) continue;
-                switch (strValue[0].Trim())
-                {
-                    case "PortName": port.PortName = strValue[1].Trim(); break;
-                    case "BaudRate": port.BaudRate = int.Parse(strValue[1]); break;
-                    case "Parity": port.Parity = (Parity)Enum.Parse(typeof(Parity), strValue[1].Trim()); break;
-                    case "DataBits": port.DataBits = int.Parse(strValue[1]); break;
-                    case "StopBits": port.StopBits = (StopBits)Enum.Parse(typeof(StopBits), strValue[1].Trim()); break;
-                }
-            }
+            port = new SerialPort(ZymaseSetting.GetSetting("PortName"), int.Parse(ZymaseSetting.GetSetting("BaudRate")),
+                (Parity)Enum.Parse(typeof(Parity), ZymaseSetting.GetSetting("Parity")), int.Parse(ZymaseSetting.GetSetting("DataBits")),
+                (StopBits)Enum.Parse(typeof(StopBits), ZymaseSetting.GetSetting("StopBits")));
         }
 
         /// <summary>
