@@ -273,12 +273,12 @@ namespace ZL_CheckReport
 
                 if ((!P) && dv[0]["ZOpenP"].ToString() == "1")
                 {
-                    System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_SerialPortReceive.exe");
+                    System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "/ZL_SerialPortReceive.exe");
                 }
 
                 if ((!D) && dv[0]["ZOpenD"].ToString() == "1")
                 {
-                    System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_DataDecode.exe");
+                    System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "/ZL_DataDecode.exe");
                 }
             }
             catch (Exception exp)
@@ -699,6 +699,8 @@ namespace ZL_CheckReport
         {
             try
             {
+                // Mono: 切换仪器重新绑定前先解除, 否则按新表的列读旧行而报错
+                comboxSampleSort.DataSource = comboxCheck.DataSource = comboxExamine.DataSource = comboxDept.DataSource = null;
                 bsSampleSort.DataSource = dsSampleSort.Tables[0];
                 comboxSampleSort.DataSource = bsSampleSort;
                 comboxSampleSort.DisplayMember = "ZName";
@@ -1491,12 +1493,12 @@ namespace ZL_CheckReport
                     {
                         if (dr["ZOpenP"].ToString() == "1")
                         {
-                            System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_SerialPortReceive.exe");
+                            System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "/ZL_SerialPortReceive.exe");
                         }
 
                         if (dr["ZOpenD"].ToString() == "1")
                         {
-                            System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_DataDecode.exe");
+                            System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "/ZL_DataDecode.exe");
                         }
                     }
                     catch { }

@@ -102,6 +102,23 @@ namespace LIS.Tests
             Assert.Equal("1", Db.Scalar("select ZIsPrint from ZL_Report where ZReportID=@p0", id).ToString());
         }
 
+        /// <summary>J11 没有打印机设置时提示设置; 未审核的报告不打印</summary>
+        [Fact]
+        public void Print_RefusedWithoutPrinterOrExamination()
+        {
+            string[] lab = NewLab();
+            string id = NewReport(lab, "00001", "5.0");
+            WithCheckReport(lab, (ui, frm) =>
+            {
+                Ui.Invoke(frm, "tsbPrint_Click", null, EventArgs.Empty);
+                Assert.Equal("未设置打印机请在打印机设置中设置打印机", ui.Messages.Last());
+                frm.GetType().GetField("strPrintName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(frm, "ReportPrinter|CheckReport.frx");
+                Ui.Invoke(frm, "tsbPrint_Click", null, EventArgs.Empty);
+                Assert.Equal("未审核,无法打印及预览!", ui.Messages.Last());
+            });
+            Assert.Equal("0", Db.Scalar("select ZIsPrint from ZL_Report where ZReportID=@p0", id).ToString());
+        }
+
         /// <summary>J10 空结果不能审核; 填写结果后审核, 报告状态为 141</summary>
         [Fact]
         public void Examine_RefusesBlankResult()
@@ -251,7 +268,7 @@ namespace LIS.Tests
             Assert.Equal("140", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", second).ToString());
         }
 
-        /// <summary>J14 切换仪器后报告列表为该仪器的报告</summary>
+        /// <summary>J14 切换仪器后报告列表为该仪器的报告, 没有异常提示</summary>
         [Fact]
         public void SwitchingInstrument_ReloadsReports()
         {
@@ -267,7 +284,39 @@ namespace LIS.Tests
                 Assert.Equal(new[] { "00001" }, numbers());
                 Ui.Get<ComboBox>(frm, "comboxInstr").SelectedValue = other[2];
                 Assert.Equal(new[] { "00009" }, numbers());
+                Assert.DoesNotContain(ui.Messages, m => m.StartsWith("System."));
             }, lab[2] + "|" + other[2]);
+        }
+
+        /// <summary>J14 仪器接口 (ZOpenD=1): 打开报告时启动仪器目录中的解码程序; 重启仪器接口 再启动一个 (Mono 下按名称找不到运行中的那个)</summary>
+        [Fact]
+        public void InstrumentInterface_StartsDecoderInItsFolder()
+        {
+            string[] lab = NewLab();
+            string dir = DecodeTests.InstrumentFolder(lab), decoder = "\"" + dir + "/ZL_DataDecode.exe\"";
+            Func<int> decoders = () =>
+            {
+                var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pgrep", "-fc " + decoder) { UseShellExecute = false, RedirectStandardOutput = true });
+                string count = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return int.Parse(count.Trim());
+            };
+            Db.Scalar("update ZL_InstrInfo set ZOpenD=1 where ZInstrID=@p0", lab[2]);
+            DecodeTests.Receive(dir, "\x02" + "1|" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "|GLU=5.6\x03");
+            try
+            {
+                WithCheckReport(lab, (ui, frm) =>
+                {
+                    Assert.True(DecodeTests.WaitFor(() => DecodeTests.Count("select count(*) from ZL_Report where ZCheckInsID=@p0", lab[2]) == 1));
+                    Ui.Invoke(frm, "toolStripButton1_Click", null, EventArgs.Empty);
+                    Assert.True(DecodeTests.WaitFor(() => decoders() == 2));
+                });
+            }
+            finally
+            {
+                System.Diagnostics.Process.Start("pkill", "-f " + decoder).WaitForExit();
+                System.Threading.Thread.Sleep(500);
+            }
         }
     }
 }

@@ -9,7 +9,7 @@ namespace LIS.Tests
     /// <summary>解码程序 ZL_DataDecode.exe 从仪器目录启动, 数据经接收程序替身进入本地缓存</summary>
     public class DecodeTests
     {
-        private static void Receive(string dir, string text)
+        internal static void Receive(string dir, string text)
         {
             var p = Process.Start(new ProcessStartInfo("mono", "ZL_SerialPortReceive.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardInput = true });
             p.StandardInput.Write(text);
@@ -18,15 +18,26 @@ namespace LIS.Tests
             Assert.Equal(0, p.ExitCode);
         }
 
-        private static int Count(string sql, params object[] values)
+        internal static int Count(string sql, params object[] values)
         {
             return Convert.ToInt32(Db.Scalar(sql, values));
         }
 
-        private static bool WaitFor(Func<bool> until)
+        internal static bool WaitFor(Func<bool> until)
         {
             for (int i = 0; i < 300 && !until(); i++) Thread.Sleep(100);
             return until();
+        }
+
+        /// <summary>解码程序复制到仪器目录 bin/&lt;仪器名&gt; 并设为该仪器, 返回目录</summary>
+        internal static string InstrumentFolder(string[] lab)
+        {
+            string name = Db.Scalar("select ZName from ZL_InstrInfo where ZInstrID=@p0", lab[2]).ToString();
+            string bin = AppDomain.CurrentDomain.BaseDirectory, dir = bin + name;
+            foreach (string f in Directory.GetFiles(bin + "DataDecode"))
+                File.Copy(f, Path.Combine(Directory.CreateDirectory(dir).FullName, Path.GetFileName(f)), true);
+            File.WriteAllText(dir + "/DecodeSetting.xml", File.ReadAllText(dir + "/DecodeSetting.xml").Replace("<InstrID>1</InstrID>", "<InstrID>" + lab[2] + "</InstrID>"));
+            return dir;
         }
 
         /// <summary>J15 两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常</summary>
@@ -34,11 +45,7 @@ namespace LIS.Tests
         public void ReceivedFrames_BecomeInstrumentResultsAndReports()
         {
             string[] lab = CheckReportTests.NewLab();
-            string name = Db.Scalar("select ZName from ZL_InstrInfo where ZInstrID=@p0", lab[2]).ToString();
-            string bin = AppDomain.CurrentDomain.BaseDirectory, dir = bin + name;
-            foreach (string f in Directory.GetFiles(bin + "DataDecode"))
-                File.Copy(f, Path.Combine(Directory.CreateDirectory(dir).FullName, Path.GetFileName(f)), true);
-            File.WriteAllText(dir + "/DecodeSetting.xml", File.ReadAllText(dir + "/DecodeSetting.xml").Replace("<InstrID>1</InstrID>", "<InstrID>" + lab[2] + "</InstrID>"));
+            string dir = InstrumentFolder(lab);
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
             Receive(dir, "\x02" + "1|" + now + "|GLU=5.6\x03\x02" + "2|" + now + "|GLU=7.1\x03\x02" + "3|" + now + "|GL");
