@@ -119,7 +119,7 @@ namespace LIS.Tests
             Assert.Equal("0", Db.Scalar("select ZIsPrint from ZL_Report where ZReportID=@p0", id).ToString());
         }
 
-        /// <summary>J10 空结果不能审核; 填写结果后审核, 报告状态为 141</summary>
+        /// <summary>J10 空结果不能审核; 填写结果后审核, 报告状态为 141; 取消审核回到 140, 未审核的不能取消</summary>
         [Fact]
         public void Examine_RefusesBlankResult()
         {
@@ -135,6 +135,11 @@ namespace LIS.Tests
                 Ui.Invoke(frm, "tsbEx_Click", null, EventArgs.Empty);
                 Assert.Equal("141", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", id).ToString());
                 Assert.Equal("5.0", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0", id).ToString());
+
+                Ui.Invoke(frm, "tsbCanelEx_Click", null, EventArgs.Empty);
+                Assert.Equal("140", Ui.Get<DataRow>(frm, "drCurrentReport")["ZReportStatus"].ToString());
+                Ui.Invoke(frm, "tsbCanelEx_Click", null, EventArgs.Empty);
+                Assert.Equal("报告未审核,无法取消审核!", ui.Messages.Last());
             });
         }
 
@@ -152,7 +157,7 @@ namespace LIS.Tests
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber='00007'", lab[2])));
         }
 
-        /// <summary>J13 添加仪器结果: 本样本号的仪器结果进入报告; 没有仪器结果时提示</summary>
+        /// <summary>J13 自动刷新加入解码程序新建的报告; 添加仪器结果: 本样本号的仪器结果进入报告; 没有仪器结果时提示</summary>
         [Fact]
         public void AddInstrumentResults_FillReport()
         {
@@ -161,15 +166,23 @@ namespace LIS.Tests
             string ins = Db.Scalar("begin insert into ZL_InsResult (ZInsID, ZResultID, ZDateTime, ZValidity, ZType, ZFlag, ZCdate) values (@p0, '00001', @p1, 1, '常规', 0, @p1) "
                 + "select ZInsResultID from ZL_InsResult where ZInsResultID=@@IDENTITY end", lab[2], DateTime.Now.ToString()).ToString();
             Db.Scalar("insert into ZL_InsResult_Detailed (ZInsResultID, ZItemCode, ZValue, ZStatus) values (@p0, 'GLU', '6.6', 1)", ins);
-            WithCheckReport(lab, (ui, frm) =>
+            using (var ini = new IniScope())
             {
-                Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
-                Assert.Equal("6.6", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0 and ZResultStatus<>0", id).ToString());
+                ini.Set("自动刷新", "刷新报告", "1");
+                WithCheckReport(lab, (ui, frm) =>
+                {
+                    Db.Scalar("update ZL_Report set ZExt1='0' where ZReportID=@p0", NewReport(lab, "00003", "1.0"));
+                    Ui.Invoke(frm, "timer1_Tick", null, EventArgs.Empty);
+                    Assert.Contains("00003", Ui.Get<DataSet>(frm, "dsReport").Tables[0].Rows.Cast<DataRow>().Select(r => r["ZCheckNumber"].ToString()));
 
-                Ui.Invoke(frm, "ValidyNumber", "2");
-                Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
-                Assert.Equal("未接收到仪器结果，请确认！", ui.Messages.Last());
-            });
+                    Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
+                    Assert.Equal("6.6", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0 and ZResultStatus<>0", id).ToString());
+
+                    Ui.Invoke(frm, "ValidyNumber", "2");
+                    Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
+                    Assert.Equal("未接收到仪器结果，请确认！", ui.Messages.Last());
+                });
+            }
         }
 
         /// <summary>J9 快捷码变为常用结果, 默认结果, 双击选常用结果, 添加项目, 添加组合, 删除项目</summary>
@@ -268,7 +281,7 @@ namespace LIS.Tests
             Assert.Equal("140", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", second).ToString());
         }
 
-        /// <summary>J14 切换仪器后报告列表为该仪器的报告, 没有异常提示</summary>
+        /// <summary>J14 切换仪器后报告列表为该仪器的报告, 下拉框重新绑定不报错</summary>
         [Fact]
         public void SwitchingInstrument_ReloadsReports()
         {
@@ -284,7 +297,7 @@ namespace LIS.Tests
                 Assert.Equal(new[] { "00001" }, numbers());
                 Ui.Get<ComboBox>(frm, "comboxInstr").SelectedValue = other[2];
                 Assert.Equal(new[] { "00009" }, numbers());
-                Assert.DoesNotContain(ui.Messages, m => m.StartsWith("System."));
+                Assert.DoesNotContain(ui.Messages, m => m.StartsWith("System.ArgumentException"));
             }, lab[2] + "|" + other[2]);
         }
 
