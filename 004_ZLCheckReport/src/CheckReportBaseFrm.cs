@@ -336,7 +336,7 @@ namespace ZL_CheckReport
                     drCurrentReport["ZAgeUnit"] = dsResult.Tables[0].Rows[0]["ZAgeUnit"];
                     drCurrentReport["ZSex"] = dsResult.Tables[0].Rows[0]["ZSex"];
                     drCurrentReport["ZDeptID"] = dsResult.Tables[0].Rows[0]["ZInDept"];
-                    drCurrentReport["ZBedNo"] = dsResult.Tables[0].Rows[0]["ZSex"];
+                    drCurrentReport["ZBedNo"] = dsResult.Tables[0].Rows[0]["ZBedNo"];
                     drCurrentReport["ZPatientSort"] = dsResult.Tables[0].Rows[0]["ZPatientSort"];
                     //如果没有填年龄而有生日，那么计算年龄并填写
                     if (dsResult.Tables[0].Rows[0]["ZAge"].ToString() == "" && dsResult.Tables[0].Rows[0]["ZBirthday"].ToString() != "")
@@ -426,7 +426,7 @@ namespace ZL_CheckReport
                     drCurrentReport["ZAgeUnit"] = dsResult.Tables[0].Rows[0]["ZAgeUnit"];
                     drCurrentReport["ZSex"] = dsResult.Tables[0].Rows[0]["ZSex"];
                     drCurrentReport["ZDeptID"] = dsResult.Tables[0].Rows[0]["ZInDept"];
-                    drCurrentReport["ZBedNo"] = dsResult.Tables[0].Rows[0]["ZSex"];
+                    drCurrentReport["ZBedNo"] = dsResult.Tables[0].Rows[0]["ZBedNo"];
                     drCurrentReport["ZPatientSort"] = dsResult.Tables[0].Rows[0]["ZPatientSort"];
                     //如果没有填年龄而有生日，那么计算年龄并填写
                     if (dsResult.Tables[0].Rows[0]["ZAge"].ToString() == "" && dsResult.Tables[0].Rows[0]["ZBirthday"].ToString() != "")

@@ -143,16 +143,24 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J8 输入样本号 (补足 5 位) 新建报告</summary>
+        /// <summary>J8 输入样本号 (补足 5 位) 新建报告; 按病人ID查到病人, 由生日算年龄</summary>
         [Fact]
         public void TypedSampleNumber_CreatesPaddedReport()
         {
             string[] lab = NewLab();
             NewReport(lab, "00001", "5.0");
+            string patient = "P" + lab[0];
+            Db.Scalar("insert into ZL_Patient (ZPatientID, ZName, ZSex, ZBirthday, ZInterfaceID, ZBedNo) values (@p0, '李四', '女', @p1, @p0, '床12')", patient, DateTime.Today.AddYears(-12).AddDays(-1).ToString("yyyy-MM-dd"));
             WithCheckReport(lab, (ui, frm) =>
             {
                 Ui.Invoke(frm, "ValidyNumber", "7");
-                Assert.Equal("00007", Ui.Get<DataRow>(frm, "drCurrentReport")["ZCheckNumber"].ToString());
+                DataRow report = Ui.Get<DataRow>(frm, "drCurrentReport");
+                Assert.Equal("00007", report["ZCheckNumber"].ToString());
+
+                TextBox id = Ui.Get<TextBox>(frm, "txtPatientID");
+                id.Text = patient;
+                Ui.Invoke(frm, "txtPatientID_KeyDown", id, new KeyEventArgs(Keys.Return));
+                Assert.Equal(new[] { "李四", "女", "12", "床12" }, new[] { "ZPatientName", "ZSex", "ZAge", "ZBedNo" }.Select(c => report[c].ToString()));
             });
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber='00007'", lab[2])));
         }
