@@ -120,8 +120,9 @@ namespace TorneBex
             {
                 dgvPlate.Rows[int.Parse(detail.FRowsCode) - 1].Cells[int.Parse(detail.FColumnCode) - 1].Value = detail.FSampleCode;
                 //样本号接着模板内各类型的号累加
-                cRule.SetCurrSampleSort(SampleSort(detail.FSampleCode));
-                cRule.SetCurrSampleNo(detail.FSampleCode.Substring(SampleSort(detail.FSampleCode).Length));
+                string strSort = SampleSort(detail.FSampleCode);
+                cRule.SetCurrSampleSort(strSort);
+                cRule.SetCurrSampleNo(detail.FSampleCode.Substring(strSort.Length));
             }
             cRule.SetCurrSampleSort(cboSampleSort.Text);
             txtTemplateName.Text = template.FName;
