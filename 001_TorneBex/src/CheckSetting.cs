@@ -116,13 +116,18 @@ namespace TorneBex
             classTemplate template = cboTemplate.SelectedItem as classTemplate;
             if (template == null) return;
             btnClear_Click(sender, e);
+            Dictionary<string, int> dicHighest = new Dictionary<string, int>();
             foreach (classTemplateDetail detail in cRule.GetChildDetail(template.FBoardID))
             {
                 dgvPlate.Rows[int.Parse(detail.FRowsCode) - 1].Cells[int.Parse(detail.FColumnCode) - 1].Value = detail.FSampleCode;
-                //样本号接着模板内各类型的号累加
+                //样本号接着模板内各类型最大的号累加
                 string strSort = SampleSort(detail.FSampleCode);
+                int intNo;
+                int.TryParse(detail.FSampleCode.Substring(strSort.Length), out intNo);
+                if (dicHighest.ContainsKey(strSort) && dicHighest[strSort] >= intNo) continue;
+                dicHighest[strSort] = intNo;
                 cRule.SetCurrSampleSort(strSort);
-                cRule.SetCurrSampleNo(detail.FSampleCode.Substring(strSort.Length));
+                cRule.SetCurrSampleNo(intNo.ToString());
             }
             cRule.SetCurrSampleSort(cboSampleSort.Text);
             txtTemplateName.Text = template.FName;

@@ -85,8 +85,8 @@ namespace TorneBex
 
             vItem.FName = Name;
             vItem.FStatus = true;
-            // The count before adding equals the index the new row gets when it is appended below.
-            vItem.WhichRow = _lstTemplate.Count;
+            // The table's row count before adding (deleted rows stay in it until saved) is the index the new row gets.
+            vItem.WhichRow = dsTemplate.Tables[0].Rows.Count;
             _lstTemplate.Add(vItem);
             //在模板表中新增一条记录
             DataRow newRow;

@@ -146,8 +146,8 @@ namespace TorneBex
                     objLIS_Ins_Result_DetailClass.FTime = dttestdate;
                     objLIS_Ins_Result_DetailClass.FItem = strItemID;
                     objLIS_Ins_Result_DetailClass.FValue = strResult;
-                    objLIS_Ins_Result_DetailClass.FOD = strCuttof;
-                    objLIS_Ins_Result_DetailClass.FCutoff = strOD;
+                    objLIS_Ins_Result_DetailClass.FOD = strOD;
+                    objLIS_Ins_Result_DetailClass.FCutoff = strCuttof;
                     objLIS_Ins_Result_DetailClass.FStatus = 0;
                     objLIS_Ins_Result_DetailClass.Add();
                     ires = ires + objLIS_Ins_Result_DetailClass.SaveToDB();

@@ -99,15 +99,14 @@ namespace TorneBex
                         findResult = CalWeakResult(dbODValue, strWeakPositiveCompareMode, dbFormulaValue);
                     }
                     // The positive test runs only when the well is already weak or no weak formula
-                    // exists. If it misses, CalPosReulst returns the negative label, and that
-                    // replaces the weak result.
+                    // exists, and only upgrades it: a miss leaves the weak (or negative) result.
                     if (findResult == ZymaseSetting.WeakResult || strWeakPositiveFormula =="")//只有弱阳性时再判断是否阳性
                     {
                         if (strPositiveFormula != "")
                         {
                             //计算出阳性结果
                             dbFormulaValue = GetFormulaValue(strNC, strPC, strPositiveFormula);
-                            findResult = CalPosReulst(dbODValue, strPositiveCompareMode, dbFormulaValue);
+                            if (CalPosReulst(dbODValue, strPositiveCompareMode, dbFormulaValue) == ZymaseSetting.PosResult) findResult = ZymaseSetting.PosResult;
                         }
                     }
                 }

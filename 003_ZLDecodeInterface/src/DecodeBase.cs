@@ -251,7 +251,7 @@ namespace ZL_DecodeInterface
                         {
                             DecodeException(ex, strBufferComData);
                         }
-                        sbBufferComData.Remove(0, indexnext);//最外层解码截取出使用的报文 
+                        sbBufferComData.Remove(0, startIndex + indexnext);//最外层解码截取出使用的报文 (连同开始符之前的部分) 
                         if (sbBufferComData.Length > 0)//剩余的入队列缓存
                         {
                             DataDecodeComm(objstx, objetx, etxExLen, "", bolSexRepteatable, iStdLen);

@@ -255,14 +255,17 @@ namespace ZL_CheckReport
                 System.Diagnostics.Process[] ps = System.Diagnostics.Process.GetProcesses();
                 foreach (System.Diagnostics.Process pOpen in ps)
                 {
-                    if (pOpen.ProcessName == "ZL_SerialPortReceive")
+                    string strProcessName;
+                    try { strProcessName = pOpen.ProcessName; }
+                    catch { continue; } //进程已退出而读不出名称 (Mono 在此时才读), 不是本程序的
+                    if (strProcessName == "ZL_SerialPortReceive")
                     {
                         if (pOpen.MainModule.FileName == AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_SerialPortReceive.exe")
                         {
                             P = true;
                         }
                     }
-                    else if (pOpen.ProcessName == "ZL_DataDecode")
+                    else if (strProcessName == "ZL_DataDecode")
                     {
                         if (pOpen.MainModule.FileName == AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_DataDecode.exe")
                         {
@@ -295,6 +298,8 @@ namespace ZL_CheckReport
                 try
                 {
                     TextBox txtPinfo = (TextBox)sender;
+                    //Mono 结束编辑时不读入控件的值: 先写入输入的号, 查到的病人信息随后刷新显示
+                    if (txtPinfo.DataBindings.Count > 0) txtPinfo.DataBindings[0].WriteValue();
                     if (txtPinfo.Name == "txtPatientID")
                     {
                         if (txtPinfo.Text.Trim() != "")
@@ -309,6 +314,7 @@ namespace ZL_CheckReport
                             GetPinfoByInNum(txtPinfo.Text.Trim());
                         }
                     }
+                    bsReport.CurrencyManager.Refresh();
                 }
                 catch
                 { }
@@ -733,81 +739,63 @@ namespace ZL_CheckReport
         {
             try
             {
-                txtSampleSerialNumber.DataBindings.Clear();
-                txtSampleSerialNumber.DataBindings.Add("Text", bsReport.Current, "ZCheckNumber");
+                // 控件绑定到 bsReport 本身, 随当前报告变化, 只绑定一次 (Mono 下清除的绑定仍把控件的值写入原来的行)
+                bool blnBind = txtSampleSerialNumber.DataBindings.Count == 0;
+                if (!blnBind) bsReport.CurrencyManager.Refresh(); //显示刚重新读取的报告
+                if (blnBind) txtSampleSerialNumber.DataBindings.Add("Text", bsReport, "ZCheckNumber");
 
-                txtPatientID.DataBindings.Clear();
-                txtPatientID.DataBindings.Add("Text", bsReport.Current, "ZPatientID");
+                if (blnBind) txtPatientID.DataBindings.Add("Text", bsReport, "ZPatientID");
                 txtPatientID.Enabled = IsUse;
 
-                txtInNum.DataBindings.Clear();
-                txtInNum.DataBindings.Add("Text", bsReport.Current, "ZPatientInNum");
+                if (blnBind) txtInNum.DataBindings.Add("Text", bsReport, "ZPatientInNum");
                 txtInNum.Enabled = IsUse;
 
-                txtPatientName.DataBindings.Clear();
-                txtPatientName.DataBindings.Add("Text", bsReport.Current, "ZPatientName");
+                if (blnBind) txtPatientName.DataBindings.Add("Text", bsReport, "ZPatientName");
                 txtPatientName.Enabled = IsUse;
 
-                comboxSex.DataBindings.Clear();
-                comboxSex.DataBindings.Add("Text", bsReport.Current, "ZSex");
+                if (blnBind) comboxSex.DataBindings.Add("Text", bsReport, "ZSex");
                 comboxSex.Enabled = IsUse;
 
-                txtAge.DataBindings.Clear();
-                txtAge.DataBindings.Add("Text", bsReport.Current, "ZAge");
+                if (blnBind) txtAge.DataBindings.Add("Text", bsReport, "ZAge");
                 txtAge.Enabled = IsUse;
 
-                comboxAgeUnit.DataBindings.Clear();
-                comboxAgeUnit.DataBindings.Add("Text", bsReport.Current, "ZAgeUnit");
+                if (blnBind) comboxAgeUnit.DataBindings.Add("Text", bsReport, "ZAgeUnit");
                 comboxAgeUnit.Enabled = IsUse;
 
-                comboxPatientSort.DataBindings.Clear();
-                comboxPatientSort.DataBindings.Add("Text", bsReport.Current, "ZPatientSort");
+                if (blnBind) comboxPatientSort.DataBindings.Add("Text", bsReport, "ZPatientSort");
                 comboxPatientSort.Enabled = IsUse;
 
-                comboxBloodType.DataBindings.Clear();
-                comboxBloodType.DataBindings.Add("Text", bsReport.Current, "ZBooldType");
+                if (blnBind) comboxBloodType.DataBindings.Add("Text", bsReport, "ZBooldType");
                 comboxBloodType.Enabled = IsUse;
                 comboxBloodType.Enabled = false;
 
-                comboxDept.DataBindings.Clear();
-                comboxDept.DataBindings.Add("SelectedValue", bsReport.Current, "ZDeptID");
+                if (blnBind) comboxDept.DataBindings.Add("SelectedValue", bsReport, "ZDeptID");
                 comboxDept.Enabled = IsUse;
 
-                txtBedNum.DataBindings.Clear();
-                txtBedNum.DataBindings.Add("Text", bsReport.Current, "ZBedNo");
+                if (blnBind) txtBedNum.DataBindings.Add("Text", bsReport, "ZBedNo");
                 txtBedNum.Enabled = IsUse;
 
-                comboxSampleSort.DataBindings.Clear();
-                comboxSampleSort.DataBindings.Add("SelectedValue", bsReport.Current, "ZSampleSort");
+                if (blnBind) comboxSampleSort.DataBindings.Add("SelectedValue", bsReport, "ZSampleSort");
                 comboxSampleSort.Enabled = IsUse;
 
-                txtDoctor.DataBindings.Clear();
-                txtDoctor.DataBindings.Add("Text", bsReport.Current, "ZDoctorID");
+                if (blnBind) txtDoctor.DataBindings.Add("Text", bsReport, "ZDoctorID");
                 txtDoctor.Enabled = IsUse;
 
-                txtDiagnoses.DataBindings.Clear();
-                txtDiagnoses.DataBindings.Add("Text", bsReport.Current, "ZDiagnose");
+                if (blnBind) txtDiagnoses.DataBindings.Add("Text", bsReport, "ZDiagnose");
                 txtDiagnoses.Enabled = IsUse;
 
-                comboxCheck.DataBindings.Clear();
-                comboxCheck.DataBindings.Add("SelectedValue", bsReport.Current, "ZCheckDoctor");
-                TimeCheck.DataBindings.Clear();
-                TimeCheck.DataBindings.Add("Value", bsReport.Current, "ZCheckTime");
+                if (blnBind) comboxCheck.DataBindings.Add("SelectedValue", bsReport, "ZCheckDoctor");
+                if (blnBind) TimeCheck.DataBindings.Add("Value", bsReport, "ZCheckTime");
 
-                comboxExamine.DataBindings.Clear();
-                comboxExamine.DataBindings.Add("SelectedValue", bsReport.Current, "ZExamineDoctor");
-                TimeExamine.DataBindings.Clear();
-                TimeExamine.DataBindings.Add("Value", bsReport.Current, "ZExamineTime");
+                if (blnBind) comboxExamine.DataBindings.Add("SelectedValue", bsReport, "ZExamineDoctor");
+                if (blnBind) TimeExamine.DataBindings.Add("Value", bsReport, "ZExamineTime");
 
-                TimeReceive.DataBindings.Clear();
-                TimeReceive.DataBindings.Add("Value", bsReport.Current, "ZSampelAcceptTime");
+                if (blnBind) TimeReceive.DataBindings.Add("Value", bsReport, "ZSampelAcceptTime");
                 TimeReceive.Enabled = IsUse;
 
-                txtPrintTime.DataBindings.Clear();
-                txtPrintTime.DataBindings.Add("Text", bsReport.Current, "ZPrintTime");
+                if (blnBind) txtPrintTime.DataBindings.Add("Text", bsReport, "ZPrintTime");
 
-                txtReportRemark.DataBindings.Clear();
-                txtReportRemark.DataBindings.Add("Text", bsReport.Current, "ZReportRemark");
+                if (blnBind) txtReportRemark.DataBindings.Add("Text", bsReport, "ZReportRemark");
                 txtReportRemark.Enabled = IsUse;
 
                 Column6.ReadOnly = !IsUse;
@@ -976,6 +964,7 @@ namespace ZL_CheckReport
 
         private void comboxSex_TextChanged(object sender, EventArgs e)
         {
+            if (bsReport.Current == null || ((DataRowView)bsReport.Current).Row != drCurrentReport) return; //绑定换到另一张报告时带来的变化
             drCurrentReport["ZSex"] = this.comboxSex.Text;
             bsReport.EndEdit();
             ComputeReference();
@@ -984,8 +973,10 @@ namespace ZL_CheckReport
 
         private void txtAge_TextChanged(object sender, EventArgs e)
         {
-            drCurrentReport["ZAge"] = this.txtAge.Text;
-            drCurrentReport["ZAgeUnit"] = this.comboxAgeUnit.Text;
+            if (bsReport.Current == null || ((DataRowView)bsReport.Current).Row != drCurrentReport) return; //绑定换到另一张报告时带来的变化
+            //年龄与年龄单位各写各的值 (显示报告时各自的绑定先后填入)
+            if (sender == txtAge) drCurrentReport["ZAge"] = this.txtAge.Text;
+            else drCurrentReport["ZAgeUnit"] = this.comboxAgeUnit.Text;
             bsReport.EndEdit();
             ComputeReference();
             this.dgvResult.Refresh();
@@ -1361,6 +1352,7 @@ namespace ZL_CheckReport
                         {
                             drvCurrentReport.Delete();
                             OpRD.SaveReportInfo(drCurrentReport);
+                            drCurrentReport = null; //已删除的报告不再是当前报告
                             if (bsReport.Count > 0)
                             {
                                 bsReport.MoveNext();
@@ -1473,14 +1465,17 @@ namespace ZL_CheckReport
                     System.Diagnostics.Process[] ps = System.Diagnostics.Process.GetProcesses();
                     foreach (System.Diagnostics.Process pOpen in ps)
                     {
-                        if (pOpen.ProcessName == "ZL_SerialPortReceive")
+                        string strProcessName;
+                        try { strProcessName = pOpen.ProcessName; }
+                        catch { continue; } //进程已退出而读不出名称 (Mono 在此时才读), 不是本程序的
+                        if (strProcessName == "ZL_SerialPortReceive")
                         {
                             if (pOpen.MainModule.FileName == AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_SerialPortReceive.exe")
                             {
                                 pOpen.Kill();
                             }
                         }
-                        else if (pOpen.ProcessName == "ZL_DataDecode")
+                        else if (strProcessName == "ZL_DataDecode")
                         {
                             if (pOpen.MainModule.FileName == AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_DataDecode.exe")
                             {

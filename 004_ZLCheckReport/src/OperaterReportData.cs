@@ -768,6 +768,10 @@ namespace ZL_CheckReport
                         string ValueB = "";
                         foreach (DataRow drResult in dsCurrentResult.Tables[0].Rows)
                         {
+                            if (drResult.RowState == DataRowState.Deleted)
+                            {
+                                continue;
+                            }
                             if (drResult["ZitemID"].ToString() == strItemA)
                             {
                                 ValueA = drResult["ZResult"].ToString();

@@ -33,9 +33,9 @@ namespace ZL_SampleCode
             strHosName = objs[3].ToString();
             this.Text = "检验申请";
             this.ClientSize = new Size(430, 400);
-            Button btnFind = new Button { Name = "btnFind", Text = "查找", Location = new Point(240, 10) };
-            Button btnSave = new Button { Name = "btnSave", Text = "保存并打印", Location = new Point(12, 355), Width = 100 };
-            Button btnRePrint = new Button { Name = "btnRePrint", Text = "补打条码", Location = new Point(130, 355), Width = 100 };
+            Button btnFind = new Button { Name = "btnFind", Text = "查找", Location = new Point(240, 10), AutoSize = true };
+            Button btnSave = new Button { Name = "btnSave", Text = "保存并打印", Location = new Point(12, 355), Width = 100, AutoSize = true };
+            Button btnRePrint = new Button { Name = "btnRePrint", Text = "补打条码", Location = new Point(130, 355), Width = 100, AutoSize = true };
             this.Controls.Add(new Label { Text = "病人ID：", Location = new Point(12, 15), AutoSize = true });
             this.Controls.AddRange(new Control[] { txtPatientID, btnFind, lblPatient, clbGroup, btnSave, btnRePrint });
             btnFind.Click += new EventHandler(btnFind_Click);

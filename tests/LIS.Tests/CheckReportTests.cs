@@ -20,7 +20,7 @@ namespace LIS.Tests
                 + "select ZInstrID from ZL_InstrInfo where ZInstrID=@@IDENTITY end", "仪器" + user[0], user[1], sort).ToString();
             string item = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity, ZDataType, ZItemDigits, ZConRate, ZInterface) values ('GLU', 'GLU', 1, @p0, 1, '130', '-1', '1', 'GLU') "
                 + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", instr).ToString();
-            Db.Scalar("insert into ZL_ItemReference (ZItemID, ZSex, ZUAge, ZLAge, ZReference, ZUReference, ZLReference) values (@p0, '', 200, 0, '3.9-6.1', '6.1', '3.9')", item);
+            Db.Scalar("insert into ZL_ItemReference (ZItemID, ZSex, ZUAge, ZLAge, ZReference, ZUReference, ZLReference) values (@p0, '', 54750, 0, '3.9-6.1', '6.1', '3.9')", item);
             return new[] { user[0], user[1], instr, item, sort };
         }
 
@@ -56,21 +56,27 @@ namespace LIS.Tests
             }
         }
 
-        /// <summary>J3 启动时打开科室第一台仪器的检验报告; J7 当天报告, 结果的参考值与 H/L</summary>
+        /// <summary>J3 启动时打开科室第一台仪器的检验报告; J7 当天报告, 结果的参考值与 H/L; 报告保留自己的年龄单位, 按年龄段 (天) 取参考值</summary>
         [Fact]
         public void OpensAtStart_ListsDaysReports_FlagsResults()
         {
             string[] lab = NewLab();
-            NewReport(lab, "00001", "7.5");
+            string id = NewReport(lab, "00001", "7.5");
+            string alp = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity) values ('ALP', 'ALP', 2, @p0, 1) "
+                + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2]).ToString();
+            Db.Scalar("insert into ZL_ItemReference (ZItemID, ZSex, ZUAge, ZLAge, ZReference, ZUReference, ZLReference) values (@p0, '', 5475, 0, '42-390', '390', '42')", alp);
+            Db.Scalar("insert into ZL_ItemReference (ZItemID, ZSex, ZUAge, ZLAge, ZReference, ZUReference, ZLReference) values (@p0, '', 54750, 5476, '40-150', '150', '40')", alp);
+            Db.Scalar("insert into ZL_Report_Result (ZReportID, ZitemID, ZItemName, ZItemCode, ZItemNumber, ZResult, ZResultStatus) values (@p0, @p1, 'ALP', 'ALP', 2, '160', 1)", id, alp);
             WithCheckReport(lab, (ui, frm) =>
             {
                 DataTable reports = Ui.Get<DataSet>(frm, "dsReport").Tables[0];
                 Assert.Equal(new[] { "00001" }, reports.Rows.Cast<DataRow>().Select(r => r["ZCheckNumber"].ToString()));
-                DataRow result = Ui.Get<DataSet>(frm, "dsCurrentResult").Tables[0].Rows[0];
-                Assert.Equal("GLU", result["ZItemName"]);
-                Assert.Equal("3.9-6.1", result["ZReference"]);
-                Assert.Equal("H", result["ZOverRef"]);
+                DataRow[] results = Ui.Get<DataSet>(frm, "dsCurrentResult").Tables[0].Select("", "ZItemNumber");
+                Assert.Equal(new[] { "GLU", "3.9-6.1", "H" }, new[] { "ZItemName", "ZReference", "ZOverRef" }.Select(c => results[0][c].ToString()));
+                Assert.Equal("岁", Ui.Get<ComboBox>(frm, "comboxAgeUnit").Text);
+                Assert.Equal(new[] { "ALP", "40-150", "H" }, new[] { "ZItemName", "ZReference", "ZOverRef" }.Select(c => results[1][c].ToString()));
             });
+            Assert.Equal("岁", Db.Scalar("select ZAgeUnit from ZL_Report where ZReportID=@p0", id));
         }
 
         /// <summary>J11 已审核报告: 打印机设置窗口写入后打印到替身并标记已打印</summary>
@@ -143,26 +149,39 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J8 输入样本号 (补足 5 位) 新建报告; 按病人ID查到病人, 由生日算年龄</summary>
+        /// <summary>J8 看过其他报告后输入样本号: 新号 (补足 5 位) 新建一张报告, 已有的号转到该报告, 各报告保留自己的号; 按病人ID查到病人, 由生日算年龄, 立即显示</summary>
         [Fact]
         public void TypedSampleNumber_CreatesPaddedReport()
         {
             string[] lab = NewLab();
-            NewReport(lab, "00001", "5.0");
+            foreach (string n in new[] { "00001", "00002", "00003" }) NewReport(lab, n, "5.0");
             string patient = "P" + lab[0];
             Db.Scalar("insert into ZL_Patient (ZPatientID, ZName, ZSex, ZBirthday, ZInterfaceID, ZBedNo) values (@p0, '李四', '女', @p1, @p0, '床12')", patient, DateTime.Today.AddYears(-12).AddDays(-1).ToString("yyyy-MM-dd"));
             WithCheckReport(lab, (ui, frm) =>
             {
-                Ui.Invoke(frm, "ValidyNumber", "7");
+                ((Form)frm.TopLevelControl).Show(); //控件有句柄, 离开时绑定才写回
+                TextBox number = Ui.Get<TextBox>(frm, "txtSampleSerialNumber"), id = Ui.Get<TextBox>(frm, "txtPatientID");
+                Action<string> type = text => { number.Focus(); number.Text = text; id.Focus(); Application.DoEvents(); };
+                Ui.Get<DataGridView>(frm, "dgvReport").CurrentCell = Ui.Get<DataGridView>(frm, "dgvReport").Rows[1].Cells[0];
+                Ui.Invoke(frm, "dataGridView1_CellClick", null, null);
+                type("3");
+                type("7");
                 DataRow report = Ui.Get<DataRow>(frm, "drCurrentReport");
                 Assert.Equal("00007", report["ZCheckNumber"].ToString());
+                type("2");
+                Assert.Equal("00002", Ui.Get<DataRow>(frm, "drCurrentReport")["ZCheckNumber"].ToString());
+                Assert.Equal(new[] { "00001", "00002", "00003", "00007" }, Ui.Get<DataSet>(frm, "dsReport").Tables[0].Rows.Cast<DataRow>().Select(r => r["ZCheckNumber"].ToString()).OrderBy(n => n));
 
-                TextBox id = Ui.Get<TextBox>(frm, "txtPatientID");
+                type("7");
                 id.Text = patient;
                 Ui.Invoke(frm, "txtPatientID_KeyDown", id, new KeyEventArgs(Keys.Return));
-                Assert.Equal(new[] { "李四", "女", "12", "床12" }, new[] { "ZPatientName", "ZSex", "ZAge", "ZBedNo" }.Select(c => report[c].ToString()));
+                Assert.Equal("李四", Ui.Get<TextBox>(frm, "txtPatientName").Text);
+                Ui.Get<TextBox>(frm, "txtInNum").Focus();
+                Application.DoEvents();
+                Assert.Equal(new[] { patient, "李四", "女", "12", "床12" }, new[] { "ZPatientID", "ZPatientName", "ZSex", "ZAge", "ZBedNo" }.Select(c => report[c].ToString()));
             });
-            Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber='00007'", lab[2])));
+            foreach (string n in new[] { "00001", "00002", "00003", "00007" })
+                Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber=@p1", lab[2], n)));
         }
 
         /// <summary>J13 自动刷新加入解码程序新建的报告; 添加仪器结果: 本样本号的仪器结果进入报告; 没有仪器结果时提示</summary>
@@ -193,7 +212,7 @@ namespace LIS.Tests
             }
         }
 
-        /// <summary>J9 快捷码变为常用结果, 默认结果, 双击选常用结果, 添加项目, 添加组合, 删除项目</summary>
+        /// <summary>J9 快捷码变为常用结果, 默认结果, 双击选常用结果, 添加项目, 添加组合, 删除项目; 删除项目后计算项目照常算出</summary>
         [Fact]
         public void ResultEditing_CommonResults_AddAndDeleteItems()
         {
@@ -207,6 +226,9 @@ namespace LIS.Tests
                 + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2]).ToString();
             string group = Db.Scalar("begin insert into ZL_ItemGroup (ZGroupName, ZCheckSort) values ('肝功', @p0) select ZGroupID from ZL_ItemGroup where ZGroupID=@@IDENTITY end", lab[4]).ToString();
             Db.Scalar("insert into ZL_ItemGroupDetail (ZGroupID, ZItemID) values (@p0, @p1)", group, ast);
+            string ratio = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity) values ('AST/ALT', 'AAR', 4, @p0, 1) "
+                + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2]).ToString();
+            Db.Scalar("insert into ZL_CalItem (ZItemInstr, ZItem, ZItemA, ZItemB, ZFormula) values (@p0, @p1, @p2, @p3, 'A/B')", lab[2], ratio, ast, alt);
             WithCheckReport(lab, (ui, frm) =>
             {
                 var grid = Ui.Get<DataGridView>(frm, "dgvResult");
@@ -239,13 +261,18 @@ namespace LIS.Tests
                 Assert.Equal(ast, row("AST")["ZitemID"].ToString());
 
                 grid.ClearSelection();
-                grid.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem)["ZItemName"].ToString() == "ALT").Cells["Column6"].Selected = true;
+                grid.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem)["ZItemName"].ToString() == "GLU").Cells["Column6"].Selected = true;
                 Ui.Invoke(frm, "删除项目ToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.Throws<InvalidOperationException>(() => row("ALT"));
+                Assert.Throws<InvalidOperationException>(() => row("GLU"));
+
+                row("AST")["ZResult"] = "60";
+                row("ALT")["ZResult"] = "30";
+                Ui.Invoke(frm, "dgvResult_CellValueChanged", null, new DataGridViewCellEventArgs(3, 0));
+                Assert.Equal("2.00", row("AST/ALT")["ZResult"]);
             });
         }
 
-        /// <summary>J12 历史结果, HIS 申请项目 (ini 启用时), 重新获取项目信息, 删除报告 (状态 142)</summary>
+        /// <summary>J12 历史结果, HIS 申请项目 (ini 启用时), 重新获取项目信息, 删除报告 (状态 142) 后无错误地显示下一张</summary>
         [Fact]
         public void History_HisItems_Reload_DeleteReport()
         {
@@ -253,6 +280,7 @@ namespace LIS.Tests
             string first = NewReport(lab, "00001", "5.0"), second = NewReport(lab, "00002", "6.0");
             string pid = "H" + lab[0];
             Db.Scalar("update ZL_Report set ZPatientID=@p0 where ZReportID in (@p1, @p2)", pid, first, second);
+            Db.Scalar("update ZL_Report set ZSex='女', ZAge='40' where ZReportID=@p0", second);
             string app = Db.Scalar("begin insert into ZL_AppGroup (ZGroupID, ZAppGroupName, ZAppPatientID) values ('1', '血糖', @p0) select ZAppGroupID from ZL_AppGroup where ZAppGroupID=@@IDENTITY end", pid).ToString();
             Db.Scalar("insert into ZL_AppItem (ZApplyGroupID, ZItemID, ZItemName) values (@p0, @p1, 'GLU')", app, lab[3]);
             int history = -1;
@@ -281,8 +309,11 @@ namespace LIS.Tests
                     Ui.Invoke(frm, "tsbSetIteminfo_Click", null, EventArgs.Empty);
                     Assert.StartsWith("重新获取修改过的项目信息", ui.Messages.Last());
 
+                    int shown = ui.Messages.Count;
                     Ui.Invoke(frm, "tsbDelete_Click", null, EventArgs.Empty);
-                    Assert.Contains("确认删除  编号为 00001 的报告单吗", ui.Messages);
+                    Assert.Equal(new[] { "确认删除  编号为 00001 的报告单吗" }, ui.Messages.Skip(shown));
+                    Assert.Equal("00002", Ui.Get<DataRow>(frm, "drCurrentReport")["ZCheckNumber"].ToString());
+                    Assert.Equal(new[] { "00002", "40" }, new[] { "txtSampleSerialNumber", "txtAge" }.Select(t => Ui.Get<TextBox>(frm, t).Text));
                 });
             }
             Assert.Equal("142", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", first).ToString());

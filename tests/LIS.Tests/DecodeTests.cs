@@ -40,7 +40,7 @@ namespace LIS.Tests
             return dir;
         }
 
-        /// <summary>J15 两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常</summary>
+        /// <summary>J15 两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常; 截断帧之后的完整帧只解码一次</summary>
         [Fact]
         public void ReceivedFrames_BecomeInstrumentResultsAndReports()
         {
@@ -61,6 +61,12 @@ namespace LIS.Tests
                 Assert.True(WaitFor(() => Count("select count(*) from ZL_Report where ZCheckInsID=@p0", lab[2]) == 4));
                 Assert.Equal("2.0", Db.Scalar("select d.ZValue from ZL_InsResult_Detailed d inner join ZL_InsResult r on d.ZInsResultID=r.ZInsResultID where r.ZInsID=@p0 and r.ZResultID='00003'", lab[2]).ToString());
                 Assert.Equal(1, Count("select count(*) from ZL_InsResult where ZInsID=@p0 and ZResultID='00004'", lab[2]));
+
+                // 截断的帧后跟完整帧: 完整帧只解码一次
+                Receive(dir, "\x02" + "5|" + now + "|GLU=7.7|TG=1.5|ALT=30\x02" + "6|" + now + "|GLU=8.8\x03");
+                Receive(dir, "\x02" + "7|" + now + "|GLU=9.9\x03");
+                Assert.True(WaitFor(() => Count("select count(*) from ZL_InsResult where ZInsID=@p0 and ZResultID='00007'", lab[2]) == 1));
+                Assert.Equal(1, Count("select count(*) from ZL_InsResult where ZInsID=@p0 and ZResultID='00006'", lab[2]));
             }
             finally
             {

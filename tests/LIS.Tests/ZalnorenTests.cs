@@ -21,12 +21,12 @@ namespace LIS.Tests
             return lab;
         }
 
-        private static string AddItem(string[] lab, string name, string posFormula)
+        private static string AddItem(string[] lab, string name, string posFormula, string weakFormula = "A > NC*1.5")
         {
             string item = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity, ZDataType) values (@p1, @p1, 2, @p0, 1, '131') "
                 + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2], name).ToString();
             Db.Scalar("update ZL_ItemInfo set ZInterface=ZItemID where ZItemID=@p0", item);
-            Db.Scalar("insert into ZL_ZALNORENItemParameter (ZItemID, ZPosFormula, ZWeakPosFormula, ZCuttofFormula) values (@p0, @p1, 'A > NC*1.5', 'NC*2.1')", item, posFormula);
+            Db.Scalar("insert into ZL_ZALNORENItemParameter (ZItemID, ZPosFormula, ZWeakPosFormula, ZCuttofFormula) values (@p0, @p1, @p2, 'NC*2.1')", item, posFormula, weakFormula);
             return item;
         }
 
@@ -94,7 +94,7 @@ namespace LIS.Tests
             return Ui.Get<DataGridView>(f, "dgvPlate").Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
         }
 
-        /// <summary>J16 项目列表; 按类型累加样本号; 保存为模板, 重新打开后载入, 删除后消失</summary>
+        /// <summary>J16 项目列表; 按类型累加样本号; 保存为模板, 重新打开后载入 (接着各类型最大的号), 删除后消失, 同一窗口删除后再存的也能删除</summary>
         [Fact]
         public void Templates_SavedLoadedDeleted_SampleNumbersByType()
         {
@@ -109,28 +109,32 @@ namespace LIS.Tests
                     sort.SelectedItem = "NC"; Click(f, 0, 0); Click(f, 1, 0);
                     sort.SelectedItem = "S"; Click(f, 2, 0); Click(f, 3, 0);
                     sort.SelectedItem = "QC"; Click(f, 4, 0);
-                    sort.SelectedItem = "S"; Click(f, 5, 0);
+                    sort.SelectedItem = "S"; Click(f, 5, 0); Click(f, 0, 1);
                     Click(f, 7, 11); Click(f, 7, 11);
                     Assert.Equal(new[] { "NC", "NC", "S1", "S2", "QC1", "S3", null, null }, Plate(f).Select(r => r[0]));
+                    Assert.Equal("S4", Plate(f)[0][1]);
                     Assert.Null(Plate(f)[7][11]);
                     Ui.Get<TextBox>(f, "txtTemplateName").Text = name;
                     Ui.Invoke(f, "btnSaveTemplate_Click", null, EventArgs.Empty);
                 });
                 id = Db.Scalar("select ZID from ZL_ZALNORENTemplate where ZTemplateName=@p0", name).ToString();
-                Assert.Equal(6, Convert.ToInt32(Db.Scalar("select count(*) from ZL_ZALNORENTemplate_Detail where ZTemplateID=@p0", id)));
+                Assert.Equal(7, Convert.ToInt32(Db.Scalar("select count(*) from ZL_ZALNORENTemplate_Detail where ZTemplateID=@p0", id)));
                 OpenCheckSetting(report, f =>
                 {
                     ComboBox templates = Ui.Get<ComboBox>(f, "cboTemplate");
                     templates.SelectedIndex = templates.FindStringExact(name);
                     Ui.Invoke(f, "btnLoadTemplate_Click", null, EventArgs.Empty);
                     Assert.Equal(new[] { "NC", "NC", "S1", "S2", "QC1", "S3", null, null }, Plate(f).Select(r => r[0]));
-                    Click(f, 0, 1);
-                    Assert.Equal("S4", Plate(f)[0][1]);
+                    Click(f, 0, 2);
+                    Assert.Equal("S5", Plate(f)[0][2]);
+                    Ui.Invoke(f, "btnDelTemplate_Click", null, EventArgs.Empty);
+                    Ui.Get<TextBox>(f, "txtTemplateName").Text = name + "B";
+                    Ui.Invoke(f, "btnSaveTemplate_Click", null, EventArgs.Empty);
                     Ui.Invoke(f, "btnDelTemplate_Click", null, EventArgs.Empty);
                 });
                 OpenCheckSetting(report, f => Assert.Equal(-1, Ui.Get<ComboBox>(f, "cboTemplate").FindStringExact(name)));
             });
-            Assert.Equal(0, Convert.ToInt32(Db.Scalar("select count(*) from ZL_ZALNORENTemplate where ZID=@p0", id)));
+            Assert.Equal(0, Convert.ToInt32(Db.Scalar("select count(*) from ZL_ZALNORENTemplate where ZTemplateName in (@p0, @p1)", name, name + "B")));
             Assert.Equal(0, Convert.ToInt32(Db.Scalar("select count(*) from ZL_ZALNORENTemplate_Detail where ZTemplateID=@p0", id)));
         }
 
@@ -158,37 +162,43 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J18 各孔按项目公式与 NC/PC 均值判定, 保存测试及各孔; 公式段数不对的项目判为 error</summary>
+        /// <summary>J18 各孔按项目公式与 NC/PC 均值判定, 保存测试及各孔; "<" 公式的弱阳性孔不因阳性判定未中而成阴性; 公式段数不对的项目判为 error</summary>
         [Fact]
         public void Grading_ByFormulas_SavesRunAndWells()
         {
             string[] lab = NewZalnorenLab();
             AddItem(lab, "HCV", "A >NC*2.1");
-            double[] column = { 0.05, 0.07, 1.5, 0.5, 0.1, 0.05 };
-            CheckReportTests.WithCheckReport(lab, (ui, report) => WithReader((r, c) => c == 0 && r < 6 ? column[r] : 0, () => OpenCheckSetting(report, f =>
+            AddItem(lab, "HBeAb", "A < NC*0.3", "A < NC*0.5");
+            double[] column = { 0.05, 0.07, 1.5, 0.5, 0.1, 0.05, 0.01, 0.025 };
+            CheckReportTests.WithCheckReport(lab, (ui, report) => WithReader((r, c) => c == 0 ? column[r] : 0, () => OpenCheckSetting(report, f =>
             {
                 ComboBox sort = Ui.Get<ComboBox>(f, "cboSampleSort");
                 sort.SelectedItem = "NC"; Click(f, 0, 0); Click(f, 1, 0);
                 sort.SelectedItem = "PC"; Click(f, 2, 0);
-                sort.SelectedItem = "S"; Click(f, 3, 0); Click(f, 4, 0); Click(f, 5, 0);
+                sort.SelectedItem = "S"; for (int r = 3; r < 8; r++) Click(f, r, 0);
                 Read(f);
                 DataTable wells = (DataTable)Ui.Get<DataGridView>(f, "dgvWells").DataSource;
-                Assert.Equal(new[] { "(+)阳性", "(±)弱阳性", "(-)阴性" }, wells.Select("类型='S'").Select(w => w["结果"].ToString()));
+                Assert.Equal(new[] { "(+)阳性", "(±)弱阳性", "(-)阴性", "(-)阴性", "(-)阴性" }, wells.Select("类型='S'").Select(w => w["结果"].ToString()));
                 Ui.Invoke(f, "btnSave_Click", null, EventArgs.Empty);
                 Assert.Equal("保存成功", ui.Messages.Last());
 
                 ComboBox items = Ui.Get<ComboBox>(f, "cboItem");
+                items.SelectedIndex = items.FindStringExact("HBeAb");
+                Read(f);
+                wells = (DataTable)Ui.Get<DataGridView>(f, "dgvWells").DataSource;
+                Assert.Equal(new[] { "(-)阴性", "(-)阴性", "(-)阴性", "(+)阳性", "(±)弱阳性" }, wells.Select("类型='S'").Select(w => w["结果"].ToString()));
+
                 items.SelectedIndex = items.FindStringExact("HCV");
                 Read(f);
                 wells = (DataTable)Ui.Get<DataGridView>(f, "dgvWells").DataSource;
                 Assert.All(wells.Rows.Cast<DataRow>(), w => Assert.Equal("error", w["结果"]));
             })));
             string run = Db.Scalar("select ZMBYResultID from ZL_ZALNORENResult where ZInstrID=@p0 and ZItemID=@p1 and ZNC='0.06' and ZPC='1.5' and ZCuttof='0.126'", lab[2], lab[3]).ToString();
-            Assert.Equal(6, Convert.ToInt32(Db.Scalar("select count(*) from ZL_MBYresult_detail where ZResultID=@p0", run)));
+            Assert.Equal(8, Convert.ToInt32(Db.Scalar("select count(*) from ZL_MBYresult_detail where ZResultID=@p0", run)));
             Assert.Equal("(±)弱阳性", Db.Scalar("select ZResult from ZL_MBYresult_detail where ZResultID=@p0 and ZType='S' and ZSampleCode='2' and ZOD='0.1'", run));
         }
 
-        /// <summary>J19 按日期查询测试及其孔; 发送后 S 与 QC 孔成为仪器结果, 检验报告的添加仪器结果取到它</summary>
+        /// <summary>J19 按日期查询测试及其孔; 发送后 S 与 QC 孔成为仪器结果 (OD 与 cutoff 各在其列), 检验报告的添加仪器结果取到它</summary>
         [Fact]
         public void Runs_ListedByDate_SentToInstrumentResults()
         {
@@ -213,6 +223,7 @@ namespace LIS.Tests
                     Assert.Equal("已发送 2 个结果", ui.Messages.Last());
                 });
                 Assert.Equal("2", Db.Scalar("select d.ZValue from ZL_InsResult_Detailed d inner join ZL_InsResult r on d.ZInsResultID=r.ZInsResultID where r.ZInsID=@p0 and r.ZResultID='00002' and r.ZType='质控'", lab[2]).ToString());
+                Assert.Equal(1, DecodeTests.Count("select count(*) from ZL_InsResult_Detailed d inner join ZL_InsResult r on d.ZInsResultID=r.ZInsResultID where r.ZInsID=@p0 and r.ZResultID='00001' and d.ZOD='0.5' and d.ZCuttof='0.126'", lab[2]));
                 Ui.Invoke(frm, "tsbAddResult_Click", null, EventArgs.Empty);
                 Assert.Equal("(+)阳性", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0 and ZitemID=@p1", report, lab[3]));
             });
