@@ -461,7 +461,9 @@ namespace ZL_CheckReport
                 //加载报告列表
                 dsReport = OpRD.LoadReportByDate(startDate, EndData, strInstrID);
 
+                bsReport.SuspendBinding(); //Mono: 新表行数少于原位置时, 先把原位置推给绑定的控件而出错
                 bsReport.DataSource = dsReport.Tables[0];
+                bsReport.ResumeBinding();
                 dgvReport.DataSource = null; dgvReport.DataSource = bsReport; //Mono 只在列表已存在时绑定列
                 bsReport.Sort = "ZCheckNumber";
                 bsReport.Filter = "ZReportstatus<>'142'";

@@ -56,12 +56,17 @@ namespace LIS.Tests
             }
         }
 
-        /// <summary>J3 启动时打开科室第一台仪器的检验报告; J7 当天报告, 结果的参考值与 H/L; 报告保留自己的年龄单位, 按年龄段 (天) 取参考值</summary>
+        /// <summary>J3 启动时打开科室第一台仪器的检验报告; J7 当天报告, 结果的参考值与 H/L; 报告保留自己的年龄单位, 按年龄段 (天) 取参考值;
+        /// 选中后面的报告再改日期: 报告较少的一天载入其报告, 没有报告的一天不出错</summary>
         [Fact]
         public void OpensAtStart_ListsDaysReports_FlagsResults()
         {
             string[] lab = NewLab();
             string id = NewReport(lab, "00001", "7.5");
+            NewReport(lab, "00002", "5.0");
+            NewReport(lab, "00003", "5.0");
+            string yesterday = NewReport(lab, "00001", "4.4");
+            Db.Scalar("update ZL_Report set ZCheckTime=@p1 where ZReportID=@p0", yesterday, DateTime.Now.AddDays(-1).ToString());
             string alp = Db.Scalar("begin insert into ZL_ItemInfo (ZItemName, ZItemCode, ZItemNumber, ZItemInstr, ZValidity) values ('ALP', 'ALP', 2, @p0, 1) "
                 + "select ZItemID from ZL_ItemInfo where ZItemID=@@IDENTITY end", lab[2]).ToString();
             Db.Scalar("insert into ZL_ItemReference (ZItemID, ZSex, ZUAge, ZLAge, ZReference, ZUReference, ZLReference) values (@p0, '', 5475, 0, '42-390', '390', '42')", alp);
@@ -70,11 +75,22 @@ namespace LIS.Tests
             WithCheckReport(lab, (ui, frm) =>
             {
                 DataTable reports = Ui.Get<DataSet>(frm, "dsReport").Tables[0];
-                Assert.Equal(new[] { "00001" }, reports.Rows.Cast<DataRow>().Select(r => r["ZCheckNumber"].ToString()));
+                Assert.Equal(new[] { "00001", "00002", "00003" }, reports.Rows.Cast<DataRow>().Select(r => r["ZCheckNumber"].ToString()));
                 DataRow[] results = Ui.Get<DataSet>(frm, "dsCurrentResult").Tables[0].Select("", "ZItemNumber");
                 Assert.Equal(new[] { "GLU", "3.9-6.1", "H" }, new[] { "ZItemName", "ZReference", "ZOverRef" }.Select(c => results[0][c].ToString()));
                 Assert.Equal("岁", Ui.Get<ComboBox>(frm, "comboxAgeUnit").Text);
                 Assert.Equal(new[] { "ALP", "40-150", "H" }, new[] { "ZItemName", "ZReference", "ZOverRef" }.Select(c => results[1][c].ToString()));
+
+                DataGridView list = Ui.Get<DataGridView>(frm, "dgvReport");
+                list.CurrentCell = list.Rows[2].Cells[0];
+                Ui.Invoke(frm, "dataGridView1_CellClick", null, null);
+                DateTimePicker date = Ui.Get<DateTimePicker>(frm, "dtpCheckTime");
+                date.Value = date.Value.AddDays(-1);
+                Assert.Equal(yesterday, Ui.Get<DataRow>(frm, "drCurrentReport")["ZReportID"].ToString());
+                Assert.Equal("3.9-6.1", Ui.Get<DataSet>(frm, "dsCurrentResult").Tables[0].Rows[0]["ZReference"].ToString());
+                date.Value = date.Value.AddDays(2);
+                Assert.Null(Ui.Get<DataRow>(frm, "drCurrentReport"));
+                Assert.DoesNotContain(ui.Messages, m => m.StartsWith("System."));
             });
             Assert.Equal("岁", Db.Scalar("select ZAgeUnit from ZL_Report where ZReportID=@p0", id));
         }
