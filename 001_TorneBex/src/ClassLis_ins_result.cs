@@ -108,6 +108,8 @@ namespace TorneBex
         {
             dtLis_Ins_Result = new DataTable();
             dtLis_Ins_Result.TableName = "Lis_Ins_Result";
+            _fInstrID = FInstrID;
+            _fDate = strDate;
             string strSql = "SELECT * from ZL_InsResult where 1=2";
             LoadDTbySql(strSql);
         }

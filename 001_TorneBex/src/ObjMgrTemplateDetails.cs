@@ -44,7 +44,7 @@ namespace TorneBex
         /// </summary>
         public void FilllstTemplateDetail(DataTable dtCurr, string strFBoardID, int iAddMode)
         {
-            // Any exception stops the loop without a message, and the objects and rows already
+            // Any exception stops the loop with a message, and the objects and rows already
             // added stay.
             try
             {
@@ -97,9 +97,9 @@ namespace TorneBex
                 }
                 this.dasInstrItem.SaveTemplateDetail();
             }
-            catch
+            catch (System.Exception ex)
             { 
-
+                MessageBox.Show("模板明细保存失败" + "\r\n" + ex.Message, "提示");
             }
         }
 

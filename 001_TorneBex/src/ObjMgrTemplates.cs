@@ -54,7 +54,7 @@ namespace TorneBex
         }
 
         /// <summary>
-        /// Writes the sender's FName into the named column of the row at its WhichRow. The sender
+        /// Writes the sender's FName into ZTemplateName of the row at its WhichRow. The sender
         /// must be a classTemplate or the cast throws.
         /// </summary>
         public void UpdateClassToDs(object Sender, string ColumnName)
@@ -63,7 +63,7 @@ namespace TorneBex
 			classTemplate Model = (classTemplate)Sender;
 			int whichRow = Model.WhichRow;
 
-            dsTemplate.Tables[0].Rows[whichRow][ColumnName] = Model.FName;
+            dsTemplate.Tables[0].Rows[whichRow]["ZTemplateName"] = Model.FName;
         }
 
         public void SaveToDB()
@@ -95,6 +95,7 @@ namespace TorneBex
             newRow["ZTemplateName"] = vItem.FName;
             newRow["ZStatus"] = vItem.FStatus;
             dsTemplate.Tables[0].Rows.Add(newRow);
+            vItem.OnEdited += new Edited(UpdateClassToDs);
 
             return strTemplateid;
         }

@@ -4,7 +4,8 @@
  * expression. It then substitutes the NC and PC control values in GetFormulaValue, evaluates the
  * result with Parser, and compares the OD through CalPosReulst or CalWeakResult. Which test runs
  * first depends on whether the positive operator contains '>'. The result is one of the
- * ZymaseSetting labels, or "error" for a formula with the wrong token count.
+ * ZymaseSetting labels, or "error" for a formula with the wrong token count or one that cannot be
+ * evaluated.
  */
 using System;
 using ZL_LIS_Main;
@@ -26,8 +27,7 @@ namespace TorneBex
         /// <returns></returns>
         public string GetResultValue(classInstrItem currInstrItem, string strNC, string strPC, Double dbODValue)
         {
-            // Starts as negative, which is also the value returned when anything inside the try
-            // throws.
+            // Starts as negative; when anything inside the try throws, "error" is returned.
             string findResult = ZymaseSetting.NegResult;
             try
             {
@@ -38,8 +38,8 @@ namespace TorneBex
                 Double dbFormulaValue = 0.0;
                 string strPositiveCompareMode = "";
                 string strWeakPositiveCompareMode = "";
-                // A null formula passes this test and throws on Split; the catch then returns the
-                // negative label.
+                // A null formula passes this test and throws on Split; the catch then returns
+                // "error".
                 if (strPositiveFormula != "")
                 {
                     // A formula must be exactly three space-separated tokens, and the first token
@@ -112,7 +112,7 @@ namespace TorneBex
                 }
             }
             catch
-            {}
+            { findResult = "error"; }
             return findResult;
         }
         /// <summary>
@@ -123,6 +123,7 @@ namespace TorneBex
         /// <returns></returns>
         private string CalPosReulst(Double dbODValue, string strPositiveCompareMode, Double dobFormulaValue)
         {
+            if (Double.IsNaN(dobFormulaValue)) throw new ParserException("公式无法计算");
             string findResult = ZymaseSetting.NegResult;
             try
             {
@@ -164,6 +165,7 @@ namespace TorneBex
         {
             // Works like CalPosReulst, with the same operator set, but returns the weak-positive
             // label on a match.
+            if (Double.IsNaN(dobFormulaValue)) throw new ParserException("公式无法计算");
             string findResult = ZymaseSetting.NegResult;
             try
             {
@@ -215,11 +217,11 @@ namespace TorneBex
             {
                 // The Parser result goes to text and back to double, then is rounded to three
                 // decimals, so 0.10549 becomes 0.105. Any evaluation or conversion failure returns
-                // 0, which then serves as the threshold.
+                // NaN, not a threshold, and the well is graded "error".
                 result = System.Math.Round(System.Convert.ToDouble(parser.Evaluate(strFormula).ToString()),3);
             }
             catch
-            { }
+            { result = Double.NaN; }
 
             return result;
         }

@@ -76,7 +76,7 @@ namespace TorneBex
             this.MaximizeBox = false;
             this.MaximumSize = new System.Drawing.Size(415, 270);
             this.MinimizeBox = false;
-            this.MinimumSize = new System.Drawing.Size(415, 270);
+            this.MinimumSize = new System.Drawing.Size(415, 154);
             this.Name = "ZymaseImmuneCountrolForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
@@ -96,6 +96,7 @@ namespace TorneBex
                 InitializeComponent();
                 cSerialPortControl = new SerialPortControl(ClassConnSQL.strInstrID);
                 LoadZymaseImmune(currInstrItem);
+                if (cZymaseImmune == null) return;
                 Exception oException = cSerialPortControl.OpenPort();
                 if (oException != null)
                 {
@@ -194,6 +195,11 @@ namespace TorneBex
         }
         private void ShowMsg(int CommandIndex, string MsgTxt, int MsgType)
         {
+            if (labelMess.InvokeRequired)
+            {
+                labelMess.Invoke(new EventHandler(delegate { ShowMsg(CommandIndex, MsgTxt, MsgType); }));
+                return;
+            }
             WriteTxtData(CommandIndex.ToString() + "  " + MsgType.ToString() + "  " + MsgTxt);
             try
             {
@@ -261,6 +267,11 @@ namespace TorneBex
         }
         private void CloseZymaseControl()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new EventHandler(delegate { CloseZymaseControl(); }));
+                return;
+            }
             try
             {
                 cZymaseImmune.CloseTestForm();
@@ -269,6 +280,7 @@ namespace TorneBex
             }
             catch
             {
+                if (cSerialPortControl != null) cSerialPortControl.ClosePort();
                 this.Invoke(new EventHandler(delegate
                 {
                     this.Close();

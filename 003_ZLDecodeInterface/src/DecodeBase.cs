@@ -219,6 +219,7 @@ namespace ZL_DecodeInterface
                 {
                     Exception ex = new Exception("查找开始结束符期间发生错误");
                     DecodeException(ex, strBufferComData);
+                    sbBufferComData.Clear();//出错的数据不留在缓冲区, 否则下次调用又遇到同一错误
                     return;
                 }
                 if (startIndex > -1 && end > startIndex)
@@ -269,12 +270,14 @@ namespace ZL_DecodeInterface
                 {
                     Exception ex = new Exception("开始结束符有误,开始符位置: " + startIndex.ToString() + "结束符位置:" + end.ToString());
                     DecodeException(ex, strBufferComData);
+                    sbBufferComData.Clear();
                     return;
                 }
             }
             catch (Exception ex)
             {
                 DecodeException(ex, strBufferComData);
+                sbBufferComData.Clear();
             }
         }
         /// <summary>

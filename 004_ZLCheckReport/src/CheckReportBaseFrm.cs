@@ -355,8 +355,10 @@ namespace ZL_CheckReport
                     bsReport.EndEdit();
                 }
             }
-            catch
-            { }
+            catch (Exception exp)
+            {
+                CommMessageBoxShow.ShowErrorMessage(exp.ToString(), "错误");
+            }
         }
 
         private string[] getAgeByBirthday(DateTime dtBirthday)
@@ -445,8 +447,10 @@ namespace ZL_CheckReport
                     bsReport.EndEdit();
                 }
             }
-            catch
-            { }
+            catch (Exception exp)
+            {
+                CommMessageBoxShow.ShowErrorMessage(exp.ToString(), "错误");
+            }
         }
 
         private void dtpCheckTime_ValueChanged(object sender, EventArgs e)
@@ -673,6 +677,7 @@ namespace ZL_CheckReport
 
                 if (IsGraph)
                 {
+                    for (int i = splitContainer3.Panel2.Controls.Count - 1; i >= 0; i--) splitContainer3.Panel2.Controls[i].Dispose(); //释放上一报告的图片框
                     splitContainer3.Panel2.Controls.Clear();
                     //加载结果图片
                     DataSet dsTempImg = OpRD.loadImg(drCurrentReport);
@@ -687,7 +692,7 @@ namespace ZL_CheckReport
                                 pb.Location = new Point(12 + i * 130, 5);
                                 Byte[] b = (Byte[])dsTempImg.Tables[0].Rows[i]["ZImg"];
                                 MemoryStream stream = new MemoryStream(b);
-                                pb.Image = Image.FromStream(stream);
+                                pb.Image = new Bitmap(Image.FromStream(stream)); //复制一份, 关闭流后图片仍可绘制
                                 stream.Close();
                                 this.splitContainer3.Panel2.Controls.Add(pb);
                                 toolTip1.SetToolTip(pb, "图片名称：" + dsTempImg.Tables[0].Rows[i]["ZImgName"].ToString());
@@ -1086,7 +1091,8 @@ namespace ZL_CheckReport
                         {
                             return;
                         }
-  
+                        dgvResult.EndEdit();
+                        bsResult.EndEdit();
                         OpRD.SaveReportInfo(drCurrentReport);
                         OpRD.SaveResult(dsCurrentResult);
                         OpRD.ExamReport(drCurrentReport, strCheckAndExemine);
@@ -1352,12 +1358,13 @@ namespace ZL_CheckReport
                         DialogResult DSelect = CommMessageBoxShow.ShowQuestionMessage("确认删除  编号为 " + drvCurrentReport["ZCheckNumber"].ToString() + " 的报告单吗", "确认删除");
                         if (DSelect == DialogResult.Yes)
                         {
+                            int iPosition = bsReport.Position;
                             drvCurrentReport.Delete();
                             OpRD.SaveReportInfo(drCurrentReport);
                             drCurrentReport = null; //已删除的报告不再是当前报告
                             if (bsReport.Count > 0)
                             {
-                                bsReport.MoveNext();
+                                bsReport.Position = iPosition; //下一张报告已移到被删报告的位置
                                 dataGridView1_CellClick(null, null);
                             }
                             else

@@ -203,6 +203,7 @@ namespace ZL_CheckReport
                         drCurrentReourt["ZReportID"] = strID;
                         drCurrentReourt.AcceptChanges();
                     }
+                    else CommMessageBoxShow.ShowErrorMessage("报告保存失败", "错误");
                     return;
                 }
                 if (drCurrentReourt.RowState == DataRowState.Modified)
@@ -231,11 +232,12 @@ namespace ZL_CheckReport
                     {
                         drCurrentReourt.AcceptChanges();
                     }
+                    else CommMessageBoxShow.ShowErrorMessage("报告保存失败", "错误");
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                CommMessageBoxShow.ShowErrorMessage("报告保存失败" + "\r\n" + ex.Message, "错误");
             }
         }
         /// <summary>
@@ -399,11 +401,12 @@ namespace ZL_CheckReport
                     {
                         dsCurrentResult.AcceptChanges();
                     }
+                    else CommMessageBoxShow.ShowErrorMessage("结果保存失败", "错误");
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                CommMessageBoxShow.ShowErrorMessage("结果保存失败" + "\r\n" + ex.Message, "错误");
             }
         }
         #region 计算参考值

@@ -347,10 +347,10 @@ namespace ZL_CheckReport
                 }
                 catch
                 {
-                    ZValue = 0;
+                    ZValue = double.NaN; //非数值 (如 "<0.5") 保留原值
                 }
                 //运算结果
-                drLabResult["ZResult"] = Convert.ToString(ZValue * ratio);
+                drLabResult["ZResult"] = double.IsNaN(ZValue) ? drInsResult["ZValue"].ToString() : Convert.ToString(ZValue * ratio);
             }
             //如果是数字类型，则结果运算
             if (drvItem["ZDataType"].ToString() == "130")
@@ -416,7 +416,7 @@ namespace ZL_CheckReport
                     {
                         necessary = true;
                         strSql += "  insert into ZL_Report_Result(ZReportID,ZitemID,ZItemName,ZItemCode,ZItemNumber,ZMethodName,ZResult,ZItemUnitName,ZReference,ZRefHigh,ZRefLow,ZItemIsEndanger,";
-                        strSql += "ZUEndangerHigh,ZUEndangerLow,ZResultStatus) values ('";
+                        strSql += "ZUEndangerHigh,ZUEndangerLow,ZResultStatus,ZOriginal) values ('";
                         strSql += SqlText(dr["ZReportID"].ToString()) + "','";
                         strSql += SqlText(dr["ZitemID"].ToString()) + "','";
                         strSql += SqlText(dr["ZItemName"].ToString()) + "','";
@@ -433,7 +433,7 @@ namespace ZL_CheckReport
                         strSql += SqlText(dr["ZUEndangerHigh"].ToString()) + "','";
                         strSql += SqlText(dr["ZUEndangerLow"].ToString()) + "',";
 
-                        strSql += "'" + SqlText(dr["ZResultStatus"].ToString()) + "') ;";
+                        strSql += "'" + SqlText(dr["ZResultStatus"].ToString()) + "','" + SqlText(dr["ZOriginal"].ToString()) + "') ;";
                     }
                     if (dr.RowState == DataRowState.Modified)
                     {
@@ -445,7 +445,7 @@ namespace ZL_CheckReport
                         strSql += "ZItemIsEndanger='" + SqlText(dr["ZItemIsEndanger"].ToString()) + "',";
                         strSql += "ZUEndangerHigh='" + SqlText(dr["ZUEndangerHigh"].ToString()) + "',";
                         strSql += "ZUEndangerLow='" + SqlText(dr["ZUEndangerLow"].ToString()) + "',";
-                        strSql += "ZOverRef='" + SqlText(dr["ZOverRef"].ToString()) + "' ";
+                        strSql += "ZOverRef='" + SqlText(dr["ZOverRef"].ToString()) + "',ZOriginal='" + SqlText(dr["ZOriginal"].ToString()) + "' ";
                         strSql += " where ZID='" + SqlText(dr["ZID"].ToString()) + "';";
                     }
                     if (dr.RowState == DataRowState.Deleted)

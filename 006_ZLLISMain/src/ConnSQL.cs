@@ -344,6 +344,7 @@ namespace ZL_LIS_Main
                 else
                 {
                     strInfo = strInfo + "\r\n存储结果主表至数据库失败,结果号:" + strSampleNo + "\r\n错误原因：" + "主表保存失败";
+                    MyRTFaddTex(strInfo);
                 }
 
             }

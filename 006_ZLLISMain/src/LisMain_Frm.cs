@@ -389,8 +389,8 @@ namespace ZL_LIS_Main
         /// <param name="strType">类型区分是否替换掉原先的功能窗口 1为不替换2为替换</param>
         private void FCF_OpenFunc(DataRow dr, TabPage TP,string strType)
         {
-            // Any exception raised while embedding the form is caught and discarded, so the page
-            // keeps its earlier content.
+            // Any exception raised while embedding the form is caught and shown; the page keeps
+            // what it held by then.
             try
             {
                 Form tmpForm = GetFormByParameter(dr);
@@ -399,7 +399,7 @@ namespace ZL_LIS_Main
                 {
                     // Mode "1" adds the form without clearing the page; the main tabs use it
                     // because they load a function only once. Mode "2" first clears the page, so
-                    // the previous plug-in form is replaced. It then renames the inner tab to the
+                    // the previous plug-in form is replaced and disposed. It then renames the inner tab to the
                     // chosen function.
                     if (strType == "1")
                     {
@@ -425,6 +425,7 @@ namespace ZL_LIS_Main
                         tmpForm.Dock = DockStyle.Fill;
                         tmpForm.FormBorderStyle = FormBorderStyle.None;
                         tmpForm.StartPosition = FormStartPosition.Manual;
+                        for (int i = TP.Controls.Count - 1; i >= 0; i--) TP.Controls[i].Dispose(); //释放被替换的插件窗体
                         TP.Controls.Clear();
                         tmpForm.Size = TP.ClientSize;
                         tmpForm.Parent = TP;
@@ -437,8 +438,9 @@ namespace ZL_LIS_Main
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                CommMessageBoxShow.ShowErrorMessage(ex.ToString(), "错误");
             }
         }
 

@@ -39,9 +39,11 @@ namespace ZL_SampleCode
                 else
                 {
                 }
+                report.Dispose();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("打印回执失败" + "\r\n" + ex.Message, "提示");
             }
         }
     }

@@ -47,9 +47,11 @@ namespace ZL_SampleCode
                 else
                 {
                 }
+                report.Dispose();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("打印样品条码失败" + "\r\n" + ex.Message, "提示");
             }
         }
     }

@@ -132,7 +132,9 @@ namespace ZL_SampleCode
 				}
 			}
 			catch
-			{}
+			{
+				CommMessageBoxShow.ShowErrorMessage("打印样品条码失败，请重试！","提示");
+			}
 			return bl;
 		}
 		

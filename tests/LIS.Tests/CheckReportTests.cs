@@ -95,15 +95,15 @@ namespace LIS.Tests
             Assert.Equal("岁", Db.Scalar("select ZAgeUnit from ZL_Report where ZReportID=@p0", id));
         }
 
-        /// <summary>J11 已审核报告: 打印机设置窗口写入后打印到替身并标记已打印</summary>
+        /// <summary>J11 打印机设置窗口写入后, 结果单元格正在编辑时按 F4 审核并打印: 存入编辑后的结果, 打印到替身并标记已打印</summary>
         [Fact]
         public void Print_AfterPrinterSetting_MarksPrinted()
         {
             string[] lab = NewLab();
             string id = NewReport(lab, "00001", "5.0");
-            Db.Scalar("update ZL_Report set ZReportStatus=141 where ZReportID=@p0", id);
             WithCheckReport(lab, (ui, frm) =>
             {
+                ((Form)frm.TopLevelControl).Show();
                 var type = frm.GetType().Assembly.GetType("ZL_CheckReport.PrintSeetingFrm");
                 using (new Ui(f =>
                 {
@@ -116,8 +116,14 @@ namespace LIS.Tests
                 {
                     Ui.Invoke(frm, "tsmiPrint_Click", null, EventArgs.Empty);
                 }
-                Ui.Invoke(frm, "tsbPrint_Click", null, EventArgs.Empty);
+                var grid = Ui.Get<DataGridView>(frm, "dgvResult");
+                grid.CurrentCell = grid.Rows[0].Cells["Column6"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "6.5";
+                Ui.Invoke(frm, "ProcessCmdKey", new Message(), Keys.F4);
             });
+            Assert.Equal("141", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", id).ToString());
+            Assert.Equal("6.5", Db.Scalar("select ZResult from ZL_Report_Result where ZReportID=@p0", id).ToString());
             string printed = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "printed/ReportPrinter.txt");
             Assert.Contains("ZReportID=" + id + "\r\n", printed);
             Assert.Contains("检验报告单", printed);
@@ -294,6 +300,7 @@ namespace LIS.Tests
         {
             string[] lab = NewLab();
             string first = NewReport(lab, "00001", "5.0"), second = NewReport(lab, "00002", "6.0");
+            NewReport(lab, "00003", "7.0");
             string pid = "H" + lab[0];
             Db.Scalar("update ZL_Report set ZPatientID=@p0 where ZReportID in (@p1, @p2)", pid, first, second);
             Db.Scalar("update ZL_Report set ZSex='女', ZAge='40' where ZReportID=@p0", second);

@@ -40,12 +40,14 @@ namespace LIS.Tests
             return dir;
         }
 
-        /// <summary>J15 两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常; 截断帧之后的完整帧只解码一次</summary>
+        /// <summary>J15 两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常; 截断帧之后的完整帧只解码一次;
+        /// 结果乘以项目的转换系数, 带限定符的值 (如 "<3.3") 原样保留</summary>
         [Fact]
         public void ReceivedFrames_BecomeInstrumentResultsAndReports()
         {
             string[] lab = CheckReportTests.NewLab();
             string dir = InstrumentFolder(lab);
+            Db.Scalar("update ZL_ItemInfo set ZConRate='2' where ZItemID=@p0", lab[3]);
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
             Receive(dir, "\x02" + "1|" + now + "|GLU=5.6\x03\x02" + "2|" + now + "|GLU=7.1\x03\x02" + "3|" + now + "|GL");
@@ -54,13 +56,14 @@ namespace LIS.Tests
             {
                 Assert.True(WaitFor(() => Count("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZExt1='0'", lab[2]) == 2));
                 Assert.Equal(2, Count("select count(*) from ZL_InsResult_Detailed d inner join ZL_InsResult r on d.ZInsResultID=r.ZInsResultID where r.ZInsID=@p0", lab[2]));
-                Assert.Equal("7.1", Db.Scalar("select t.ZResult from ZL_Report_Result t inner join ZL_Report r on t.ZReportID=r.ZReportID where r.ZCheckInsID=@p0 and r.ZCheckNumber='00002'", lab[2]).ToString());
+                Assert.Equal("14.2", Db.Scalar("select t.ZResult from ZL_Report_Result t inner join ZL_Report r on t.ZReportID=r.ZReportID where r.ZCheckInsID=@p0 and r.ZCheckNumber='00002'", lab[2]).ToString());
                 Assert.Equal(0, Count("select count(*) from ZL_InsResult where ZInsID=@p0 and ZResultID='00003'", lab[2]));
 
-                Receive(dir, "U=2.0\x03\x02garbage\x03\x02" + "4|" + now + "|GLU=3.3\x03");
+                Receive(dir, "U=2.0\x03\x02garbage\x03\x02" + "4|" + now + "|GLU=<3.3\x03");
                 Assert.True(WaitFor(() => Count("select count(*) from ZL_Report where ZCheckInsID=@p0", lab[2]) == 4));
                 Assert.Equal("2.0", Db.Scalar("select d.ZValue from ZL_InsResult_Detailed d inner join ZL_InsResult r on d.ZInsResultID=r.ZInsResultID where r.ZInsID=@p0 and r.ZResultID='00003'", lab[2]).ToString());
                 Assert.Equal(1, Count("select count(*) from ZL_InsResult where ZInsID=@p0 and ZResultID='00004'", lab[2]));
+                Assert.True(WaitFor(() => Count("select count(*) from ZL_Report_Result t inner join ZL_Report r on t.ZReportID=r.ZReportID where r.ZCheckInsID=@p0 and r.ZCheckNumber='00004' and t.ZResult='<3.3'", lab[2]) == 1));
 
                 // 截断的帧后跟完整帧: 完整帧只解码一次
                 Receive(dir, "\x02" + "5|" + now + "|GLU=7.7|TG=1.5|ALT=30\x02" + "6|" + now + "|GLU=8.8\x03");

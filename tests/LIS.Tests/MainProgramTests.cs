@@ -62,7 +62,7 @@ namespace LIS.Tests
             return Ui.Get<TabControl>(main, "tabFormMain").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
         }
 
-        /// <summary>J2 只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示, 首次进入主选项卡打开同名功能</summary>
+        /// <summary>J2 只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示, 选另一功能时替换并释放原插件窗体, 首次进入主选项卡打开同名功能</summary>
         [Fact]
         public void Tabs_FollowIniAndRights_TreesListFuncRows()
         {
@@ -71,6 +71,8 @@ namespace LIS.Tests
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', 2, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "b");
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', 1, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "a");
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '112', 1, 'NoSuch.dll', 'NoSuch.Frm', 1)", tag + "s");
+            foreach (string n in new[] { "c", "d" })
+                Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values (@p0, '113', @p1, 'ZL_SampleCode.dll', 'ZL_SampleCode.SampleApplyFrm', 1)", tag + n, n == "c" ? 3 : 4);
             Db.Scalar("insert into ZL_FUNC (ZL_FUNC_Name, ZL_FUNC_Parent, ZL_FUNC_Number, ZL_FUNC_DLLName, ZL_FUNC_Parameter, ZL_FUNC_Status) values ('报告查询', '1', 1, 'ZL_SampleCode.dll', 'ZL_SampleCode.SampleApplyFrm', 1)");
             using (var ini = new IniScope())
             {
@@ -90,13 +92,19 @@ namespace LIS.Tests
                         Assert.DoesNotContain("统计报表", tabs);
                         Assert.DoesNotContain("发血", tabs);
                         var qc = Ui.Get<TreeView>(main, "treeViewQCFunc");
-                        Assert.Equal(new[] { tag + "a", tag + "b" }, qc.Nodes.Cast<TreeNode>().Select(n => n.Text).Where(t => t.StartsWith(tag)));
+                        Assert.Equal(new[] { tag + "a", tag + "b", tag + "c", tag + "d" }, qc.Nodes.Cast<TreeNode>().Select(n => n.Text).Where(t => t.StartsWith(tag)));
                         Assert.Contains(tag + "s", Ui.Get<TreeView>(main, "treeViewFunc").Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                         Ui.Get<TabControl>(main, "tabFormMain").SelectedTab = Ui.Get<TabPage>(main, "tabPageQC");
                         Application.DoEvents();
                         qc.SelectedNode = qc.Nodes.Cast<TreeNode>().First(n => n.Text == tag + "b");
                         Assert.True(Ui.Wait(() => ui.Messages.Any(m => m.StartsWith("加载程序失败请重试"))));
+                        var qcPage = Ui.Get<TabPage>(main, "tabPageQCFunc");
+                        qc.SelectedNode = qc.Nodes.Cast<TreeNode>().First(n => n.Text == tag + "c");
+                        Form first = qcPage.Controls.OfType<Form>().Single();
+                        qc.SelectedNode = qc.Nodes.Cast<TreeNode>().First(n => n.Text == tag + "d");
+                        Assert.True(first.IsDisposed);
+                        Assert.NotSame(first, qcPage.Controls.OfType<Form>().Single());
                         var report = Ui.Get<TabPage>(main, "tabPageReportSearch");
                         Ui.Get<TabControl>(main, "tabFormMain").SelectedTab = report;
                         Assert.Equal("ZL_SampleCode.SampleApplyFrm", report.Controls.OfType<Form>().Single().GetType().FullName);

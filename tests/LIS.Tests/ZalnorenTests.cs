@@ -162,13 +162,14 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J18 各孔按项目公式与 NC/PC 均值判定, 保存测试及各孔; "<" 公式的弱阳性孔不因阳性判定未中而成阴性; 公式段数不对的项目判为 error</summary>
+        /// <summary>J18 各孔按项目公式与 NC/PC 均值判定, 保存测试及各孔; "<" 公式的弱阳性孔不因阳性判定未中而成阴性; 公式段数不对或无法计算的项目判为 error</summary>
         [Fact]
         public void Grading_ByFormulas_SavesRunAndWells()
         {
             string[] lab = NewZalnorenLab();
             AddItem(lab, "HCV", "A >NC*2.1");
             AddItem(lab, "HBeAb", "A < NC*0.3", "A < NC*0.5");
+            AddItem(lab, "HAV", "A > NC*/2.1");
             double[] column = { 0.05, 0.07, 1.5, 0.5, 0.1, 0.05, 0.01, 0.025 };
             CheckReportTests.WithCheckReport(lab, (ui, report) => WithReader((r, c) => c == 0 ? column[r] : 0, () => OpenCheckSetting(report, f =>
             {
@@ -188,10 +189,13 @@ namespace LIS.Tests
                 wells = (DataTable)Ui.Get<DataGridView>(f, "dgvWells").DataSource;
                 Assert.Equal(new[] { "(-)阴性", "(-)阴性", "(-)阴性", "(+)阳性", "(±)弱阳性" }, wells.Select("类型='S'").Select(w => w["结果"].ToString()));
 
-                items.SelectedIndex = items.FindStringExact("HCV");
-                Read(f);
-                wells = (DataTable)Ui.Get<DataGridView>(f, "dgvWells").DataSource;
-                Assert.All(wells.Rows.Cast<DataRow>(), w => Assert.Equal("error", w["结果"]));
+                foreach (string name in new[] { "HCV", "HAV" })
+                {
+                    items.SelectedIndex = items.FindStringExact(name);
+                    Read(f);
+                    wells = (DataTable)Ui.Get<DataGridView>(f, "dgvWells").DataSource;
+                    Assert.All(wells.Rows.Cast<DataRow>(), w => Assert.Equal("error", w["结果"]));
+                }
             })));
             string run = Db.Scalar("select ZMBYResultID from ZL_ZALNORENResult where ZInstrID=@p0 and ZItemID=@p1 and ZNC='0.06' and ZPC='1.5' and ZCuttof='0.126'", lab[2], lab[3]).ToString();
             Assert.Equal(8, Convert.ToInt32(Db.Scalar("select count(*) from ZL_MBYresult_detail where ZResultID=@p0", run)));

@@ -314,9 +314,9 @@ namespace Decode
                 }
                 catch
                 {
-                    dValue = 0;
+                    dValue = double.NaN; //非数值 (如 "<0.5") 保留原值
                 }
-                drLabResult["ZResult"] = Convert.ToString(dValue * dConRate);
+                drLabResult["ZResult"] = double.IsNaN(dValue) ? drInsResult["ZValue"].ToString() : Convert.ToString(dValue * dConRate);
             }
 
             //结果值
@@ -386,7 +386,7 @@ namespace Decode
                         //新语句
                         flag = true;
                         strSQL += "  insert into ZL_Report_Result(ZReportID,ZitemID,ZItemName,ZItemCode,ZItemNumber,ZMethodName,ZResult,ZItemUnitName,ZReference,ZRefHigh,ZRefLow,ZItemIsEndanger,";
-                        strSQL += "ZUEndangerHigh,ZUEndangerLow,ZResultStatus) values ('";
+                        strSQL += "ZUEndangerHigh,ZUEndangerLow,ZResultStatus,ZOriginal) values ('";
                         strSQL += SqlValue(drLabResult["ZReportID"].ToString()) + "','";
                         strSQL += SqlValue(drLabResult["ZitemID"].ToString()) + "','";
                         strSQL += SqlValue(drLabResult["ZItemName"].ToString()) + "','";
@@ -402,7 +402,7 @@ namespace Decode
                         strSQL += SqlValue(drLabResult["ZItemIsEndanger"].ToString()) + "','";
                         strSQL += SqlValue(drLabResult["ZUEndangerHigh"].ToString()) + "','";
                         strSQL += SqlValue(drLabResult["ZUEndangerLow"].ToString()) + "',";
-                        strSQL += "'" + SqlValue(drLabResult["ZResultStatus"].ToString()) + "') ;";
+                        strSQL += "'" + SqlValue(drLabResult["ZResultStatus"].ToString()) + "','" + SqlValue(drLabResult["ZOriginal"].ToString()) + "') ;";
 
                     }
                     if (drLabResult.RowState == DataRowState.Modified)//修改的
@@ -411,7 +411,7 @@ namespace Decode
 
                         //更新信息
                         strSQL += "  update ZL_Report_Result set ZResult='" + SqlValue(drLabResult["ZResult"].ToString()) + "',ZReference='" + SqlValue(drLabResult["ZReference"].ToString()) + "',ZRefHigh='" + SqlValue(drLabResult["ZRefHigh"].ToString()) + "',ZRefLow='" + SqlValue(drLabResult["ZRefLow"].ToString()) + "',";
-                        strSQL += "ZItemIsEndanger='" + SqlValue(drLabResult["ZItemIsEndanger"].ToString()) + "',ZUEndangerHigh='" + SqlValue(drLabResult["ZUEndangerHigh"].ToString()) + "',ZUEndangerLow='" + SqlValue(drLabResult["ZUEndangerLow"].ToString()) + "',ZOverRef='" + SqlValue(drLabResult["ZOverRef"].ToString()) + "' ";
+                        strSQL += "ZItemIsEndanger='" + SqlValue(drLabResult["ZItemIsEndanger"].ToString()) + "',ZUEndangerHigh='" + SqlValue(drLabResult["ZUEndangerHigh"].ToString()) + "',ZUEndangerLow='" + SqlValue(drLabResult["ZUEndangerLow"].ToString()) + "',ZOverRef='" + SqlValue(drLabResult["ZOverRef"].ToString()) + "',ZOriginal='" + SqlValue(drLabResult["ZOriginal"].ToString()) + "' ";
                         strSQL += " where ZID='" + SqlValue(drLabResult["ZID"].ToString()) + "';";
 
                     }

@@ -135,7 +135,7 @@ namespace Decode
                         }
                         CommandBeginSql = CommandBeginSql = CommandBeginSql + "end;";
 
-                        int resultLvlsQ = CSQL.exeSql(CommandBeginSql);
+                        int resultLvlsQ = DetailCount == 0 ? 0 : CSQL.exeSql(CommandBeginSql); //没有明细时不发送空的语句块
                         if (resultLvlsQ != DetailCount)
                         {
                             ex = new Exception("同步结果明细至服务器时失败,应同步数: " + Convert.ToString(DetailCount) + " ,实际同步数: " + Convert.ToString(resultLvlsQ));
@@ -155,7 +155,7 @@ namespace Decode
                             foreach (DataRow dr1 in dsRet.Tables[0].Rows)
                             {
                                 string imgSql = "  insert into ZL_InsResult_Img(ZInsResultID,ZImgName,ZImgtype,ZImgNumber,ZImg) ";
-                                imgSql = imgSql + "values ('" + SqlText(SqlReturn) + "','" + SqlText(dr1["ZImgName"].ToString()) + "','" + SqlText(dr1["ZImgOrder"].ToString()) + "','" + SqlText(dr1["ZImgtype"].ToString()) + "',@img_data);";
+                                imgSql = imgSql + "values ('" + SqlText(SqlReturn) + "','" + SqlText(dr1["ZImgName"].ToString()) + "','" + SqlText(dr1["ZImgtype"].ToString()) + "','" + SqlText(dr1["ZImgOrder"].ToString()) + "',@img_data);";
                                 resultimgsQ = resultimgsQ + CSQL.exeSqlImg(imgSql, (byte[])dr1["ZImg"]);
 
                             }

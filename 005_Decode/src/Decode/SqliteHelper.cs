@@ -112,9 +112,11 @@ namespace Decode
             using (SQLiteCommand cmd = new SQLiteCommand())
             {
                 PrepareCommand(cmd, connection, null, cmdText, parameters);
-                DbTransaction trans = connection.BeginTransaction();
-                result = cmd.ExecuteNonQuery();
-                trans.Commit();
+                using (DbTransaction trans = connection.BeginTransaction()) //出错时未提交的事务随释放回滚
+                {
+                    result = cmd.ExecuteNonQuery();
+                    trans.Commit();
+                }
                 cmd.Parameters.Clear();
             }
 
@@ -142,6 +144,7 @@ namespace Decode
 
             using (SQLiteConnection conn = new SQLiteConnection(connString))
             {
+                conn.SetPassword(this.pwd);
                 return ExecuteScalar(conn, cmdText);
             }
         }
