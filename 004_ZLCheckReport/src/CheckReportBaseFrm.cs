@@ -692,7 +692,7 @@ namespace ZL_CheckReport
                                 pb.Location = new Point(12 + i * 130, 5);
                                 Byte[] b = (Byte[])dsTempImg.Tables[0].Rows[i]["ZImg"];
                                 MemoryStream stream = new MemoryStream(b);
-                                pb.Image = new Bitmap(Image.FromStream(stream)); //复制一份, 关闭流后图片仍可绘制
+                                using (Image img = Image.FromStream(stream)) pb.Image = new Bitmap(img); //复制一份, 关闭流后图片仍可绘制
                                 stream.Close();
                                 this.splitContainer3.Panel2.Controls.Add(pb);
                                 toolTip1.SetToolTip(pb, "图片名称：" + dsTempImg.Tables[0].Rows[i]["ZImgName"].ToString());
