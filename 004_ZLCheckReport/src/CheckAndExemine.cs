@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using OperateInI;
+using GetAndSettIniValue;
 using ZL_LIS_Main;
 
 namespace ZL_CheckReport
@@ -52,7 +52,7 @@ namespace ZL_CheckReport
             }
             strCheck = cbCheck.SelectedValue.ToString();
             strExemine = cbExemine.SelectedValue.ToString();
-            new OperateIni(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini").WriteIni("检验者审核者", strInstrID, strCheck + "|" + strExemine);
+            new GetAndSettIniValueClass(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini").WriteIni("检验者审核者", strInstrID, strCheck + "|" + strExemine);
             this.Close();
         }
     }

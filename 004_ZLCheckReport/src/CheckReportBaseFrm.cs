@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using ZL_LIS_Main;
 using ZL_PrintReport;
-using OperateInI;
+using GetAndSettIniValue;
 using System.IO;
 using System.Reflection;
 
@@ -190,7 +190,7 @@ namespace ZL_CheckReport
             this.txtSampleSerialNumber.Focus();
             string sPath = AppDomain.CurrentDomain.BaseDirectory;
             sPath += "UniEditor.ini";
-            OperateIni oi = new OperateIni(sPath);
+            GetAndSettIniValueClass oi = new GetAndSettIniValueClass(sPath);
             strPrintName = oi.GetIni("打印机设置", strInstrID);
 
             IsRefReport = oi.GetIni("自动刷新", "刷新报告");
@@ -1401,7 +1401,7 @@ namespace ZL_CheckReport
                 f.ShowDialog();
                 string sPath = AppDomain.CurrentDomain.BaseDirectory;
                 sPath += "UniEditor.ini";
-                OperateIni oi = new OperateIni(sPath);
+                GetAndSettIniValueClass oi = new GetAndSettIniValueClass(sPath);
                 strPrintName = oi.GetIni("打印机设置", strInstrID);
             }
             catch { }
@@ -1600,7 +1600,7 @@ namespace ZL_CheckReport
                     //读取当前仪器的打印机设置
                     string sPath = AppDomain.CurrentDomain.BaseDirectory;
                     sPath += "UniEditor.ini";
-                    OperateIni oi = new OperateIni(sPath);
+                    GetAndSettIniValueClass oi = new GetAndSettIniValueClass(sPath);
                     strPrintName = oi.GetIni("打印机设置", strInstrID);
 
                     OpRD = new OperaterReportData(CSQL, strInstrID);

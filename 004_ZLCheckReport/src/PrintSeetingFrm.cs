@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using OperateInI;
+using GetAndSettIniValue;
 using ZL_LIS_Main;
 
 namespace ZL_CheckReport
@@ -32,7 +32,7 @@ namespace ZL_CheckReport
             {
                 foreach (string f in Directory.GetFiles(strModelDir)) cbModel.Items.Add(Path.GetFileName(f));
             }
-            string[] arr = new OperateIni(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini").GetIni("打印机设置", strInstrID).Split('|');
+            string[] arr = new GetAndSettIniValueClass(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini").GetIni("打印机设置", strInstrID).Split('|');
             cbPrinter.Text = arr[0];
             if (arr.Length > 1) cbModel.SelectedItem = arr[1];
             btnOK.Click += new EventHandler(btnOK_Click);
@@ -45,7 +45,7 @@ namespace ZL_CheckReport
                 CommMessageBoxShow.ShowErrorMessage("请选择打印机和报表模板！", "提示");
                 return;
             }
-            new OperateIni(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini").WriteIni("打印机设置", strInstrID, cbPrinter.Text.Trim() + "|" + cbModel.SelectedItem);
+            new GetAndSettIniValueClass(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini").WriteIni("打印机设置", strInstrID, cbPrinter.Text.Trim() + "|" + cbModel.SelectedItem);
             this.Close();
         }
     }

@@ -15,7 +15,7 @@ using System.Windows.Forms;
 
 using System.Reflection;
 
-using OperateInI;
+using GetAndSettIniValue;
 
 
 namespace ZL_LIS_Main
@@ -54,7 +54,7 @@ namespace ZL_LIS_Main
                 this.Hide();
                 string tmpFile = AppDomain.CurrentDomain.BaseDirectory;
                 tmpFile += "UniEditor.ini";
-                OperateIni OpIni = new OperateIni(tmpFile);
+                GetAndSettIniValueClass OpIni = new GetAndSettIniValueClass(tmpFile);
                 string strIP = OpIni.GetIni("Db_Link", "server");
                 String strDataBase = OpIni.GetIni("Db_Link", "database");
                 String strUserName = OpIni.GetIni("Db_Link", "user");
@@ -127,7 +127,7 @@ namespace ZL_LIS_Main
         /// <summary>
         /// 功能管理
         /// </summary>
-        private void FuncManage(OperateIni OpIni)
+        private void FuncManage(GetAndSettIniValueClass OpIni)
         {
             // A section is kept only when its tabpage key reads exactly "1"; a missing key or any
             // other value removes the tab, and removed tabs are never re-added during the session.
@@ -540,7 +540,7 @@ namespace ZL_LIS_Main
             {
                 string tmpFile = AppDomain.CurrentDomain.BaseDirectory;
                 tmpFile += "UniEditor.ini";
-                OperateIni OpIni = new OperateIni(tmpFile);
+                GetAndSettIniValueClass OpIni = new GetAndSettIniValueClass(tmpFile);
                 OpIni.WriteIni("支持仪器", "InstrNumber", ic.ToString());
                 this.tsslResInfo.Text = "系统已注册 注册仪器数" + ic.ToString();
                 this.tsslResInfo.ForeColor = Color.Blue;

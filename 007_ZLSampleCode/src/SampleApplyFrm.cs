@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using OperateInI;
+using GetAndSettIniValue;
 using ZL_LIS_Main;
 
 namespace ZL_SampleCode
@@ -42,7 +42,7 @@ namespace ZL_SampleCode
             btnSave.Click += new EventHandler(btnSave_Click);
             btnRePrint.Click += new EventHandler(btnRePrint_Click);
 
-            OperateIni oi = new OperateIni(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini");
+            GetAndSettIniValueClass oi = new GetAndSettIniValueClass(AppDomain.CurrentDomain.BaseDirectory + "UniEditor.ini");
             strCodePrinter = oi.GetIni("打印机设置", "条码打印机");
             strReceiptPrinter = oi.GetIni("打印机设置", "回执打印机");
             dsCheckSort = CSQL.query("select convert(varchar(32),ZID) as ZID,ZName from ZL_Base_Data where ZParentID='11'");

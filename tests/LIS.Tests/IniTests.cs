@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using GetAndSettIniValue;
-using OperateInI;
 using Xunit;
 
 namespace LIS.Tests
@@ -22,7 +21,7 @@ namespace LIS.Tests
             Assert.True(File.Exists(path));
             Assert.Equal(1, ini.WriteIni("Db_Link", "server", "127.0.0.1,14330"));
             Assert.Equal("127.0.0.1,14330", ini.GetIni("Db_Link", "server"));
-            Assert.Equal("127.0.0.1,14330", new OperateIni(path).GetIni("Db_Link", "server"));
+            Assert.Equal("127.0.0.1,14330", new GetAndSettIniValueClass(path).GetIni("Db_Link", "server"));
             Assert.Equal("", ini.GetIni("Db_Link", "nokey"));
             Assert.Equal("", ini.GetIni("NoSection", "server"));
         }

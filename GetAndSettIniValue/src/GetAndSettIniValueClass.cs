@@ -35,8 +35,7 @@ namespace GetAndSettIniValue
         public int WriteIni(string Section, string Key, string KeyValue)
         {
             int Flag = 0;
-            string INIPath = this.IniFilePath;
-            long temp = WritePrivateProfileString(Section, Key, KeyValue, INIPath);
+            long temp = WritePrivateProfileString(Section, Key, KeyValue, this.IniFilePath);
             // A nonzero result from the API means the write succeeded, so the method returns 1 on
             // success and 0 on failure.
             if (temp != 0)
@@ -71,10 +70,9 @@ namespace GetAndSettIniValue
         public string   GetIni(string section, string key)
         {
             StringBuilder sb = new StringBuilder(255);
-            string ini = this.IniFilePath;
             // The empty default makes a missing section or key come back as an empty string. The
             // buffer holds at most 255 characters, so longer values are cut short.
-            GetPrivateProfileString(section, key, "", sb, 255, ini);
+            GetPrivateProfileString(section, key, "", sb, 255, this.IniFilePath);
 
             return sb.ToString();
         }
