@@ -91,9 +91,8 @@ namespace ZL_DecodeInterface
                                 if (objj != null)
                                 {
                                     if (i + j >= TxtBody.Length) break;
-                                    char objttg = Convert.ToChar(objj);
-                                    char objtti = Convert.ToChar(TxtBody[i + j]);
-                                    if (objtti == objttg)
+                                    char cMark = Convert.ToChar(objj);
+                                    if (TxtBody[i + j] == cMark)
                                     {
                                         step = j + 1;
                                     }
@@ -130,7 +129,6 @@ namespace ZL_DecodeInterface
                     Result = strTxt.Length;
                     break;
                 case "Char":
-                    char cTxt = Convert.ToChar(objTxt);
                     Result = 1;
                     break;
                 case "Object[]":
@@ -155,7 +153,7 @@ namespace ZL_DecodeInterface
         {
             DataDecodeComm(objstx, objetx, etxExLen, strComData, false, iStdLen);
         }
-        public void DataDecodeComm(object objstx, object objetx, int etxExLen, string strComData, bool bolSexRepteatable, int iStdLen)
+        public void DataDecodeComm(object objstx, object objetx, int etxExLen, string strComData, bool bolStxRepeatable, int iStdLen)
         {
             int startIndex = -1;
             int end = -1;
@@ -192,7 +190,7 @@ namespace ZL_DecodeInterface
                             end = iendc;
                         }
                     }
-                    if (end > -1 && !bolSexRepteatable)
+                    if (end > -1 && !bolStxRepeatable)
                     {
                         int strs = startIndex;
                         do
@@ -205,17 +203,17 @@ namespace ZL_DecodeInterface
                         } while (strs != -1);
                     }
                 }
-                if ((startIndex == -1 || end == -1) == true)
+                if (startIndex == -1 || end == -1)
                 {
                     this.BuffDetaNot();//1 查找不到结束符则跳出缓冲区中存在未处理的部分数据 等待下次
                     return;
                 }
-                if ((startIndex == -2 || end == -2) == true)
+                if (startIndex == -2 || end == -2)
                 {
                     this.BuffDetaNot();//2
                     return;
                 }
-                if ((startIndex == -3 || end == -3) == true)
+                if (startIndex == -3 || end == -3)
                 {
                     Exception ex = new Exception("查找开始结束符期间发生错误");
                     DecodeException(ex, strBufferComData);
@@ -234,7 +232,6 @@ namespace ZL_DecodeInterface
                         int indexnext = end + objLength - startIndex;//下一个检测位置
                         if ((indexnext + startIndex) > allLen) indexnext = allLen - startIndex;
                         string model = strBufferComData.Substring(startIndex, indexnext);//完整数据
-                        int sampleDatalenight = model.Length;
 
                         Exception ex; //解码异常
                         //解码开始
@@ -255,7 +252,7 @@ namespace ZL_DecodeInterface
                         sbBufferComData.Remove(0, startIndex + indexnext);//最外层解码截取出使用的报文 (连同开始符之前的部分) 
                         if (sbBufferComData.Length > 0)//剩余的入队列缓存
                         {
-                            DataDecodeComm(objstx, objetx, etxExLen, "", bolSexRepteatable, iStdLen);
+                            DataDecodeComm(objstx, objetx, etxExLen, "", bolStxRepeatable, iStdLen);
                         }
 
                     }
