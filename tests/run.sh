@@ -6,7 +6,7 @@ dotnet build LIS.slnx -nologo -v q -nodeReuse:false -p:UseSharedCompilation=fals
 export MONO_IOMAP=all
 # SQL Server 替身: 新的数据目录, 由结构脚本建库, 在 127.0.0.1,1433 上启动
 data=$(mktemp -d)
-mono bin/stubs/SqlServer/SqlServerStub.exe --data "$data" --run ZL_LIS 006_ZLLISMain/LIS_Schema.sql >/dev/null || exit 1
+mono bin/stubs/SqlServer/SqlServerStub.exe --data "$data" --run ZL_LIS ZL_LIS_Main/LIS_Schema.sql >/dev/null || exit 1
 mono bin/stubs/SqlServer/SqlServerStub.exe --port 1433 --data "$data" >"$data/server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT

@@ -17,14 +17,14 @@ namespace ZL_LIS_Main
         public delegate void RTFaddTextEvents(string strText);
 
         SqlDataAdapter sda;
-        private  DecodeParm DecodeParmeter;
+        private  DecodeParm DecodeParameter;
         public ConnSQL(string strUseID, string strPassword, string strDatabaseName, string strDataSource)
             : this(new DecodeParm { strUseID = strUseID, strPassword = strPassword, strDatabaseName = strDatabaseName, strDataSource = strDataSource })
         {
         }
         public ConnSQL(DecodeParm DecodeParm)
         {
-            this.DecodeParmeter = DecodeParm;       
+            this.DecodeParameter = DecodeParm;       
             conn = getConn();
         }
 
@@ -32,13 +32,13 @@ namespace ZL_LIS_Main
         {
          
             bool isok = false;
-            SqlConnection aa=null;
+            SqlConnection sqlConn=null;
 
-            string strConn = "Persist Security Info=False;User ID=" + DecodeParmeter.strUseID  + ";Password=" + DecodeParmeter.strPassword + ";Initial Catalog=" + DecodeParmeter.strDatabaseName + "; Data Source=" + DecodeParmeter.strDataSource;
+            string strConn = "Persist Security Info=False;User ID=" + DecodeParameter.strUseID  + ";Password=" + DecodeParameter.strPassword + ";Initial Catalog=" + DecodeParameter.strDatabaseName + "; Data Source=" + DecodeParameter.strDataSource;
             try
             {
-                aa = new SqlConnection(strConn);                
-                aa.Open();
+                sqlConn = new SqlConnection(strConn);                
+                sqlConn.Open();
                 isok = true;
             }
             catch
@@ -47,7 +47,7 @@ namespace ZL_LIS_Main
                 if (!isok&& icount < 4 )
                 {
                     System.Threading.Thread.Sleep(3000);
-                    aa = getConn();
+                    sqlConn = getConn();
                     isok = true;
                 }
                 else
@@ -59,7 +59,7 @@ namespace ZL_LIS_Main
 
               
             }
-            return aa;
+            return sqlConn;
         
         }
 
@@ -80,8 +80,7 @@ namespace ZL_LIS_Main
                     {
                         if (parms != null)
                             cmd.Parameters.AddRange(parms);
-                        int ret = cmd.ExecuteNonQuery();
-                        return ret;
+                        return cmd.ExecuteNonQuery();
                     }
                 }
             }
@@ -109,9 +108,7 @@ namespace ZL_LIS_Main
                         if (parms != null)
                             cmd.Parameters.AddRange(parms);
 
-                        Object obj1 = cmd.ExecuteScalar();
-                        cmd.Dispose();
-                        return (obj1.ToString());
+                        return cmd.ExecuteScalar().ToString();
                     }
                 }
 
@@ -198,8 +195,7 @@ namespace ZL_LIS_Main
 
                 SqlCommandBuilder cmd = new SqlCommandBuilder(sda);
 
-                int count = sda.Update(ds, strTabName);
-                return count;
+                return sda.Update(ds, strTabName);
             }
 
 
@@ -217,7 +213,7 @@ namespace ZL_LIS_Main
             {
 
                 int iStatSamplenoR = 0;
-                int iStatSamplenoS = DecodeParmeter.intStatSamplenosub;
+                int iStatSamplenoS = DecodeParameter.intStatSamplenosub;
                 Exception exx;
                 if (iStatSamplenoR > 0 && strType == "常规" && !string.IsNullOrEmpty(strSampleNo))
                 {
@@ -227,9 +223,9 @@ namespace ZL_LIS_Main
                 {
                     strSampleNo = Convert.ToString(iStatSamplenoS + Convert.ToInt32(strSampleNo));
                 }
-                if (DecodeParmeter.Nolen > 0)
+                if (DecodeParameter.Nolen > 0)
                 {
-                    strSampleNo = strSampleNo.PadLeft(DecodeParmeter.Nolen, '0');
+                    strSampleNo = strSampleNo.PadLeft(DecodeParameter.Nolen, '0');
                 }
 
                 if (ItemResults == null && ItemImgResults == null)  //结果不存储
@@ -249,7 +245,7 @@ namespace ZL_LIS_Main
                 if ((ItemResults != null && ItemResults.Count > 0) || (ItemImgResults != null && ItemImgResults.Count > 0))
                 {
 
-                    addLocalResultBody(DecodeParmeter.strInstrID, strType, strSampleNo, strDate, ItemResults, ItemImgResults, strSampleData, out exx);
+                    addLocalResultBody(DecodeParameter.strInstrID, strType, strSampleNo, strDate, ItemResults, ItemImgResults, strSampleData, out exx);
                 }
 
             }

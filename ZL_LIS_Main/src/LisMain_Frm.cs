@@ -478,13 +478,11 @@ namespace ZL_LIS_Main
             try
             {
                 Assembly assembly = System.Reflection.Assembly.LoadFrom(strDllPath);   
-                AssemblyName assemblyname = assembly.GetName();                     
                 Type type = assembly.GetType(strParameter);
                 // The argument array is wrapped once more, so the plug-in type needs a constructor
                 // that takes a single object[] parameter; a missing type or constructor ends in
                 // the catch.
-                object myRt = Activator.CreateInstance(type, new object[] { tmpParameter });
-                tmpForm = (Form)myRt;
+                tmpForm = (Form)Activator.CreateInstance(type, new object[] { tmpParameter });
             }
             catch (Exception e)
             {
