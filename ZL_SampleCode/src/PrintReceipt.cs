@@ -11,13 +11,13 @@ namespace ZL_SampleCode
         {
             strfrxPath = AppDomain.CurrentDomain.BaseDirectory + "\\ReportReceipt.frx";
         }
-        public void printReceipt(string  HosName,string SampleDate,string PName,string PID,  DataSet DsReceipt,string PrintMode, string PintName)
+        public void printReceipt(string  HosName,string SampleDate,string PName,string PID,  DataSet DsReceipt,string PrintMode, string PrinterName)
         {
             try
             {
                 FastReport.Report report = new FastReport.Report();
                 report.Load(strfrxPath);
-                if (report.IsRunning == false)
+                if (!report.IsRunning)
                 {
                     report.RegisterData(DsReceipt, "ReportReceipt");
                     report.SetParameterValue("HosName", HosName);
@@ -27,7 +27,7 @@ namespace ZL_SampleCode
                     if (PrintMode == "1")
                     {
                         System.Drawing.Printing.PrinterSettings rSetting = new System.Drawing.Printing.PrinterSettings();
-                        rSetting.PrinterName = PintName;
+                        rSetting.PrinterName = PrinterName;
                         report.Prepare();
                         report.PrintPrepared(rSetting);
                     }
@@ -35,9 +35,6 @@ namespace ZL_SampleCode
                     {
                         report.Show();
                     }
-                }
-                else
-                {
                 }
                 report.Dispose();
             }

@@ -34,7 +34,7 @@ namespace ZL_SampleCode
         /// <summary>
         /// 第一个值的文本, 失败时为 "ERROR"
         /// </summary>
-        public string exeSQLExcaul(string sql)
+        public string exeSQLScalar(string sql)
         {
             string strValue = CSQL.exeSqlreturnValue(sql);
             return strValue == "" ? "ERROR" : strValue;

@@ -10,13 +10,13 @@ namespace ZL_SampleCode
         {
             strfrxPath = AppDomain.CurrentDomain.BaseDirectory + "\\SampleCode.frx";
         }
-        public void PrintCode(string strGroupName, string strSampleCode, string ApplyTime, string strPName, string PSex, string PDept, string CheckSort, string SampleType, string PrintMode, string PintName, int PrintCount)
+        public void PrintCode(string strGroupName, string strSampleCode, string ApplyTime, string strPName, string PSex, string PDept, string CheckSort, string SampleType, string PrintMode, string PrinterName, int PrintCount)
         {
             try
             {
                 FastReport.Report report = new FastReport.Report();
                 report.Load(strfrxPath);
-                if (report.IsRunning == false)
+                if (!report.IsRunning)
                 {
                     report.SetParameterValue("GroupName", strGroupName);
                     report.SetParameterValue("SampleCode", strSampleCode);
@@ -33,7 +33,7 @@ namespace ZL_SampleCode
                             for (int i = 0; i < PrintCount;i++ )
                             {
                                 System.Drawing.Printing.PrinterSettings rSetting = new System.Drawing.Printing.PrinterSettings();
-                                rSetting.PrinterName = PintName;
+                                rSetting.PrinterName = PrinterName;
                                 report.Prepare();
                                 report.PrintPrepared(rSetting);
                             }
@@ -43,9 +43,6 @@ namespace ZL_SampleCode
                     {
                         report.Show();
                     }
-                }
-                else
-                {
                 }
                 report.Dispose();
             }

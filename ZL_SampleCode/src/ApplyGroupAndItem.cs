@@ -132,7 +132,7 @@ namespace ZL_SampleCode
                 strGroupSql += "   ('" + Quote(strGroupID) + "','" + Quote(dr["ZAppGroupName"].ToString()) + "','" + Quote(dr["ZAppPatientID"].ToString()) + "','" + Quote(strSampleID) + "' ";
                 strGroupSql += "   ,'" + Quote(dr["ZCheckSort"].ToString()) + "','" +Quote(strCreate) + "','" + DateTime.Now.ToString() + "','" + DateTime.Now.ToString() + "') ;";
                 strGroupSql += "select   ZAppGroupID   from   ZL_AppGroup   where   ZAppGroupID=@@IDENTITY  ; end ;";
-                string AppGroupID = Opdata.exeSQLExcaul(strGroupSql);
+                string AppGroupID = Opdata.exeSQLScalar(strGroupSql);
                 if (AppGroupID != "" && AppGroupID != "ERROR")
                 {
                     DataView dvitem = new DataView(dsAppItemDetail.Tables[0],

@@ -113,14 +113,14 @@ namespace ZL_SampleCode
 					DataSet Dsp=CSQL.query(strSql);
 					if(Dsp!=null&&Dsp.Tables.Count>0&&Dsp.Tables[0].Rows.Count>0)
 					{
-						string strSampleType=GetChekSort(dr[10].ToString());
-						string strSampleName=GetSampleType(dr[4].ToString());
+						string strCheckSort=GetCheckSort(dr[10].ToString());
+						string strSampleType=GetSampleType(dr[4].ToString());
 						// The printed date is always today's date, not a stored one.
 						Psc.PrintCode(dr[2].ToString(),dr[0].ToString(),DateTime.Now.ToString("yyyy-MM-dd"),
 							Dsp.Tables[0].Rows[0][1].ToString(),
 							Dsp.Tables[0].Rows[0][4].ToString(),
 							"门诊",
-							strSampleType,strSampleName,"1",PrinterCodeName,1);
+							strCheckSort,strSampleType,"1",PrinterCodeName,1);
 						// This is true only when both rows were found and printing returned
 						// without throwing.
 						bl=true;
@@ -155,7 +155,7 @@ namespace ZL_SampleCode
 		}
 
 		
-		private string GetChekSort(string strCID)
+		private string GetCheckSort(string strCID)
 		{
 			try
 			{
