@@ -82,20 +82,20 @@ namespace Decode
 
                 lock (LocalDataBase.OpSqlite)
                 {
-                    ds = LocalDataBase.OpSqlite.ExecuteApdate(GetNoTransSql);    
+                    ds = LocalDataBase.OpSqlite.ExecuteAdapter(GetNoTransSql);    
 
                 }
                 #region 发送数据
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     string RTaskID = row["ZTaskID"].ToString();
-                    string RInstrID = row["ZResultID"].ToString();
+                    string RResultID = row["ZResultID"].ToString();
                     string RDateTime = row["ZDatetIME"].ToString();
 
-                    string SqlConnection = "begin Insert into ZL_InsResult(ZInsID,ZResultID,ZDateTime,ZValidity,ZType,ZFlag,ZCdate) values('"
-                    + SqlText(strInstrID) + "','" + SqlText(RInstrID) + "','" + SqlText(RDateTime) + "',1,'常规',0,'" + System.DateTime.Now.ToString() + "') ;";
-                    SqlConnection = SqlConnection + "select   ZInsResultID   from   ZL_InsResult   where   ZInsResultID=@@IDENTITY  ; end ;";
-                    string SqlReturn = CSQL.exeSqlreturnValue(SqlConnection);
+                    string InsertResultSql = "begin Insert into ZL_InsResult(ZInsID,ZResultID,ZDateTime,ZValidity,ZType,ZFlag,ZCdate) values('"
+                    + SqlText(strInstrID) + "','" + SqlText(RResultID) + "','" + SqlText(RDateTime) + "',1,'常规',0,'" + System.DateTime.Now.ToString() + "') ;";
+                    InsertResultSql = InsertResultSql + "select   ZInsResultID   from   ZL_InsResult   where   ZInsResultID=@@IDENTITY  ; end ;";
+                    string SqlReturn = CSQL.exeSqlreturnValue(InsertResultSql);
                     if (SqlReturn != "")
                     {
                         success = true;
@@ -110,11 +110,11 @@ namespace Decode
                     #region 项目明细传至服务器
                     if (success)
                     {
-                        string strTestSql = " select ZID,ZItem,ZValue,ZTime from ZL_Result_Detail where ZTaskID='" + RTaskID + "'";
+                        string GetDetailSql = " select ZID,ZItem,ZValue,ZTime from ZL_Result_Detail where ZTaskID='" + RTaskID + "'";
                         DataSet ds1 = new DataSet();
                         lock (LocalDataBase.OpSqlite)
                         {
-                            ds1 = LocalDataBase.OpSqlite.ExecuteApdate(strTestSql);
+                            ds1 = LocalDataBase.OpSqlite.ExecuteAdapter(GetDetailSql);
                         }
                         DataRowCollection drse = ds1.Tables[0].Rows;
                         int DetailCount = drse.Count;
@@ -133,12 +133,12 @@ namespace Decode
                                 DetailCount--;
                             }
                         }
-                        CommandBeginSql = CommandBeginSql = CommandBeginSql + "end;";
+                        CommandBeginSql = CommandBeginSql + "end;";
 
-                        int resultLvlsQ = DetailCount == 0 ? 0 : CSQL.exeSql(CommandBeginSql); //没有明细时不发送空的语句块
-                        if (resultLvlsQ != DetailCount)
+                        int resultDetails = DetailCount == 0 ? 0 : CSQL.exeSql(CommandBeginSql); //没有明细时不发送空的语句块
+                        if (resultDetails != DetailCount)
                         {
-                            ex = new Exception("同步结果明细至服务器时失败,应同步数: " + Convert.ToString(DetailCount) + " ,实际同步数: " + Convert.ToString(resultLvlsQ));
+                            ex = new Exception("同步结果明细至服务器时失败,应同步数: " + Convert.ToString(DetailCount) + " ,实际同步数: " + Convert.ToString(resultDetails));
                             success = false;
                         }
                         ds1 = null;//摧毁
@@ -147,19 +147,19 @@ namespace Decode
                         DataSet dsRet = new DataSet();
                         lock (LocalDataBase.OpSqlite)
                         {
-                            dsRet = LocalDataBase.OpSqlite.ExecuteApdate(GetImgSql);
+                            dsRet = LocalDataBase.OpSqlite.ExecuteAdapter(GetImgSql);
                         }
                         if (dsRet != null && dsRet.Tables.Count > 0)
                         {
-                            int resultimgsQ = 0;
+                            int resultImgs = 0;
                             foreach (DataRow dr1 in dsRet.Tables[0].Rows)
                             {
                                 string imgSql = "  insert into ZL_InsResult_Img(ZInsResultID,ZImgName,ZImgtype,ZImgNumber,ZImg) ";
                                 imgSql = imgSql + "values ('" + SqlText(SqlReturn) + "','" + SqlText(dr1["ZImgName"].ToString()) + "','" + SqlText(dr1["ZImgtype"].ToString()) + "','" + SqlText(dr1["ZImgOrder"].ToString()) + "',@img_data);";
-                                resultimgsQ = resultimgsQ + CSQL.exeSqlImg(imgSql, (byte[])dr1["ZImg"]);
+                                resultImgs = resultImgs + CSQL.exeSqlImg(imgSql, (byte[])dr1["ZImg"]);
 
                             }
-                            if (resultimgsQ != dsRet.Tables[0].Rows.Count)
+                            if (resultImgs != dsRet.Tables[0].Rows.Count)
                             {
                                 success = false;
                             }
@@ -172,8 +172,8 @@ namespace Decode
                     {
                         try
                         {
-                            string state = "update ZL_InsResult set ZFlag=0 where ZInsResultID='" + SqlText(SqlReturn) + "'";
-                            int resultLvls = CSQL.exeSql(state);
+                            string UpFlagSql = "update ZL_InsResult set ZFlag=0 where ZInsResultID='" + SqlText(SqlReturn) + "'";
+                            CSQL.exeSql(UpFlagSql);
                             ActualTransCout = ActualTransCout + 1;
                             string UpLocalSql = "update ZL_DecodeResult set ZStatus=1,ZSendTime='" + System.DateTime.Now.ToString() + "' where ZTaskid='" + RTaskID + "'";
                             int resultx;
@@ -223,8 +223,7 @@ namespace Decode
         {
             try
             {
-                int rows = CSQL.exeSql("update Lis_Ins_Result set FTransFlag = 0  where FTaskID='" + SqlText(TaskID) + "'");
-                return rows;
+                return CSQL.exeSql("update Lis_Ins_Result set FTransFlag = 0  where FTaskID='" + SqlText(TaskID) + "'");
 
             }
             catch

@@ -230,7 +230,7 @@ namespace Decode
 
         }
 
-        internal DataSet ExecuteApdate(string strGetNoTransSql)
+        internal DataSet ExecuteAdapter(string strGetNoTransSql)
         {
 
             DataSet ds = new DataSet();

@@ -57,28 +57,28 @@ namespace Decode
             try
             {
 
-                int GeneralBuleno = 0;
-                int EmerBuleno = 1000;
+                int GeneralSampleNoOffset = 0;
+                int EmerSampleNoOffset = 1000;
 
                 #region 构建样本号
-                if (GeneralBuleno > 0 && strType == "常规")
+                if (GeneralSampleNoOffset > 0 && strType == "常规")
                 {
                     if (!string.IsNullOrEmpty(strSampleNo))
                     {
-                        strSampleNo = Convert.ToString(GeneralBuleno + Convert.ToInt32(strSampleNo));
+                        strSampleNo = Convert.ToString(GeneralSampleNoOffset + Convert.ToInt32(strSampleNo));
                     }
                 }
-                if (EmerBuleno > 0 && strType == "急诊")
+                if (EmerSampleNoOffset > 0 && strType == "急诊")
                 {
                     if (!string.IsNullOrEmpty(strSampleNo))
                     {
-                        strSampleNo = Convert.ToString(EmerBuleno + Convert.ToInt32(strSampleNo));
+                        strSampleNo = Convert.ToString(EmerSampleNoOffset + Convert.ToInt32(strSampleNo));
                     }
                 }
-                int senolength = strSampleNo.Length;
-                if (senolength < 5)
+                int sampleNoLength = strSampleNo.Length;
+                if (sampleNoLength < 5)
                 {
-                    for (int i = 0; i < 5 - senolength; i++)
+                    for (int i = 0; i < 5 - sampleNoLength; i++)
                     {
                         strSampleNo = "0" + strSampleNo;
                     }
@@ -230,8 +230,7 @@ namespace Decode
                 string strSQL = "update ZL_DecodeResult set ZStatus=0 where ZTaskID=@TaskID";
                 lock (OpSqlite)
                 {
-                    int rows = OpSqlite.ExecuteNonQuery(OpSqlite.ConnString, strSQL, new SQLiteParameter("@TaskID", TaskID));
-                    return rows;
+                    return OpSqlite.ExecuteNonQuery(OpSqlite.ConnString, strSQL, new SQLiteParameter("@TaskID", TaskID));
                 }
             }
             catch
@@ -252,13 +251,12 @@ namespace Decode
             outEx = null;
             try
             {
-                int index = ItemResults.Count;
+                int itemCount = ItemResults.Count;
                 int count = 0;
-                string ItemsText = ('\r').ToString();
-                count = 0;
+                string ItemsText = "\r";
                 string strSQL = "";
                 List<SQLiteParameter> parameters = new List<SQLiteParameter>();
-                for (int i = 0; i < index; i++)
+                for (int i = 0; i < itemCount; i++)
                 {
                     String ItemID = ItemResults[i][0].ToString();
                     string strValue = ItemResults[i][1].ToString();
@@ -277,7 +275,7 @@ namespace Decode
                 }
                 OnWriteResult(ItemsText, null, null);
 
-                if (count == index)
+                if (count == itemCount)
                 {
                     return true;
                 }
@@ -419,8 +417,7 @@ namespace Decode
                 string strSQL = "delete from ZL_ReceiveData where ID in (" + strID + ")";
                 lock (OpSqlite)
                 {
-                    int rows = OpSqlite.ExecuteNonQuery(strSQL);
-                    return rows;
+                    return OpSqlite.ExecuteNonQuery(strSQL);
                 }
             }
             catch
