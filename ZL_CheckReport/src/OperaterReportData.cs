@@ -68,12 +68,12 @@ namespace ZL_CheckReport
         /// <param name="startDate"></param>
         /// <param name="strInsID"></param>
         /// <returns></returns>
-        internal DataSet LoadReportByDate(string startDate, string EndData, string strInstrID)
+        internal DataSet LoadReportByDate(string startDate, string EndDate, string strInstrID)
         {
             try
             {
                 string sql = "select *  FROM ZL_Report where ZReportStatus!='142' " +
-                " and ZCheckInsID='" + SqlValue(strInstrID) + "' and ZCheckTime >='" + SqlValue(startDate) + "' and  ZCheckTime<'" + SqlValue(EndData) + "'";
+                " and ZCheckInsID='" + SqlValue(strInstrID) + "' and ZCheckTime >='" + SqlValue(startDate) + "' and  ZCheckTime<'" + SqlValue(EndDate) + "'";
                 DataSet ds = CSQL.query(sql);
                 return ds;
             }
@@ -88,13 +88,13 @@ namespace ZL_CheckReport
         /// <param name="startDate"></param>
         /// <param name="strInsID"></param>
         /// <returns></returns>
-        internal DataSet LoadReportByIns(string startDate, string EndData, string strInstrID)
+        internal DataSet LoadReportByIns(string startDate, string EndDate, string strInstrID)
         {
             try
             {
 
                 string sql = "select *  FROM ZL_Report where ZReportStatus!='142' " +
-           " and ZCheckInsID='" + SqlValue(strInstrID) + "' and ZCheckTime >='" + SqlValue(startDate) + "' and  ZCheckTime<'" + SqlValue(EndData) + "' and ZExt1='0'";
+           " and ZCheckInsID='" + SqlValue(strInstrID) + "' and ZCheckTime >='" + SqlValue(startDate) + "' and  ZCheckTime<'" + SqlValue(EndDate) + "' and ZExt1='0'";
                 DataSet ds = CSQL.query(sql);
                 return ds;
             }
@@ -175,12 +175,12 @@ namespace ZL_CheckReport
         /// <summary>
         /// 保存报告信息
         /// </summary>
-        internal void SaveReportInfo(DataRow drCurrentReourt)
+        internal void SaveReportInfo(DataRow drCurrentReport)
         {
             try
             {
                 string sql = "";
-                if (drCurrentReourt.RowState == DataRowState.Added)
+                if (drCurrentReport.RowState == DataRowState.Added)
                 {
                     sql = "begin ";
                     sql += "insert into ZL_Report(ZCheckSort,ZReportType,ZPatientID,ZPatientName,ZSex,ZAge,ZAgeUnit,ZPatientSort,ZBooldType, ";
@@ -188,41 +188,41 @@ namespace ZL_CheckReport
                     sql += "  ZSampelAccept,ZSampelAcceptTime,ZCheckNumber, ";
                     sql += "  ZCheckLab,ZCheckInsID,ZCheckInsName,ZCheckDoctor,ZCheckTime,ZExamineDoctor,ZExamineTime,ZIsDangerStatus,ZDiagnose, ";
                     sql += "   ZReportRemark,ZCheckState,ZIsPrint) ";
-                    sql += "    values('" + SqlValue(drCurrentReourt["ZCheckSort"]) + "','" + SqlValue(drCurrentReourt["ZReportType"]) + "','" + SqlValue(drCurrentReourt["ZPatientID"]) + "', ";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZPatientName"]) + "', '" + SqlValue(drCurrentReourt["ZSex"]) + "', '" + SqlValue(drCurrentReourt["ZAge"]) + "', '" + SqlValue(drCurrentReourt["ZAgeUnit"]) + "',";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZPatientSort"]) + "', '" + SqlValue(drCurrentReourt["ZBooldType"]) + "', '" + SqlValue(drCurrentReourt["ZDeptID"]) + "', '" + SqlValue(drCurrentReourt["ZPatientInNum"]) + "',";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZBedNo"]) + "', '" + SqlValue(drCurrentReourt["ZDoctorID"]) + "', '" + SqlValue(drCurrentReourt["ZApplyTime"]) + "', '" + SqlValue(drCurrentReourt["ZReportStatus"]) + "',";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZSampleSort"]) + "', '" + SqlValue(drCurrentReourt["ZSampelAccept"]) + "', '" + SqlValue(drCurrentReourt["ZSampelAcceptTime"]) + "', '" + SqlValue(drCurrentReourt["ZCheckNumber"]) + "',";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZCheckLab"]) + "', '" + SqlValue(drCurrentReourt["ZCheckInsID"]) + "', '" + SqlValue(drCurrentReourt["ZCheckInsName"]) + "', '" + SqlValue(drCurrentReourt["ZCheckDoctor"]) + "',";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZCheckTime"]) + "', '" + SqlValue(drCurrentReourt["ZExamineDoctor"]) + "', '" + SqlValue(drCurrentReourt["ZExamineTime"]) + "', '" + SqlValue(drCurrentReourt["ZIsDangerStatus"]) + "',";
-                    sql += "  '" + SqlValue(drCurrentReourt["ZDiagnose"]) + "', '" + SqlValue(drCurrentReourt["ZReportRemark"]) + "', '" + SqlValue(drCurrentReourt["ZReportStatus"]) + "','0') ;";
+                    sql += "    values('" + SqlValue(drCurrentReport["ZCheckSort"]) + "','" + SqlValue(drCurrentReport["ZReportType"]) + "','" + SqlValue(drCurrentReport["ZPatientID"]) + "', ";
+                    sql += "  '" + SqlValue(drCurrentReport["ZPatientName"]) + "', '" + SqlValue(drCurrentReport["ZSex"]) + "', '" + SqlValue(drCurrentReport["ZAge"]) + "', '" + SqlValue(drCurrentReport["ZAgeUnit"]) + "',";
+                    sql += "  '" + SqlValue(drCurrentReport["ZPatientSort"]) + "', '" + SqlValue(drCurrentReport["ZBooldType"]) + "', '" + SqlValue(drCurrentReport["ZDeptID"]) + "', '" + SqlValue(drCurrentReport["ZPatientInNum"]) + "',";
+                    sql += "  '" + SqlValue(drCurrentReport["ZBedNo"]) + "', '" + SqlValue(drCurrentReport["ZDoctorID"]) + "', '" + SqlValue(drCurrentReport["ZApplyTime"]) + "', '" + SqlValue(drCurrentReport["ZReportStatus"]) + "',";
+                    sql += "  '" + SqlValue(drCurrentReport["ZSampleSort"]) + "', '" + SqlValue(drCurrentReport["ZSampelAccept"]) + "', '" + SqlValue(drCurrentReport["ZSampelAcceptTime"]) + "', '" + SqlValue(drCurrentReport["ZCheckNumber"]) + "',";
+                    sql += "  '" + SqlValue(drCurrentReport["ZCheckLab"]) + "', '" + SqlValue(drCurrentReport["ZCheckInsID"]) + "', '" + SqlValue(drCurrentReport["ZCheckInsName"]) + "', '" + SqlValue(drCurrentReport["ZCheckDoctor"]) + "',";
+                    sql += "  '" + SqlValue(drCurrentReport["ZCheckTime"]) + "', '" + SqlValue(drCurrentReport["ZExamineDoctor"]) + "', '" + SqlValue(drCurrentReport["ZExamineTime"]) + "', '" + SqlValue(drCurrentReport["ZIsDangerStatus"]) + "',";
+                    sql += "  '" + SqlValue(drCurrentReport["ZDiagnose"]) + "', '" + SqlValue(drCurrentReport["ZReportRemark"]) + "', '" + SqlValue(drCurrentReport["ZReportStatus"]) + "','0') ;";
                     sql += "select   ZReportID   from   ZL_Report   where   ZReportID=@@IDENTITY  ; end ;";
                     string strID = CSQL.exeSqlreturnValue(sql);
                     if (strID != "")
                     {
-                        drCurrentReourt["ZReportID"] = strID;
-                        drCurrentReourt.AcceptChanges();
+                        drCurrentReport["ZReportID"] = strID;
+                        drCurrentReport.AcceptChanges();
                     }
                     else CommMessageBoxShow.ShowErrorMessage("报告保存失败", "错误");
                     return;
                 }
-                if (drCurrentReourt.RowState == DataRowState.Modified)
+                if (drCurrentReport.RowState == DataRowState.Modified)
                 {
-                    sql = "update ZL_Report set ZPatientID='" + SqlValue(drCurrentReourt["ZPatientID"]) + "',ZPatientName='" + SqlValue(drCurrentReourt["ZPatientName"]) + "', ";
-                    sql += "ZSex='" + SqlValue(drCurrentReourt["ZSex"]) + "',ZAge= '" + SqlValue(drCurrentReourt["ZAge"]) + "',ZAgeUnit='" + SqlValue(drCurrentReourt["ZAgeUnit"]) + "',";
-                    sql += "	ZPatientSort='" + SqlValue(drCurrentReourt["ZPatientSort"]) + "', ";
-                    sql += " ZBooldType= '" + SqlValue(drCurrentReourt["ZBooldType"]) + "',ZDeptID= '" + SqlValue(drCurrentReourt["ZDeptID"]) + "',ZPatientInNum= '" + SqlValue(drCurrentReourt["ZPatientInNum"]) + "' ,";
-                    sql += " ZBedNo='" + SqlValue(drCurrentReourt["ZBedNo"]) + "',ZDoctorID='" + SqlValue(drCurrentReourt["ZDoctorID"]) + "',ZApplyTime='" + SqlValue(drCurrentReourt["ZApplyTime"]) + "',";
-                    sql += "	ZReportStatus='" + SqlValue(drCurrentReourt["ZReportStatus"]) + "', ";
-                    sql += "	ZSampleSort ='" + SqlValue(drCurrentReourt["ZSampleSort"]) + "',ZSampelAcceptTime='" + SqlValue(drCurrentReourt["ZSampelAcceptTime"]) + "',ZCheckDoctor='" + SqlValue(drCurrentReourt["ZCheckDoctor"]) + "',ZCheckTime='" + SqlValue(drCurrentReourt["ZCheckTime"]) + "', ";
-                    sql += " ZExamineDoctor='" + SqlValue(drCurrentReourt["ZExamineDoctor"]) + "',ZExamineTime= '" + SqlValue(drCurrentReourt["ZExamineTime"]) + "',ZIsDangerStatus= '" + SqlValue(drCurrentReourt["ZIsDangerStatus"]) + "',";
-                    sql += "	ZDiagnose= '" + SqlValue(drCurrentReourt["ZDiagnose"]) + "',ZReportRemark= '" + SqlValue(drCurrentReourt["ZReportRemark"]) + "' ";
-                    sql += " 	where ZReportID='" + SqlValue(drCurrentReourt["ZReportID"]) + "'";
+                    sql = "update ZL_Report set ZPatientID='" + SqlValue(drCurrentReport["ZPatientID"]) + "',ZPatientName='" + SqlValue(drCurrentReport["ZPatientName"]) + "', ";
+                    sql += "ZSex='" + SqlValue(drCurrentReport["ZSex"]) + "',ZAge= '" + SqlValue(drCurrentReport["ZAge"]) + "',ZAgeUnit='" + SqlValue(drCurrentReport["ZAgeUnit"]) + "',";
+                    sql += "	ZPatientSort='" + SqlValue(drCurrentReport["ZPatientSort"]) + "', ";
+                    sql += " ZBooldType= '" + SqlValue(drCurrentReport["ZBooldType"]) + "',ZDeptID= '" + SqlValue(drCurrentReport["ZDeptID"]) + "',ZPatientInNum= '" + SqlValue(drCurrentReport["ZPatientInNum"]) + "' ,";
+                    sql += " ZBedNo='" + SqlValue(drCurrentReport["ZBedNo"]) + "',ZDoctorID='" + SqlValue(drCurrentReport["ZDoctorID"]) + "',ZApplyTime='" + SqlValue(drCurrentReport["ZApplyTime"]) + "',";
+                    sql += "	ZReportStatus='" + SqlValue(drCurrentReport["ZReportStatus"]) + "', ";
+                    sql += "	ZSampleSort ='" + SqlValue(drCurrentReport["ZSampleSort"]) + "',ZSampelAcceptTime='" + SqlValue(drCurrentReport["ZSampelAcceptTime"]) + "',ZCheckDoctor='" + SqlValue(drCurrentReport["ZCheckDoctor"]) + "',ZCheckTime='" + SqlValue(drCurrentReport["ZCheckTime"]) + "', ";
+                    sql += " ZExamineDoctor='" + SqlValue(drCurrentReport["ZExamineDoctor"]) + "',ZExamineTime= '" + SqlValue(drCurrentReport["ZExamineTime"]) + "',ZIsDangerStatus= '" + SqlValue(drCurrentReport["ZIsDangerStatus"]) + "',";
+                    sql += "	ZDiagnose= '" + SqlValue(drCurrentReport["ZDiagnose"]) + "',ZReportRemark= '" + SqlValue(drCurrentReport["ZReportRemark"]) + "' ";
+                    sql += " 	where ZReportID='" + SqlValue(drCurrentReport["ZReportID"]) + "'";
                 }
 
-                if (drCurrentReourt.RowState == DataRowState.Deleted)
+                if (drCurrentReport.RowState == DataRowState.Deleted)
                 {
-                    sql = "update   ZL_Report  set ZReportStatus='142' where ZReportID='" + SqlValue(drCurrentReourt["ZReportID", DataRowVersion.Original]) + "'";
+                    sql = "update   ZL_Report  set ZReportStatus='142' where ZReportID='" + SqlValue(drCurrentReport["ZReportID", DataRowVersion.Original]) + "'";
                 }
 
                 if (sql != "")
@@ -230,7 +230,7 @@ namespace ZL_CheckReport
                     int ItemInfoNumber = CSQL.exeSql(sql);
                     if (ItemInfoNumber == 1)
                     {
-                        drCurrentReourt.AcceptChanges();
+                        drCurrentReport.AcceptChanges();
                     }
                     else CommMessageBoxShow.ShowErrorMessage("报告保存失败", "错误");
                 }
@@ -244,11 +244,11 @@ namespace ZL_CheckReport
         /// 加载结果
         /// </summary>
         /// <returns></returns>
-        internal DataSet loadResult(DataRow drCurrentReourt)
+        internal DataSet loadResult(DataRow drCurrentReport)
         {
             try
             {
-                string sql = "select * from ZL_Report_Result where ZReportID='" + SqlValue(drCurrentReourt["ZReportID"]) + "' and ZResultStatus<>'0' ";
+                string sql = "select * from ZL_Report_Result where ZReportID='" + SqlValue(drCurrentReport["ZReportID"]) + "' and ZResultStatus<>'0' ";
 
                 return CSQL.query(sql);
             }

@@ -519,15 +519,15 @@ namespace ZL_CheckReport
         /// <summary>
         /// 保存图像结果
         /// </summary>
-        /// <param name="dsResulImg"></param>
+        /// <param name="dsResultImg"></param>
         /// <returns></returns>
-        private int SaveImg(DataSet dsResulImg)
+        private int SaveImg(DataSet dsResultImg)
         {
             int iCount = 0;
             string strSql;
             try
             {
-                foreach (DataRow dr in dsResulImg.Tables[0].Rows)
+                foreach (DataRow dr in dsResultImg.Tables[0].Rows)
                 {
                     if (dr.RowState == DataRowState.Added)
                     {

@@ -141,7 +141,7 @@ namespace ZL_CheckReport
                 if (dsInstr != null)
                 {
                     string strStartTime = dtpCheckTime.Value.ToString("yyyy-MM-dd");
-                    LaodReportByDateTime(strStartTime, dtpCheckTime.Value.AddDays(1).ToString("yyyy-MM-dd"));
+                    LoadReportByDateTime(strStartTime, dtpCheckTime.Value.AddDays(1).ToString("yyyy-MM-dd"));
                     
 
                     if (IsGraph)
@@ -250,8 +250,8 @@ namespace ZL_CheckReport
                 DataView dv = new DataView(dsInstr.Tables[0], "ZInstrID='" + strInstrID + "'", "", DataViewRowState.CurrentRows);
                 string strName = dv[0]["ZName"].ToString();
 
-                bool P = false;
-                bool D = false;
+                bool IsReceiveRunning = false;
+                bool IsDecodeRunning = false;
                 System.Diagnostics.Process[] ps = System.Diagnostics.Process.GetProcesses();
                 foreach (System.Diagnostics.Process pOpen in ps)
                 {
@@ -262,24 +262,24 @@ namespace ZL_CheckReport
                     {
                         if (pOpen.MainModule.FileName == AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_SerialPortReceive.exe")
                         {
-                            P = true;
+                            IsReceiveRunning = true;
                         }
                     }
                     else if (strProcessName == "ZL_DataDecode")
                     {
                         if (pOpen.MainModule.FileName == AppDomain.CurrentDomain.BaseDirectory + strName + "\\ZL_DataDecode.exe")
                         {
-                            D = true;
+                            IsDecodeRunning = true;
                         }
                     }
                 }
 
-                if ((!P) && dv[0]["ZOpenP"].ToString() == "1")
+                if ((!IsReceiveRunning) && dv[0]["ZOpenP"].ToString() == "1")
                 {
                     System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "/ZL_SerialPortReceive.exe");
                 }
 
-                if ((!D) && dv[0]["ZOpenD"].ToString() == "1")
+                if ((!IsDecodeRunning) && dv[0]["ZOpenD"].ToString() == "1")
                 {
                     System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + strName + "/ZL_DataDecode.exe");
                 }
@@ -366,8 +366,8 @@ namespace ZL_CheckReport
             try
             {
                 DateTime cBirthday = System.DateTime.Now;
-                string[] arrRe = new string[2];
-                string strRage = string.Empty;//存储年龄的字串变量
+                string[] arrAge = new string[2];
+                string strAge = string.Empty;//存储年龄的字串变量
                 int trueYear = 0, monthYear = 0, dayYear = 0;//定义存储年、月、日的变量变量 
 
                 dayYear = cBirthday.Day - dtBirthday.Day;
@@ -388,28 +388,28 @@ namespace ZL_CheckReport
                 trueYear = cBirthday.Year - dtBirthday.Year;//相差年 
                 if (trueYear >= 1)
                 {
-                    arrRe[0] = trueYear.ToString();
-                    arrRe[1] = "岁";
+                    arrAge[0] = trueYear.ToString();
+                    arrAge[1] = "岁";
                 }
                 else
                 {
                     //计算月
                     if (monthYear > 0 && trueYear <= 5)
                     {
-                        arrRe[0] = monthYear.ToString();
-                        arrRe[1] = "月";
+                        arrAge[0] = monthYear.ToString();
+                        arrAge[1] = "月";
                     }
                     else if (dayYear >= 0 && trueYear < 1)//计算天数
                     {
-                        if (strRage.Length == 0 || dayYear > 0)
+                        if (strAge.Length == 0 || dayYear > 0)
                         {
-                            arrRe[0] = dayYear.ToString();
-                            arrRe[1] = "日";
+                            arrAge[0] = dayYear.ToString();
+                            arrAge[1] = "日";
                         }
                         
                     }
                 }
-                return arrRe;
+                return arrAge;
             }
             catch
             { return null; }
@@ -455,15 +455,15 @@ namespace ZL_CheckReport
 
         private void dtpCheckTime_ValueChanged(object sender, EventArgs e)
         {
-            LaodReportByDateTime(dtpCheckTime.Value.ToString("yyyy-MM-dd"), dtpCheckTime.Value.AddDays(1).ToString("yyyy-MM-dd"));
+            LoadReportByDateTime(dtpCheckTime.Value.ToString("yyyy-MM-dd"), dtpCheckTime.Value.AddDays(1).ToString("yyyy-MM-dd"));
         }
 
-        private void LaodReportByDateTime(string startDate, string EndData)
+        private void LoadReportByDateTime(string startDate, string EndDate)
         {
             try
             {
                 //加载报告列表
-                dsReport = OpRD.LoadReportByDate(startDate, EndData, strInstrID);
+                dsReport = OpRD.LoadReportByDate(startDate, EndDate, strInstrID);
 
                 bsReport.SuspendBinding(); //Mono: 新表行数少于原位置时, 先把原位置推给绑定的控件而出错
                 bsReport.DataSource = dsReport.Tables[0];
@@ -541,16 +541,16 @@ namespace ZL_CheckReport
             }
         }
 
-        private bool ValidyExist(string CheckNumbe)
+        private bool ValidyExist(string CheckNumber)
         {
             try
             {
                 foreach (DataGridViewRow dgvr in this.dgvReport.Rows)
                 {
-                    if (dgvr.Cells[0].Value != null && dgvr.Cells[0].Value.ToString() == CheckNumbe)
+                    if (dgvr.Cells[0].Value != null && dgvr.Cells[0].Value.ToString() == CheckNumber)
                     {
                         dgvr.Selected = true;
-                        this.bsReport.Position = this.bsReport.Find("ZCheckNumber", CheckNumbe);
+                        this.bsReport.Position = this.bsReport.Find("ZCheckNumber", CheckNumber);
                         dataGridView1_CellClick(null, null);
                         return true;
                     }
@@ -1022,7 +1022,7 @@ namespace ZL_CheckReport
         private void tsbRef_Click(object sender, EventArgs e)
         {
             dataGridView1_CellClick(null, null);//当前报告的结果重新加载
-            LaodReportByDateTime(dtpCheckTime.Value.ToString("yyyy-MM-dd"), dtpCheckTime.Value.AddDays(1).ToString("yyyy-MM-dd"));//重新加载报告列表
+            LoadReportByDateTime(dtpCheckTime.Value.ToString("yyyy-MM-dd"), dtpCheckTime.Value.AddDays(1).ToString("yyyy-MM-dd"));//重新加载报告列表
             
         }
 
@@ -1568,8 +1568,7 @@ namespace ZL_CheckReport
                 {
                     Assembly assem = Assembly.LoadFrom(assemblyString);
                     Type objType = assem.GetType("TorneBex.CheckSetting");
-                    object obj2 = Activator.CreateInstance(objType, new object[] { obj });
-                    objForm = (Form)obj2;
+                    objForm = (Form)Activator.CreateInstance(objType, new object[] { obj });
                 }
                 catch (Exception ex)
                 {
@@ -1581,9 +1580,9 @@ namespace ZL_CheckReport
                     objForm.ShowDialog();
                 }
             }
-            catch (Exception errpp)
+            catch (Exception exp)
             {
-                MessageBox.Show(errpp.ToString());
+                MessageBox.Show(exp.ToString());
             }
         }
 
@@ -1618,15 +1617,15 @@ namespace ZL_CheckReport
                 {
                     try
                     {
-                        DataRowView drSelcet = (DataRowView)(dgvResult.SelectedCells[0].OwningRow.DataBoundItem);
-                        string[] curres = new string[3] { drCurrentReport["ZCheckNumber"].ToString(), drSelcet["ZItemName"].ToString(), drSelcet["ZItemID"].ToString() };
+                        DataRowView drSelect = (DataRowView)(dgvResult.SelectedCells[0].OwningRow.DataBoundItem);
+                        string[] curres = new string[3] { drCurrentReport["ZCheckNumber"].ToString(), drSelect["ZItemName"].ToString(), drSelect["ZItemID"].ToString() };
                         CommonResultFrm crsFrm = new CommonResultFrm(CSQL, curres);
                         crsFrm.StartPosition = FormStartPosition.CenterParent;
                         crsFrm.ShowDialog();
                         string strResult = crsFrm.strValue;
                         if (strResult.Trim() != "")
                         {
-                            drSelcet["ZResult"] = strResult.Trim();
+                            drSelect["ZResult"] = strResult.Trim();
                             this.dgvResult.EndEdit();
                             this.bsResult.EndEdit();
                         }
@@ -1688,10 +1687,10 @@ namespace ZL_CheckReport
                     DataView dvExp = new DataView(dsReport.Tables[0], "ZCheckNumber='" + strCheck + "' and ZReportstatus<>'142'", "", DataViewRowState.CurrentRows);
                     if (dvExp.Count == 0)
                     {
-                        DataRow dtTepm = dsReport.Tables[0].NewRow();
-                        dtTepm.ItemArray = dr.ItemArray;
-                        dsReport.Tables[0].Rows.Add(dtTepm);
-                        dtTepm.AcceptChanges();
+                        DataRow drTemp = dsReport.Tables[0].NewRow();
+                        drTemp.ItemArray = dr.ItemArray;
+                        dsReport.Tables[0].Rows.Add(drTemp);
+                        drTemp.AcceptChanges();
                         dgvReport.Refresh();
                     }
 
@@ -1719,15 +1718,15 @@ namespace ZL_CheckReport
         {
             try
             {
-                DataRowView drSelcet = (DataRowView)(dgvResult.SelectedCells[0].OwningRow.DataBoundItem);
-                string strResult = drSelcet["ZResult"].ToString();
+                DataRowView drSelect = (DataRowView)(dgvResult.SelectedCells[0].OwningRow.DataBoundItem);
+                string strResult = drSelect["ZResult"].ToString();
                 if (strResult.Trim() != "")
                 {
-                    string strItemID = drSelcet["ZItemID"].ToString();
-                    string strRuslt = OpRD.GetResultByShortcutKey(strItemID,strResult);
-                    if (strRuslt.Trim() != "")
+                    string strItemID = drSelect["ZItemID"].ToString();
+                    string strCommonResult = OpRD.GetResultByShortcutKey(strItemID,strResult);
+                    if (strCommonResult.Trim() != "")
                     {
-                        drSelcet["ZResult"] = strRuslt.Trim();
+                        drSelect["ZResult"] = strCommonResult.Trim();
                         this.dgvResult.EndEdit();
                         this.bsResult.EndEdit();
                         ComputeReference();
@@ -1752,12 +1751,12 @@ namespace ZL_CheckReport
             {
                 foreach (DataGridViewRow dgvr in dgvResult.Rows)
                 {
-                    DataRowView drSelcet = (DataRowView)(dgvr.DataBoundItem);
-                    string strItemID = drSelcet["ZItemID"].ToString();
-                    string strRuslt = OpRD.GetResultByDef(strItemID);
-                    if (strRuslt.Trim() != "" && strRuslt.Trim() != "ERROR")
+                    DataRowView drSelect = (DataRowView)(dgvr.DataBoundItem);
+                    string strItemID = drSelect["ZItemID"].ToString();
+                    string strCommonResult = OpRD.GetResultByDef(strItemID);
+                    if (strCommonResult.Trim() != "" && strCommonResult.Trim() != "ERROR")
                     {
-                        drSelcet["ZResult"] = strRuslt.Trim();
+                        drSelect["ZResult"] = strCommonResult.Trim();
                         this.dgvResult.EndEdit();
                         this.bsResult.EndEdit();
                         ComputeReference();
