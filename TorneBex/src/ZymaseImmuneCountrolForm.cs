@@ -106,7 +106,7 @@ namespace TorneBex
                 }
                 cSerialPortControl.OnReceivedData += new SerialPortControl.dlgtSerialPortReceiveDataEventHandler(SendDataToZymaseImmune);
                 cZymaseImmune.onSendcommand += new dlgtDataEventHandler(SendcommandToPort);
-                cZymaseImmune.onCommandError += new dlgtDataErrorEventHandler(CommandErrot);
+                cZymaseImmune.onCommandError += new dlgtDataErrorEventHandler(CommandError);
                 cZymaseImmune.onTestEnd += new dlgtTestEndEventHandler(ZymaseImmuneTestEnd);//一次测试完成  
                 cZymaseImmune.Start();
                 progressBar1.Maximum = cZymaseImmune.CommandCount;
@@ -163,7 +163,7 @@ namespace TorneBex
                 MessageBox.Show("装载酶标仪失败,请检查酶标仪dll是否存在" + '\n' + ex.ToString(), "酶标仪");
             }
         }
-        private void CommandErrot(object Sender, string MsgTxt)
+        private void CommandError(object Sender, string MsgTxt)
         {
             ShowMsg(0, MsgTxt, 1);
         }

@@ -22,40 +22,40 @@ namespace TorneBex
             int iRow = dsInstrItem.Tables[0].Rows.Count;
             for (int i = 0; i < iRow; i++)
             {
-                DataRow draa = dsInstrItem.Tables[0].Rows[i];
+                DataRow drItem = dsInstrItem.Tables[0].Rows[i];
                 classInstrItem objInstrItem = new classInstrItem();
-                objInstrItem.FID = draa["ZItemID"].ToString();
-                objInstrItem.FName = draa["ZItemName"].ToString();
+                objInstrItem.FID = drItem["ZItemID"].ToString();
+                objInstrItem.FName = drItem["ZItemName"].ToString();
                 objInstrItem.FTestWaveLength = "";
                 objInstrItem.FRefWaveLength = "";
-                if (!(draa.IsNull("ZPosFormula")))
+                if (!(drItem.IsNull("ZPosFormula")))
                 {
-                    objInstrItem.FPositiveFormula = draa["ZPosFormula"].ToString();
+                    objInstrItem.FPositiveFormula = drItem["ZPosFormula"].ToString();
                 }
-                if (!(draa.IsNull("ZWeakPosFormula")))
+                if (!(drItem.IsNull("ZWeakPosFormula")))
                 {
-                    objInstrItem.FWeakPositiveFormula = draa["ZWeakPosFormula"].ToString();
+                    objInstrItem.FWeakPositiveFormula = drItem["ZWeakPosFormula"].ToString();
                 }
                 objInstrItem.FEffective = "";
-                if (!(draa.IsNull("ZCuttofFormula")))
+                if (!(drItem.IsNull("ZCuttofFormula")))
                 {
-                    objInstrItem.FCutoffFormula = draa["ZCuttofFormula"].ToString();
+                    objInstrItem.FCutoffFormula = drItem["ZCuttofFormula"].ToString();
                 }
-                if (!(draa.IsNull("ZPosLow")))
+                if (!(drItem.IsNull("ZPosLow")))
                 {
-                    objInstrItem.FPositiveLow = draa["ZPosLow"].ToString();
+                    objInstrItem.FPositiveLow = drItem["ZPosLow"].ToString();
                 }
-                if (!(draa.IsNull("ZPosHigh")))
+                if (!(drItem.IsNull("ZPosHigh")))
                 {
-                    objInstrItem.FPositiveHigh = draa["ZPosHigh"].ToString();
+                    objInstrItem.FPositiveHigh = drItem["ZPosHigh"].ToString();
                 }
-                if (!(draa.IsNull("ZNegLow")))
+                if (!(drItem.IsNull("ZNegLow")))
                 {
-                    objInstrItem.FFeminineLow = draa["ZNegLow"].ToString();
+                    objInstrItem.FNegativeLow = drItem["ZNegLow"].ToString();
                 }
-                if (!(draa.IsNull("ZNegHigh")))
+                if (!(drItem.IsNull("ZNegHigh")))
                 {
-                    objInstrItem.FFeminineHigh = draa["ZNegHigh"].ToString();
+                    objInstrItem.FNegativeHigh = drItem["ZNegHigh"].ToString();
                 }
                 objInstrItem.FItemProperty = "";
                 objInstrItem.FMoveType = "";

@@ -88,15 +88,15 @@ namespace TorneBex
         public void Add()
         {
             dtLis_Ins_Result_Detail.Clear();
-            DataRow draa =dtLis_Ins_Result_Detail.NewRow();
-            draa["ZInsResultID"]=FTaskID;
-            draa["ZItemCode"]=FItem;
-            draa["ZNumber"]=FNumber;
-            draa["ZValue"]=FValue;
-            draa["ZStatus"]=FStatus;
-            draa["ZOD"]=FOD;
-            draa["ZCuttof"]=FCutoff;
-            dtLis_Ins_Result_Detail.Rows.Add(draa);
+            DataRow drNew =dtLis_Ins_Result_Detail.NewRow();
+            drNew["ZInsResultID"]=FTaskID;
+            drNew["ZItemCode"]=FItem;
+            drNew["ZNumber"]=FNumber;
+            drNew["ZValue"]=FValue;
+            drNew["ZStatus"]=FStatus;
+            drNew["ZOD"]=FOD;
+            drNew["ZCuttof"]=FCutoff;
+            dtLis_Ins_Result_Detail.Rows.Add(drNew);
         }
     }
 }

@@ -2,7 +2,7 @@
  * Grades one well's optical density against the positive and weak-positive formulas configured on
  * an instrument item. GetResultValue splits each formula into a compare operator and an
  * expression. It then substitutes the NC and PC control values in GetFormulaValue, evaluates the
- * result with Parser, and compares the OD through CalPosReulst or CalWeakResult. Which test runs
+ * result with Parser, and compares the OD through CalPosResult or CalWeakResult. Which test runs
  * first depends on whether the positive operator contains '>'. The result is one of the
  * ZymaseSetting labels, or "error" for a formula with the wrong token count or one that cannot be
  * evaluated.
@@ -73,7 +73,7 @@ namespace TorneBex
                         // Example: with NC "0.05", "NC*2.1" evaluates to 0.105, so OD 0.2 under
                         // ">" is positive. OD 0.09 falls through to the weak test, where "NC*1.5"
                         // gives 0.075 and marks the well weakly positive.
-                        findResult = CalPosReulst(dbODValue, strPositiveCompareMode, dbFormulaValue);
+                        findResult = CalPosResult(dbODValue, strPositiveCompareMode, dbFormulaValue);
                     }
                     //只有当非阳性时再检测是否弱阳性
                     if (findResult != ZymaseSetting.PosResult)
@@ -106,7 +106,7 @@ namespace TorneBex
                         {
                             //计算出阳性结果
                             dbFormulaValue = GetFormulaValue(strNC, strPC, strPositiveFormula);
-                            if (CalPosReulst(dbODValue, strPositiveCompareMode, dbFormulaValue) == ZymaseSetting.PosResult) findResult = ZymaseSetting.PosResult;
+                            if (CalPosResult(dbODValue, strPositiveCompareMode, dbFormulaValue) == ZymaseSetting.PosResult) findResult = ZymaseSetting.PosResult;
                         }
                     }
                 }
@@ -121,7 +121,7 @@ namespace TorneBex
         /// <param name="dbODValue"></param>
         /// <param name="strPositiveCompareMode"></param>
         /// <returns></returns>
-        private string CalPosReulst(Double dbODValue, string strPositiveCompareMode, Double dobFormulaValue)
+        private string CalPosResult(Double dbODValue, string strPositiveCompareMode, Double dobFormulaValue)
         {
             if (Double.IsNaN(dobFormulaValue)) throw new ParserException("公式无法计算");
             string findResult = ZymaseSetting.NegResult;
@@ -163,7 +163,7 @@ namespace TorneBex
 
         private string CalWeakResult(Double dbODValue, string strPositiveCompareMode, Double dobFormulaValue)
         {
-            // Works like CalPosReulst, with the same operator set, but returns the weak-positive
+            // Works like CalPosResult, with the same operator set, but returns the weak-positive
             // label on a match.
             if (Double.IsNaN(dobFormulaValue)) throw new ParserException("公式无法计算");
             string findResult = ZymaseSetting.NegResult;

@@ -92,9 +92,9 @@ namespace TorneBex
         {
             cSampleSortMgr.ReLoadSampleNo();
         }
-        public void SetCurrSampleNo(string strCrrNo)
+        public void SetCurrSampleNo(string strCurrNo)
         {
-            cSampleSortMgr.SetCurrSampleNo(strCrrNo);
+            cSampleSortMgr.SetCurrSampleNo(strCurrNo);
         }
         #endregion
 

@@ -67,37 +67,36 @@ namespace TorneBex
             DataTable dtResult = dtSource.Copy();
             dsResult.Tables.Add(dtResult);
         }
-        public DataTable GetTaskChil(DataRow draa)
+        public DataTable GetTaskChild(DataRow drTask)
         {
-            DataTable dtReturn = dsResult.Tables["Lis_ZALNORENBoreValue"].Copy();
-            return dtReturn;
+            return dsResult.Tables["Lis_ZALNORENBoreValue"].Copy();
         }
 
         /// <summary>
         /// 结果更新到结果表
         /// </summary>
-        public int AddResultToInsResult(DataRow draa)
+        public int AddResultToInsResult(DataRow drTask)
         {
             string strSavedTaskID = "";
             string strSampleCode = "", strSampleType = "", strResult = "", strOD = "", strCuttof = "", strFID = "", strResultType = "";
 
-            DateTime dttestdate = Convert.ToDateTime(draa["ZDateTime"]);
+            DateTime dttestdate = Convert.ToDateTime(drTask["ZDateTime"]);
             string strTestDate = dttestdate.Date.ToString().Replace(" 0:00:00", "");
-            string strItemID = draa["ZItemID"].ToString();
-            string strInstrID = draa["ZInstrID"].ToString();
-            strCuttof = draa["ZCuttof"].ToString();
-            strFID = draa["ZMBYResultID"].ToString();
+            string strItemID = drTask["ZItemID"].ToString();
+            string strInstrID = drTask["ZInstrID"].ToString();
+            strCuttof = drTask["ZCuttof"].ToString();
+            strFID = drTask["ZMBYResultID"].ToString();
             string strReagent = "";
 
-            DataTable dtChil = GetTaskChil(draa);
+            DataTable dtChild = GetTaskChild(drTask);
             ClassLis_Ins_Result objLIS_Ins_ResultClass = new ClassLis_Ins_Result(strInstrID, strTestDate);
             ClassLis_Ins_Result_Detail objLIS_Ins_Result_DetailClass = new ClassLis_Ins_Result_Detail(strInstrID, strTestDate);
 
             int ires = 0;
-            foreach (DataRow draTask in dtChil.Rows)
+            foreach (DataRow drWell in dtChild.Rows)
             {
-                strSampleType = draTask["ZType"].ToString();
-                strSampleCode = draTask["ZSampleCode"].ToString();
+                strSampleType = drWell["ZType"].ToString();
+                strSampleCode = drWell["ZSampleCode"].ToString();
 
                 int icount = strSampleCode.Length;
                 if (icount < 5)
@@ -127,9 +126,9 @@ namespace TorneBex
                         return 0;
                     }
 
-                    strResult = draTask["ZResult"].ToString();
-                    strOD = draTask["ZOD"].ToString();
-                    strCuttof = draTask["ZCutTof"].ToString();
+                    strResult = drWell["ZResult"].ToString();
+                    strOD = drWell["ZOD"].ToString();
+                    strCuttof = drWell["ZCutTof"].ToString();
 
                     if (strSampleType == "QC")
                     {
@@ -161,9 +160,9 @@ namespace TorneBex
         }
         internal DataSet FillParameter()
         {
-            return cLIS_ZALNORENTaskClass.FillParmeter();
+            return cLIS_ZALNORENTaskClass.FillParameter();
         }
-        internal int SaveReult()
+        internal int SaveResult()
         {
             try
             {

@@ -83,11 +83,11 @@ namespace TorneBex
         /// <summary>
         /// 从数据库加载当前样本号（在仪器软件启动时调用）
         /// </summary>
-        /// <param name="strCrrNo"></param>
-        public void SetCurrSampleNo(string strCrrNo)
+        /// <param name="strCurrNo"></param>
+        public void SetCurrSampleNo(string strCurrNo)
         {
             // Replaces the current type's number with the given text as it is.
-            _CurrSampleSort.CurrNo = strCrrNo;
+            _CurrSampleSort.CurrNo = strCurrNo;
         }
     }
 }

@@ -155,7 +155,7 @@ namespace TorneBex
             return cdasInstrItem.SaveLis_ZALNORENTask(dtLis_ZALNORENTask, out strTaskID);
         }
 
-        internal DataSet FillParmeter()
+        internal DataSet FillParameter()
         {
             return cdasInstrItem.GetParmeter();
         }

@@ -131,14 +131,14 @@ namespace TorneBex
         public string Add()
         {
             dtLis_Ins_Result.Clear();
-            DataRow draa = dtLis_Ins_Result.NewRow();
-            draa["ZInsID"] = FInstrID;
-            draa["ZResultID"] = FResultID;
-            draa["ZValidity"] = FValidity;
-            draa["ZDateTime"] = FDateTime;
-            draa["ZType"] = FType;
-            draa["ZFlag"] = FTransFlag;
-            dtLis_Ins_Result.Rows.Add(draa);
+            DataRow drNew = dtLis_Ins_Result.NewRow();
+            drNew["ZInsID"] = FInstrID;
+            drNew["ZResultID"] = FResultID;
+            drNew["ZValidity"] = FValidity;
+            drNew["ZDateTime"] = FDateTime;
+            drNew["ZType"] = FType;
+            drNew["ZFlag"] = FTransFlag;
+            dtLis_Ins_Result.Rows.Add(drNew);
             return "";
         }
     }

@@ -14,8 +14,8 @@ namespace TorneBex {
         public string FCutoffFormula { get; set; }
         public string FPositiveLow { get; set; }
         public string FPositiveHigh { get; set; }
-        public string FFeminineLow { get; set; }
-        public string FFeminineHigh { get; set; }
+        public string FNegativeLow { get; set; }
+        public string FNegativeHigh { get; set; }
         public string FItemProperty { get; set; }
         public string FMoveType { get; set; }
         public string FTestType { get; set; }
