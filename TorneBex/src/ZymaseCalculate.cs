@@ -49,16 +49,16 @@ namespace TorneBex
                     strPGroup = strPositiveFormula.Split(' ');
                     if (strPGroup.Length != 3)
                     { return "error"; }
-                    strPositiveCompareMode = strPGroup[1].ToString();
-                    strPositiveFormula = strPGroup[2].ToString();
+                    strPositiveCompareMode = strPGroup[1];
+                    strPositiveFormula = strPGroup[2];
                 }
                 if (strWeakPositiveFormula != "")
                 {
                     strWGroup = strWeakPositiveFormula.Split(' ');
                     if(strWGroup .Length !=3)
                     { return "error"; }
-                    strWeakPositiveCompareMode = strWGroup[1].ToString();
-                    strWeakPositiveFormula = strWGroup[2].ToString();
+                    strWeakPositiveCompareMode = strWGroup[1];
+                    strWeakPositiveFormula = strWGroup[2];
                 }
                 
                 // IndexOf matches both ">" and ">=". Here positive is tested first. An empty

@@ -104,7 +104,7 @@ namespace Decode
                         string Item = ItemResults[i][0].ToString();
                         for (int j = 0; j < length; j++)
                         {
-                            if (Item == Items[j].ToString())
+                            if (Item == Items[j])
                             {
                                 RelayResults.Add(ItemResults[i]);
                                 ItemResults.RemoveAt(i);
