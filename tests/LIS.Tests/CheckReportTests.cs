@@ -56,7 +56,7 @@ namespace LIS.Tests
             }
         }
 
-        /// <summary>J3 启动时打开科室第一台仪器的检验报告; J7 当天报告, 结果的参考值与 H/L; 报告保留自己的年龄单位, 按年龄段 (天) 取参考值;
+        /// <summary>启动时打开科室第一台仪器的检验报告; 当天报告, 结果的参考值与 H/L; 报告保留自己的年龄单位, 按年龄段 (天) 取参考值;
         /// 选中后面的报告再改日期: 报告较少的一天载入其报告, 没有报告的一天不出错</summary>
         [Fact]
         public void OpensAtStart_ListsDaysReports_FlagsResults()
@@ -95,7 +95,7 @@ namespace LIS.Tests
             Assert.Equal("岁", Db.Scalar("select ZAgeUnit from ZL_Report where ZReportID=@p0", id));
         }
 
-        /// <summary>J11 打印机设置窗口写入后, 结果单元格正在编辑时按 F4 审核并打印: 存入编辑后的结果, 打印到替身并标记已打印</summary>
+        /// <summary>打印机设置窗口写入后, 结果单元格正在编辑时按 F4 审核并打印: 存入编辑后的结果, 打印到替身并标记已打印</summary>
         [Fact]
         public void Print_AfterPrinterSetting_MarksPrinted()
         {
@@ -130,7 +130,7 @@ namespace LIS.Tests
             Assert.Equal("1", Db.Scalar("select ZIsPrint from ZL_Report where ZReportID=@p0", id).ToString());
         }
 
-        /// <summary>J11 没有打印机设置时提示设置; 未审核的报告不打印</summary>
+        /// <summary>没有打印机设置时提示设置; 未审核的报告不打印</summary>
         [Fact]
         public void Print_RefusedWithoutPrinterOrExamination()
         {
@@ -147,7 +147,7 @@ namespace LIS.Tests
             Assert.Equal("0", Db.Scalar("select ZIsPrint from ZL_Report where ZReportID=@p0", id).ToString());
         }
 
-        /// <summary>J10 空结果不能审核; 填写结果后审核, 报告状态为 141; 取消审核回到 140, 未审核的不能取消</summary>
+        /// <summary>空结果不能审核; 填写结果后审核, 报告状态为 141; 取消审核回到 140, 未审核的不能取消</summary>
         [Fact]
         public void Examine_RefusesBlankResult()
         {
@@ -171,7 +171,7 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J8 看过其他报告后输入样本号: 新号 (补足 5 位) 新建一张报告, 已有的号转到该报告, 各报告保留自己的号; 按病人ID查到病人, 由生日算年龄, 立即显示</summary>
+        /// <summary>看过其他报告后输入样本号: 新号 (补足 5 位) 新建一张报告, 已有的号转到该报告, 各报告保留自己的号; 按病人ID查到病人, 由生日算年龄, 立即显示</summary>
         [Fact]
         public void TypedSampleNumber_CreatesPaddedReport()
         {
@@ -206,7 +206,7 @@ namespace LIS.Tests
                 Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from ZL_Report where ZCheckInsID=@p0 and ZCheckNumber=@p1", lab[2], n)));
         }
 
-        /// <summary>J13 自动刷新加入解码程序新建的报告; 添加仪器结果: 本样本号的仪器结果进入报告; 没有仪器结果时提示</summary>
+        /// <summary>自动刷新加入解码程序新建的报告; 添加仪器结果: 本样本号的仪器结果进入报告; 没有仪器结果时提示</summary>
         [Fact]
         public void AddInstrumentResults_FillReport()
         {
@@ -234,7 +234,7 @@ namespace LIS.Tests
             }
         }
 
-        /// <summary>J9 快捷码变为常用结果, 默认结果, 双击选常用结果, 添加项目, 添加组合, 删除项目; 删除项目后计算项目照常算出</summary>
+        /// <summary>快捷码变为常用结果, 默认结果, 双击选常用结果, 添加项目, 添加组合, 删除项目; 删除项目后计算项目照常算出</summary>
         [Fact]
         public void ResultEditing_CommonResults_AddAndDeleteItems()
         {
@@ -294,7 +294,7 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J12 历史结果, HIS 申请项目 (ini 启用时), 重新获取项目信息, 删除报告 (状态 142) 后无错误地显示下一张</summary>
+        /// <summary>历史结果, HIS 申请项目 (ini 启用时), 重新获取项目信息, 删除报告 (状态 142) 后无错误地显示下一张</summary>
         [Fact]
         public void History_HisItems_Reload_DeleteReport()
         {
@@ -343,7 +343,7 @@ namespace LIS.Tests
             Assert.Equal("140", Db.Scalar("select ZReportStatus from ZL_Report where ZReportID=@p0", second).ToString());
         }
 
-        /// <summary>J14 切换仪器后报告列表为该仪器的报告, 下拉框重新绑定不报错</summary>
+        /// <summary>切换仪器后报告列表为该仪器的报告, 下拉框重新绑定不报错</summary>
         [Fact]
         public void SwitchingInstrument_ReloadsReports()
         {
@@ -363,7 +363,7 @@ namespace LIS.Tests
             }, lab[2] + "|" + other[2]);
         }
 
-        /// <summary>J14 仪器接口 (ZOpenD=1): 打开报告时启动仪器目录中的解码程序; 重启仪器接口 再启动一个 (Mono 下按名称找不到运行中的那个)</summary>
+        /// <summary>仪器接口 (ZOpenD=1): 打开报告时启动仪器目录中的解码程序; 重启仪器接口 再启动一个 (Mono 下按名称找不到运行中的那个)</summary>
         [Fact]
         public void InstrumentInterface_StartsDecoderInItsFolder()
         {

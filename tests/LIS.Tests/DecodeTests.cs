@@ -40,7 +40,7 @@ namespace LIS.Tests
             return dir;
         }
 
-        /// <summary>J15 两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常; 截断帧之后的完整帧只解码一次;
+        /// <summary>两个完整帧 → 两个仪器结果和两张报告; 被截断的帧补齐后到达; 坏帧之后的好帧照常; 截断帧之后的完整帧只解码一次;
         /// 结果乘以项目的转换系数, 带限定符的值 (如 "<3.3") 原样保留</summary>
         [Fact]
         public void ReceivedFrames_BecomeInstrumentResultsAndReports()

@@ -12,7 +12,7 @@ namespace LIS.Tests
             return Path.Combine(Path.GetTempPath(), "lis_ini_" + Guid.NewGuid().ToString("N") + ".ini");
         }
 
-        // J6: 写入后从同一实例和新实例读回; 缺少的键为空; 不存在的文件被创建
+        // 写入后从同一实例和新实例读回; 缺少的键为空; 不存在的文件被创建
         [Fact]
         public void WriteIni_ThenGetIni_ReadsBackFromNewInstance()
         {

@@ -29,7 +29,7 @@ namespace LIS.Tests
             };
         }
 
-        /// <summary>J1 登录并打开主窗口 (J3 没有仪器时提示, J4 关闭确认)</summary>
+        /// <summary>登录并打开主窗口 (没有仪器时提示, 关闭确认)</summary>
         [Fact]
         public void Login_RefusesBadInput_ThenShowsMainWindow()
         {
@@ -62,7 +62,7 @@ namespace LIS.Tests
             return Ui.Get<TabControl>(main, "tabFormMain").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
         }
 
-        /// <summary>J2 只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示, 选另一功能时替换并释放原插件窗体, 首次进入主选项卡打开同名功能</summary>
+        /// <summary>只保留 ini 启用的选项卡, 功能树按 ZL_FUNC 建立, 加载失败的插件提示, 选另一功能时替换并释放原插件窗体, 首次进入主选项卡打开同名功能</summary>
         [Fact]
         public void Tabs_FollowIniAndRights_TreesListFuncRows()
         {
@@ -120,7 +120,7 @@ namespace LIS.Tests
             }
         }
 
-        /// <summary>J5 注册信息: 没有授权服务器时未注册, 授权服务器 (替身) 拒绝时为 1, 从不注册</summary>
+        /// <summary>注册信息: 没有授权服务器时未注册, 授权服务器 (替身) 拒绝时为 1, 从不注册</summary>
         [Fact]
         public void RegisterInfo_IsNeverRegistered()
         {

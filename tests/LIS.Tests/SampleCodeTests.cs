@@ -16,7 +16,7 @@ namespace LIS.Tests
             return File.Exists(f) ? File.ReadAllText(f) : "";
         }
 
-        /// <summary>J20 为病人保存两个组合, 打印条码与回执; 未知病人不保存. J21 按条码补打, 未知条码提示</summary>
+        /// <summary>为病人保存两个组合, 打印条码与回执; 未知病人不保存. 按条码补打, 未知条码提示</summary>
         [Fact]
         public void ApplyGroups_PrintsBarcodes_AndReprints()
         {
@@ -61,7 +61,7 @@ namespace LIS.Tests
                 Assert.Contains("PName=李四\r\nPSex=女", Printed("BarcodePrinter"));
                 Assert.Contains("PID=" + pid, Printed("ReceiptPrinter"));
 
-                // J21 补打
+                // 补打
                 int before = Printed("BarcodePrinter").Split(new[] { "SampleCode=" + code + "\r\n" }, StringSplitOptions.None).Length;
                 Ui.Run(() =>
                 {

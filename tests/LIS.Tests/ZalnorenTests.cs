@@ -94,7 +94,7 @@ namespace LIS.Tests
             return Ui.Get<DataGridView>(f, "dgvPlate").Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToArray();
         }
 
-        /// <summary>J16 项目列表; 按类型累加样本号; 保存为模板, 重新打开后载入 (接着各类型最大的号), 删除后消失, 同一窗口删除后再存的也能删除</summary>
+        /// <summary>项目列表; 按类型累加样本号; 保存为模板, 重新打开后载入 (接着各类型最大的号), 删除后消失, 同一窗口删除后再存的也能删除</summary>
         [Fact]
         public void Templates_SavedLoadedDeleted_SampleNumbersByType()
         {
@@ -138,7 +138,7 @@ namespace LIS.Tests
             Assert.Equal(0, Convert.ToInt32(Db.Scalar("select count(*) from ZL_ZALNORENTemplate_Detail where ZTemplateID=@p0", id)));
         }
 
-        /// <summary>J17 不存在的串口提示打开串口错误; 经串口读入酶标仪的 96 个 OD</summary>
+        /// <summary>不存在的串口提示打开串口错误; 经串口读入酶标仪的 96 个 OD</summary>
         [Fact]
         public void ReadPlate_BringsReadersODs_MissingPortShowsError()
         {
@@ -162,7 +162,7 @@ namespace LIS.Tests
             });
         }
 
-        /// <summary>J18 各孔按项目公式与 NC/PC 均值判定, 保存测试及各孔; "<" 公式的弱阳性孔不因阳性判定未中而成阴性; 公式段数不对或无法计算的项目判为 error</summary>
+        /// <summary>各孔按项目公式与 NC/PC 均值判定, 保存测试及各孔; "<" 公式的弱阳性孔不因阳性判定未中而成阴性; 公式段数不对或无法计算的项目判为 error</summary>
         [Fact]
         public void Grading_ByFormulas_SavesRunAndWells()
         {
@@ -202,7 +202,7 @@ namespace LIS.Tests
             Assert.Equal("(±)弱阳性", Db.Scalar("select ZResult from ZL_MBYresult_detail where ZResultID=@p0 and ZType='S' and ZSampleCode='2' and ZOD='0.1'", run));
         }
 
-        /// <summary>J19 按日期查询测试及其孔; 发送后 S 与 QC 孔成为仪器结果 (OD 与 cutoff 各在其列), 检验报告的添加仪器结果取到它</summary>
+        /// <summary>按日期查询测试及其孔; 发送后 S 与 QC 孔成为仪器结果 (OD 与 cutoff 各在其列), 检验报告的添加仪器结果取到它</summary>
         [Fact]
         public void Runs_ListedByDate_SentToInstrumentResults()
         {
