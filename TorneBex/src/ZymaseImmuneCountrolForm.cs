@@ -281,10 +281,7 @@ namespace TorneBex
             catch
             {
                 if (cSerialPortControl != null) cSerialPortControl.ClosePort();
-                this.Invoke(new EventHandler(delegate
-                {
-                    this.Close();
-                }));
+                this.Close();
             }
         }
     }
